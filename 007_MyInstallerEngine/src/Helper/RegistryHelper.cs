@@ -1,0 +1,229 @@
+namespace MyInstaller.Engine.Helper;
+
+public static class RegistryHelper
+{
+    /// <summary>
+    /// Registry64 is used only on a 64-bit OS, for any value other than Plateform32Bit, Invalide
+    /// included. A 32-bit OS always gets Registry32.
+    /// </summary>
+    private static RegistryView GetPlateformRegistryView(EnumPlatform enumPlateVersion)
+    {
+        if (Environment.Is64BitOperatingSystem && enumPlateVersion is not EnumPlatform.Plateform32Bit)
+        {
+            return RegistryView.Registry64;
+        }
+
+        return RegistryView.Registry32;
+    }
+
+    private static RegistryKey GetRegistryHive(EnumPlatform enumPlateVersion)
+    {
+        var view = GetPlateformRegistryView(enumPlateVersion);
+        return RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, view);
+    }
+
+    private static bool IsKeyExiste(string pPath, RegistryView pRegisterView, RegistryHive pHive)
+    {
+        using RegistryKey baseKey = RegistryKey.OpenBaseKey(pHive, pRegisterView);
+        using RegistryKey? crKey = baseKey.OpenSubKey(pPath);
+        return crKey is not null;
+    }
+
+    private static void SupprimerKey(string pPath, RegistryView pRegisterView, RegistryHive pHive)
+    {
+        using RegistryKey baseKey = RegistryKey.OpenBaseKey(pHive, pRegisterView);
+        // A missing key is ignored, but a key that still has subkeys makes DeleteSubKey throw.
+        baseKey.DeleteSubKey(pPath, false);
+    }
+
+    private static T? GetValue<T>(string pPath, string pNomKey, RegistryView pRegisterView, RegistryHive pHive) where T : class
+    {
+        using RegistryKey baseKey = RegistryKey.OpenBaseKey(pHive, pRegisterView);
+        using RegistryKey? crKey = baseKey.OpenSubKey(pPath);
+        // A missing key, a missing value or a value of another type all give null. A DWORD, for
+        // example, never comes back as a string.
+        return crKey?.GetValue(pNomKey) as T;
+    }
+
+    internal static bool IsKeyExiste(string pPath, EnumPlatform pEnumPlatform)
+    {
+        RegistryView register = GetPlateformRegistryView(pEnumPlatform);
+
+        return IsKeyExiste(pPath, register, RegistryHive.LocalMachine);
+    }
+
+    internal static RetourAvecErreur SetRegistryAppPath(string pPath)
+    {
+        // The key must already exist, since it is opened, not created. When it is absent, an error
+        // is returned and nothing is written.
+        string PathUninstall = Environment.Is64BitOperatingSystem ? CRegistreConstants.cCheminRegistreUninstall64 : CRegistreConstants.cCheminRegistreUninstall;
+
+        RegistryKey? key = Registry.LocalMachine.OpenSubKey(PathUninstall, true);
+        if (key is not null)
+        {
+            key.SetValue(CRegistreConstants.cNomClefAppPath, pPath);
+
+            return RetourAvecErreur.OperationReussie;
+        }
+
+        return new RetourAvecErreur(false, Traduction.rs_ImpossibleCreerClefRegedit, maskDetails: false);
+    }
+
+    /// <summary>
+    /// Enregistrer le protocole URL
+    /// </summary>
+    /// <param name="pchemin"></param>
+    /// <returns></returns>
+    internal static RetourAvecErreur EnregistrerProtocoleURL(string pchemin)
+    {
+        try
+        {
+            string s = CRegistreConstants.cKeyProtocolURL;
+            using RegistryKey key = Registry.LocalMachine.OpenSubKey(s, true) ?? Registry.LocalMachine.CreateSubKey(s);
+            // A default value starting with "URL:" plus an empty "URL Protocol" value is what
+            // marks this key as a URL scheme handler for Windows.
+            key.SetValue(string.Empty, @"URL:PRIMO Protocol");
+            key.SetValue(@"URL Protocol", string.Empty);
+
+            s = @"DefaultIcon";
+            using (RegistryKey subkey = key.OpenSubKey(s, true) ?? key.CreateSubKey(s))
+            {
+                // The icon is taken at index 1 of the file named by the path.
+                subkey.SetValue(string.Empty, pchemin + @",1");
+            }
+
+            s = @"command";
+            using RegistryKey commandkey = key.OpenSubKey(s, true) ?? key.CreateSubKey(s);
+            // Windows replaces %1 with the whole URL. Both parts are quoted so that paths and URLs
+            // containing spaces stay one argument each.
+            commandkey.SetValue(string.Empty, $"\"{pchemin}\\{CGlobalConstant.cNomExeApplicationPrimo}\" \"%1\"");
+
+            s = @"HKEY_LOCAL_MACHINE\Software\PELDAVEL\PRIMO";
+            using RegistryKey keyPRIMO = Registry.LocalMachine.OpenSubKey(s, true) ?? Registry.LocalMachine.CreateSubKey(s);
+            keyPRIMO.SetValue(CRegistreConstants.cNomDossiersForApplicationData, CGlobalConstant.cDossierDocumentations);
+
+            return RetourAvecErreur.OperationReussie;
+        }
+        catch (Exception ex)
+        {
+            // Keys and values written before the failure are left in place.
+            return new RetourAvecErreur(ex, true, Traduction.rs_ImpossibleCreerProtocoleURL);
+        }
+    }
+
+    /// <summary>
+    /// Supprimer le protocole URL
+    /// </summary>
+    internal static RetourAvecErreur SupprimerProtocoleURL()
+    {
+        try
+        {
+            if (Registry.LocalMachine.OpenSubKey(CRegistreConstants.cKeyProtocolURL) is not null)
+            {
+                // DeleteSubKeyTree also removes the DefaultIcon and command subkeys.
+                Registry.LocalMachine.DeleteSubKeyTree(CRegistreConstants.cKeyProtocolURL);
+            }
+
+            return RetourAvecErreur.OperationReussie;
+        }
+        catch (Exception ex)
+        {
+            return new RetourAvecErreur(ex, true, Traduction.rs_ImpossibleSupprimerProtocoleURL);
+        }
+    }
+
+    public static RetourAvecErreur<bool> DetectProtocolInstallation()
+    {
+        try
+        {
+            // The key is opened writable. A key that is present but not writable by this process
+            // throws, and is reported as a detection failure rather than as absent.
+            return Registry.LocalMachine.OpenSubKey(CRegistreConstants.cKeyProtocolURL, true) is not null ? new RetourAvecErreur<bool>(true, true) : new RetourAvecErreur<bool>(false, true);
+        }
+        catch (Exception ex)
+        {
+            return new RetourAvecErreur<bool>(false, false, false, string.Format(Traduction.rs_DetectionRegistreImpossible, ex.Message));
+        }
+    }
+
+    /// <summary>
+    /// Supprime les clefs de registre des chemins d'installation Primo (64 et 32 bits)
+    /// </summary>
+    internal static void SupprimerCheminInstallationPrimo()
+    {
+        // Each key is removed from both views, so after the write that follows only the chosen
+        // view holds them.
+        SupprimerKey(CRegistreConstants.cCheminRegistreLibre, RegistryView.Registry64, RegistryHive.LocalMachine);
+        SupprimerKey(CRegistreConstants.cCheminRegistreStandard, RegistryView.Registry64, RegistryHive.LocalMachine);
+        SupprimerKey(CRegistreConstants.cCheminRegistreComfort, RegistryView.Registry64, RegistryHive.LocalMachine);
+        SupprimerKey(CRegistreConstants.cCheminRegistreLibre, RegistryView.Registry32, RegistryHive.LocalMachine);
+        SupprimerKey(CRegistreConstants.cCheminRegistreStandard, RegistryView.Registry32, RegistryHive.LocalMachine);
+        SupprimerKey(CRegistreConstants.cCheminRegistreComfort, RegistryView.Registry32, RegistryHive.LocalMachine);
+    }
+
+    internal static RetourAvecErreur EnregistrerCheminInstallationPrimo(string pCheminInstall, EnumPlatform pEnumPlatform)
+    {
+        // Supprime les anciennes clefs de registres.
+        SupprimerCheminInstallationPrimo();
+
+        // Keys are written in one view only, as chosen by pEnumPlatform. Registry errors,
+        // including from the deletions above, are not caught here and reach the caller.
+        using var hive = GetRegistryHive(pEnumPlatform);
+        var subkeyLibre = hive.CreateSubKey(CRegistreConstants.cCheminRegistreLibre);
+        var subkeyStandard = hive.CreateSubKey(CRegistreConstants.cCheminRegistreStandard);
+        var subkeyComfort = hive.CreateSubKey(CRegistreConstants.cCheminRegistreComfort);
+
+        subkeyLibre.SetValue(CRegistreConstants.cDisplayName, CRegistreConstants.cNomApplicationPrimoLibre);
+        subkeyLibre.SetValue(CRegistreConstants.cDisplayName2, CRegistreConstants.cNomApplicationPrimoLibre);
+        subkeyLibre.SetValue(CRegistreConstants.cEstVisible, 3, RegistryValueKind.DWord);
+        subkeyLibre.SetValue(CRegistreConstants.cCheminDossierApplication, pCheminInstall + CGlobalConstant.cCheminApplicationPrimoLibre);
+
+        subkeyStandard.SetValue(CRegistreConstants.cDisplayName, CRegistreConstants.cNomApplicationPrimoLibre);
+        subkeyStandard.SetValue(CRegistreConstants.cDisplayName2, CRegistreConstants.cNomApplicationPrimoLibre);
+        subkeyStandard.SetValue(CRegistreConstants.cEstVisible, 3, RegistryValueKind.DWord);
+        subkeyStandard.SetValue(CRegistreConstants.cCheminDossierApplication, pCheminInstall + CGlobalConstant.cCheminApplicationPrimoStandard);
+
+        subkeyComfort.SetValue(CRegistreConstants.cDisplayName, CRegistreConstants.cNomApplicationPrimoLibre);
+        subkeyComfort.SetValue(CRegistreConstants.cDisplayName2, CRegistreConstants.cNomApplicationPrimoLibre);
+        subkeyComfort.SetValue(CRegistreConstants.cEstVisible, 3, RegistryValueKind.DWord);
+        subkeyComfort.SetValue(CRegistreConstants.cCheminDossierApplication, pCheminInstall + CGlobalConstant.cCheminApplicationPrimoComfort);
+
+        var subCompta = hive.CreateSubKey(CRegistreConstants.cCheminSemapComptaStandard);
+        var subGestion = hive.CreateSubKey(CRegistreConstants.cCheminSemapGestionCaisse);
+        var subTransmission = hive.CreateSubKey(CRegistreConstants.cCheminSemapTransmission);
+        var subSemapJava = hive.CreateSubKey(CRegistreConstants.cCheminSemapJava);
+        var subResa = hive.CreateSubKey(CRegistreConstants.cCheminSemapReservation);
+
+        subCompta.SetValue(CRegistreConstants.cValueName, string.Empty);
+        subGestion.SetValue(string.Empty, CRegistreConstants.cNomSemapCaisse);
+        subTransmission.SetValue(string.Empty, pCheminInstall + CRegistreConstants.cNomDossierTransmission);
+        subSemapJava.SetValue(string.Empty, "\"" + pCheminInstall + CRegistreConstants.cNomDossierResa);
+        subResa.SetValue(CRegistreConstants.cValueNameReservation, string.Empty);
+
+        return RetourAvecErreur.OperationReussie;
+    }
+
+    internal static RetourAvecErreur CreerRegKeyPrimo(string pCheminInstall)
+    {
+        // Invalide selects the 64-bit view on a 64-bit OS.
+        RegistryKey hive = GetRegistryHive(EnumPlatform.Invalide);
+
+        // The Libre key alone is taken to mean all five keys exist. In that case nothing is
+        // written or refreshed.
+        if (hive.OpenSubKey(CRegistreConstants.cCheminPrimoLibre, false) is not null) return RetourAvecErreur.OperationReussie;
+
+        var subkeyLibre = hive.CreateSubKey(CRegistreConstants.cCheminPrimoLibre);
+        var subkeyStandard = hive.CreateSubKey(CRegistreConstants.cCheminPrimoStandard);
+        var subkeyComfort = hive.CreateSubKey(CRegistreConstants.cCheminPrimmoComfort);
+        var subPELDAVEL = hive.CreateSubKey(CRegistreConstants.cCheminPELDAVEL);
+        var subPELDAVELSoftware = hive.CreateSubKey(CRegistreConstants.cCheminPELDAVELSoftware);
+
+        subkeyLibre.SetValue(CRegistreConstants.cValueNamePrimoLibre, string.Empty);
+        subkeyStandard.SetValue(string.Empty, CRegistreConstants.cNomApplicationPrimoStandard);
+        subkeyComfort.SetValue(string.Empty, pCheminInstall + CRegistreConstants.cNomApplicationPrimoComfort);
+        subPELDAVEL.SetValue(string.Empty, "\"" + pCheminInstall + "\\" + CGlobalConstant.cNomApplicationPrimoLibre);
+        subPELDAVELSoftware.SetValue(CRegistreConstants.cValueNamePELDAVELSoftware, string.Empty);
+
+        return RetourAvecErreur.OperationReussie;
+    }
+}

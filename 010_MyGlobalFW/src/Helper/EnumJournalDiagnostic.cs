@@ -1,0 +1,10 @@
+namespace MyGlobal.FW.Helper;
+
+public enum EnumJournalDiagnostic
+{
+    Default,
+    /// <summary>
+    /// fichier TransformationMoteurCallBackEtl.log
+    /// </summary>
+    CallBackEtl
+}

@@ -1,0 +1,7 @@
+namespace MyGlobal.FW.Helper;
+
+public enum EnumLog
+{
+    LogError,
+    LogDiagnostics
+}

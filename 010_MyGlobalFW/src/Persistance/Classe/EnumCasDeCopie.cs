@@ -1,0 +1,9 @@
+namespace MyGlobal.FW.Persistance.Classe;
+
+public enum EnumCasDeCopie
+{
+    TypeDeBase,
+    ListeDeTypeDeBase,
+    ListeDObjet,
+    TypeDObjet
+}
