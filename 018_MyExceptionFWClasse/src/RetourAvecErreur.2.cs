@@ -32,7 +32,7 @@ namespace MyException.FW.Classe
         {
         }
 
-        public RetourAvecErreur(System.Exception ex, bool isAvecPileAppel, string message = null) : base(ex, isAvecPileAppel, message)
+        public RetourAvecErreur(System.Exception ex, bool isAvecPileAppel = false, string message = null) : base(ex, isAvecPileAppel, message)
         {
         }
 

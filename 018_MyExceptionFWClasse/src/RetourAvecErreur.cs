@@ -20,7 +20,7 @@ namespace MyException.FW.Classe
         {
         }
 
-        public RetourAvecErreur(Exception ex, bool isAvecPileAppel, string message = null) : base(ex, isAvecPileAppel, message)
+        public RetourAvecErreur(Exception ex, bool isAvecPileAppel = false, string message = null) : base(ex, isAvecPileAppel, message)
         {
         }
 

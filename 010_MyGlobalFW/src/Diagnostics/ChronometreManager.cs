@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using System.Text;
 using MyGlobal.FW.Helper;
+using VallaRix.FW.Helper;
 
 namespace MyGlobal.FW.Diagnostics;
 

@@ -3,6 +3,7 @@ using System.Runtime.Serialization;
 
 namespace MyTranslation.FW.MyEnum
 {
+    /// <summary>Enumeration des langues possibles pour les templates de sauvegarde</summary>
     [DataContract(Name = "Language", Namespace = "TelbeZa.DataContract")]
     public enum EnumLangue
     {
@@ -28,7 +29,7 @@ namespace MyTranslation.FW.MyEnum
         Anglais
     }
 
-    public static class EnumLangueHelper
+    public static partial class EnumLangueHelper
     {
         /// <summary>
         /// Gray is never yielded.

@@ -4,14 +4,7 @@ using System.Globalization;
 
 namespace MyTranslation.FW.MyEnum;
 
-/// <summary>Enumeration des langues possibles pour les templates de sauvegarde</summary>
-public enum EnumLangue
-{
-	Francais = 0,
-	Anglais  = 1
-}
-
-public static class EnumLangueHelper
+public static partial class EnumLangueHelper
 {
 	#region Méthodes publiques
 

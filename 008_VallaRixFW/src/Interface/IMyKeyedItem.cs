@@ -1,0 +1,7 @@
+namespace VallaRix.FW.Interface
+{
+    public interface IMyKeyedItem<out T>
+    {
+        T GetKey();
+    }
+}
