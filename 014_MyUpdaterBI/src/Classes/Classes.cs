@@ -37,8 +37,10 @@ namespace MyUpdater.BI.Classes
         {
         }
 
-        [ProprieteAutomatizedAttribute(Cle = "Produit", ValeurParDefaut = "$ new Produit()$", TypeDeCopie = EnumCasDeCopie.Recursif)]
+        [ProprieteAutomatizedAttribute(Cle = "Produit", ValeurParDefaut = "$ new Produit()$", TypeDeCopie = EnumCasDeCopie.TypeDObjet)]
         public Produit Produit { get; private set; }
+
+        public EnumProduit EnumProduit => Produit.EnumProduit;
 
         public void SetVersion(MyVersion version)
         {
@@ -301,7 +303,7 @@ namespace MyUpdater.BI.Classes
         [ProprieteAutomatizedAttribute(Cle = "HasOldSetup", Condition = "args == EnumEnregistrerArgs.ExecutionTCPIP", ValeurParDefaut = false, ConditionCopy = "true")]
         public bool HasOldSetup { get; set; }
 
-        [ProprieteAutomatizedAttribute(Cle = "ProductInstalledList", TypeDeCopie = EnumCasDeCopie.Liste, ConditionCharger = "false")]
+        [ProprieteAutomatizedAttribute(Cle = "ProductInstalledList", TypeDeCopie = EnumCasDeCopie.ListeDObjet, ConditionCharger = "false")]
         public List<ProduitInstalled> Produits { get; private set; }
 
         /// <summary>
@@ -625,7 +627,7 @@ namespace MyUpdater.BI.Classes
             Initialiser();
         }
 
-        [ProprieteAutomatizedAttribute(Cle = "Product", ValeurParDefaut = "$new Produit()$", TypeDeCopie = EnumCasDeCopie.Recursif)]
+        [ProprieteAutomatizedAttribute(Cle = "Product", ValeurParDefaut = "$new Produit()$", TypeDeCopie = EnumCasDeCopie.TypeDObjet)]
         public Produit Produit { get; private set; }
 
         [ProprieteAutomatizedAttribute(Cle = "Path", ValeurParDefaut = "")]

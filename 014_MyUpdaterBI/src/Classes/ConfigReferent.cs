@@ -79,7 +79,7 @@ public sealed class ConfigReferent : ICopyable, IEnregistrable
     {
         // When Mode is absent, it is derived from the boolean keys, which are then removed.
         // IsUseManaged defaults to true, so a group with none of these keys becomes
-        // ManagedOnProduction, not UnManaged. IsUseStagging counts only when not managed. When
+        // Managed, not UnManaged. IsUseSandBox and IsUseStagging have no mode of their own. When
         // Mode is present, the boolean keys stay in the group.
         if (!groupe.GetPropriete("Mode").IsStringNullOrEmpty())
         {
@@ -92,15 +92,11 @@ public sealed class ConfigReferent : ICopyable, IEnregistrable
 
         if (isUseManaged)
         {
-            groupe.AjouterValeur(isUseSandBox
-                ? EnumModeReferent.ManagedOnSandBox
-                : EnumModeReferent.ManagedOnProduction, "Mode");
+            groupe.AjouterValeur(EnumModeReferent.Managed, "Mode");
         }
         else
         {
-            groupe.AjouterValeur(isUseStagging
-                ? EnumModeReferent.UnManagedOnSanbBox
-                : EnumModeReferent.UnManaged, "Mode");
+            groupe.AjouterValeur(EnumModeReferent.UnManaged, "Mode");
         }
         // This step only ever returns success, so the early return in Charger is never taken.
         return RetourAvecErreur.OperationReussie;

@@ -23,7 +23,7 @@ namespace MyUpdater.BI.Classes
 		/// <summary>
 		/// Tu trouveras les produits télécharger
 		/// </summary>
-		[ProprieteAutomatized(Cle=PRODUITS,TypeDeCopie = EnumCasDeCopie.InstanceCopieSauf,ValeurParDefaut = "$d => new ProduitTelecharged()$")]
+		[ProprieteAutomatized(Cle=PRODUITS,TypeDeCopie = EnumCasDeCopie.ListeDObjet,ValeurParDefaut = "$d => new ProduitTelecharged()$")]
 		public List<ProduitTelecharged> Produits
 		{
 			get { return m_produits; }
@@ -35,7 +35,7 @@ namespace MyUpdater.BI.Classes
 		/// <summary>
 		/// Propriété indiquant la version commplète de l'application déjà telécharger.
 		/// </summary>
-		[ProprieteAutomatized(Cle=COMPLETE_EDITION_TELECHARGED,ValeurParDefaut = "$new CompleteEditionTelechargedVersion()$",TypeDeCopie = EnumCasDeCopie.InstanceCopie)]
+		[ProprieteAutomatized(Cle=COMPLETE_EDITION_TELECHARGED,ValeurParDefaut = "$new CompleteEditionTelechargedVersion()$",TypeDeCopie = EnumCasDeCopie.TypeDObjet)]
 		public CompleteEditionTelechargedVersion CompleteEditionTelecharged
 		{
 			get { return m_completeEditionTelecharged; }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace MyUpdater.BI.Helpers
 {
-    public static class TelbeZaBEHelper
+    public static partial class TelbeZaBEHelper
     {
         /// <summary>
         /// External dependency names for TelbeZa. The iterator is lazy, and every enumeration

@@ -16,7 +16,7 @@ namespace MyUpdater.BI.Helpers
 	/// Builds package and executable names for the business edition, each joined by the shared
 	/// separator.
 	/// </summary>
-	public static class TelbeZaBEHelper
+	public static partial class TelbeZaBEHelper
 	{
 
 		/// <summary>

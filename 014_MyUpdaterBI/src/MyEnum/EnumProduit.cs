@@ -121,7 +121,7 @@ namespace MyUpdater.BI.MyEnum
     /// <summary>
     /// Classe d'extension de l'enum EnumProduit
     /// </summary>
-    public static class EnumProduitHelper
+    public static partial class EnumProduitHelper
     {
         #region Méthodes publiques
 

@@ -5,7 +5,7 @@ namespace MyUpdater.BI.MyEnum
     /// <summary>
     /// Holds the fixed product ordering.
     /// </summary>
-    public static class EnumProduitManagerHelper
+    public static partial class EnumProduitManagerHelper
 
     {
 

@@ -1,6 +1,6 @@
 namespace MyUpdater.BI.MyEnum;
 
-public static class EnumProduitManagerHelper
+public static partial class EnumProduitManagerHelper
 {
 	/// <summary>
 	/// Six core manager modules, yielded lazily in this fixed order on each enumeration.

@@ -11,7 +11,7 @@ namespace MyUpdater.BI.MyEnum
     /// <summary>
     /// Classe d'extension de EnumProduitManager
     /// </summary>
-    public static class EnumProduitManagerHelper
+    public static partial class EnumProduitManagerHelper
     {
         #region Méthodes publiques
 

@@ -23,47 +23,6 @@ namespace MyUpdater.BI.MyEnum
     }
 
     /// <summary>
-    /// NonRenseigned = 0 is the default value of an unset field, so it never stands for a real
-    /// edition.
-    /// </summary>
-    public enum EnumEdition
-    {
-        NonRenseigned = 0,
-        Updater,
-        BusinessEvolution,
-        Assistant,
-        ThirdParty
-    }
-    
-    /// <summary>
-    /// Declaration order sets the numeric values, which is the order GetEnumProduitParEdition
-    /// returns. Display order is set separately in EnumProduitHelper.
-    /// </summary>
-    public enum EnumProduit
-    {
-        NonRenseigned = 0,
-        UpdaterService,
-        UpdaterManager,
-        BusinessEvolutionServer,
-        BusinessEvolutionAdministrator,
-        BusinessEvolutionData,
-        BusinessEvolutionBuilder,
-        BusinessEvolutionMessenger,
-        BusinessEvolutionDatarun,
-        BusinessEvolutionBuilderAddins,
-        BusinessEvolutionPage,
-        BusinessEvolutionCenter,
-        BusinessEvolutionTelbeZa,
-        AssistantMigrationEssBE,
-        ThirdPartyDotnet,
-        ThirdPartyVcRedist,
-        ThirdPartyFramework,
-        ThirdPartyWebView,
-        ThirdPartyURLRewrite,
-        ThirdPartyDotnetBundle
-    }
-
-    /// <summary>
     /// Starts at Administrator = 0 with no unset member, so default(EnumProduitManager) is
     /// Administrator.
     /// </summary>
@@ -79,24 +38,9 @@ namespace MyUpdater.BI.MyEnum
         DataRun
     }
     
-    public enum EnumModeReferent
-    {
-        Customized,
-        Managed,
-        UnManaged,
-        Referent
-    }
-
     public enum EnumFileType
     {
         Product,
         ThirdParty
-    }
-    
-    public enum EnumPlatform
-    {
-        AnyCpu,
-        X86,
-        X64
     }
 }

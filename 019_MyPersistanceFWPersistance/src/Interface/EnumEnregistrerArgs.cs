@@ -1,0 +1,8 @@
+namespace MyPersistance.FW.Persistance.Interface
+{
+    public enum EnumEnregistrerArgs
+    {
+        Execution,
+        ExecutionTCPIP
+    }
+}

@@ -1,0 +1,9 @@
+namespace MyPersistance.FW.Persistance.Interface
+{
+    public interface ICopyable
+    {
+        ICopyable CreerInstance();
+
+        void Copy(ICopyable elementACopier, CopyArgs copyArgs);
+    }
+}
