@@ -15,162 +15,26 @@ using MyUpdater.BI.Classes;
 using MyUpdater.BI.MyEnum;
 namespace MyInstaller.Engine;
 
-public sealed class Installer : IInstaller
+public sealed partial class Installer : IInstaller
 {
-    /// <summary>
-    /// The trailing backslash lets a bare file name be appended directly. For example, "sc.exe"
-    /// becomes the full System32 path, so the tool is not looked up through PATH.
-    /// </summary>
-    private static readonly string SYSTEM32_DIRECTORY = Environment.SystemDirectory + @"\";
-
-    #region IISUI Pattern
-
-    /// <summary>
-    /// This fails when the IISUI install path cannot be read from the installation data. Otherwise
-    /// it defers to IsRightIISInstall with that path.
-    /// </summary>
-    private static RetourAvecErreur IsInstalledIIS(string directoryToTest, string nomWebSite)
-    {
-        RetourAvecErreur<string> retourCenterIsInstalled = InstallationHelper.GetCheminInstallation("IISUI");
-        if (!retourCenterIsInstalled.TryGetRetour(out string? pathExeIISUIServer))
-        {
-            return RetourAvecErreurHelper.ToRetourAvecErreur(retourCenterIsInstalled);
-        }
-
-        return InstallationHelper.IsRightIISInstall(pathExeIISUIServer!, directoryToTest, nomWebSite);
-
-    }
-
-    #endregion
-
-
     #region IInstaller Membres
 
     /// <summary>
-    /// True means a matching process is running. WebSiteCenter always gives false.
-    /// </summary>
-    public RetourAvecErreur<bool> CanStopProduit(EnumProduit produit, string pathExeProduit, string pathInstallationProduit = "")
-    {
-        return produit switch
-        {
-            EnumProduit.CenterService => IsOfficeInstall(),
-            EnumProduit.WebSiteCenter => false, // Not detected, because his executable is not a EXE, his install an agent
-            EnumProduit.MyAPIClient_V3Service => CompareCheminExe(pathExeProduit),
-            _ => CanStopMyKernel(pathExeProduit)
-        };
-    }
-
-    /// <summary>
-    /// A present IIS server manager counts as already installed, so the feature install is skipped.
-    /// </summary>
-    public RetourAvecErreur<EnumRetourInstallation> InstallIIS()
-    {
-        RetourAvecErreur<bool> isWindowsWithRightVersion = IISHelper.IsIISServerManagerExists();
-        if (!isWindowsWithRightVersion.TryGetRetour(out bool isIISServerManagerExists))
-        {
-            return RetourAvecErreurHelper.ToRetour(isWindowsWithRightVersion, EnumRetourInstallation.ErreurInstallation);
-        }
-
-        if (isIISServerManagerExists)
-        {
-            return RetourAvecErreurHelper.Create(EnumRetourInstallation.DejaInstalle);
-        }
-
-        IRetourAvecErreur retourAddIISFeature = IISHelper.Install();
-        if (!retourAddIISFeature.IsOperationReussie)
-        {
-            return RetourAvecErreurHelper.ToRetour(retourAddIISFeature, EnumRetourInstallation.ErreurInstallation);
-        }
-
-        return EnumRetourInstallation.InstalleAvecSucces;
-    }
-
-
-    public RetourAvecErreur<bool> IsInstalledThirdParty(Produit thirdParty)
-    {
-        return thirdParty.EnumProduit switch
-        {
-            EnumProduit.MicrosoftEdgeWebView2Runtime => IsInstalledMicrosoftEdgeWebView2Runtime(thirdParty),
-            EnumProduit.KBIISUrlReWrite => RegistryHelper.IsProduitDansRegistry(thirdParty),
-            EnumProduit.KBNetFx4_8 => RegistryHelper.IsKbNetFx4_8Install(thirdParty.Version),
-            EnumProduit.DotNetHostingBundle => IsInstalledDotNetHostingBundle(thirdParty),
-            EnumProduit.KBOfficeOpenXML => RegistryHelper.IsKBOfficeOpenXMLInstall(thirdParty.Version),
-            EnumProduit.KBOfficeOpenXMLUrl => RegistryHelper.IsKBOfficeOpenXMLInstall(thirdParty),
-            _ => new RetourAvecErreur<bool>("Produit tiers non pris en charge.", null)
-        };
-    }
-
-    /// <summary>
-    /// MyKernelBI and WebSiteCenter need no stop here. Every other product requires a non-null
+    /// BusinessEvolutionCenter needs no stop here. Every other product requires a non-null
     /// pathExeProduit.
     /// </summary>
     public IRetourAvecErreur StopProduit(EnumProduit produit, string? pathExeProduit)
     {
         switch (produit)
         {
-            case EnumProduit.MyKernelBI:
-            case EnumProduit.WebSiteCenter:
+            case EnumProduit.BusinessEvolutionCenter:
                 return RetourAvecErreur.OperationReussie;
-            case EnumProduit.MyAPIClient_V3Service:
+            case EnumProduit.BusinessEvolutionServer:
                 return StopMyAPIService(pathExeProduit!);
-            case EnumProduit.CenterService:
+            case EnumProduit.BusinessEvolutionBuilderAddins:
                 return StopOffice();
             default:
                 return StopMyKernelBIApp(pathExeProduit!);
-        }
-    }
-
-    public RetourAvecErreur InstallerProduit(ProduitAInstaller produitAInstaller)
-    {
-        switch (produitAInstaller.Produit.EnumProduit)
-        {
-            case EnumProduit.MyAPIClient_V3Service:
-                // A missing installer description is treated as an internal error and thrown, not
-                // returned.
-                if (produitAInstaller.Installateur == null) throw new InterneException("InstallateurServiceBE null for produit");
-                return InstallerService(
-                    produitAInstaller.CheminFichierAInstaller!,
-                    produitAInstaller.CheminRepertoireDInstallation!,
-                    produitAInstaller.CheminExeProduit!,
-                    produitAInstaller.IsIconeACreer,
-                    produitAInstaller.Installateur.Value);
-            case EnumProduit.WebSiteCenter:
-                return InstallerSiteCenter(
-                    produitAInstaller.CheminFichierAInstaller!,
-                    produitAInstaller.PortSiteCenter,
-                    produitAInstaller.CheminRepertoireDInstallation!,
-                    produitAInstaller.IsSansInstallerCenterDansIIS);
-            case EnumProduit.CenterService:
-                return InstallerCenterService(produitAInstaller.CheminFichierAInstaller!, produitAInstaller.CheminRepertoireDInstallation!, produitAInstaller.Produit.Platform);
-            case EnumProduit.MicrosoftEdgeWebView2Runtime:
-                return InstallerMicrosoftEdgeWebView2Runtime(produitAInstaller.CheminFichierAInstaller!);
-            case EnumProduit.KBIISUrlReWrite:
-                return InstallerKBIISUrlReWrite(produitAInstaller.CheminFichierAInstaller!);
-            case EnumProduit.KBNetFx4_8:
-                return InstallerKBNetFx4_8(produitAInstaller.CheminFichierAInstaller!);
-            case EnumProduit.DotNetHostingBundle:
-                return InstallerDotNetHostingBundle(produitAInstaller.CheminFichierAInstaller!, produitAInstaller.Produit.Version);
-            case EnumProduit.KBOfficeOpenXML:
-                return InstallerKBOfficeOpenXML(produitAInstaller.CheminFichierAInstaller!);
-            case EnumProduit.KBOfficeOpenXMLUrl:
-                return InstallerKBOfficeOpenXMLUrl(produitAInstaller.CheminFichierAInstaller!);
-            case EnumProduit.MyKernelBI:
-                // Nothing is unpacked for this product. The result only reports the outcome of the
-                // IIS installation check.
-                return IsInstalledIIS(produitAInstaller.CheminFichierAInstaller!, produitAInstaller.CheminRepertoireDInstallation!);
-            case EnumProduit.CenterApp:
-                // The manager path is the folder holding the product's exe.
-                return InstallerManager(produitAInstaller.Produit.EnumProduit, produitAInstaller.CheminFichierAInstaller!, produitAInstaller.CheminRepertoireDInstallation!,
-                    produitAInstaller.CheminExeProduit!, true, produitAInstaller.IsIconeACreer, DirectoryHelper.GetCheminCompletParent(produitAInstaller.CheminExeProduit!));
-            case EnumProduit.OfficeShared:
-                return InstallerShared(produitAInstaller.Produit.EnumProduit, produitAInstaller.CheminFichierAInstaller!, produitAInstaller.CheminRepertoireDInstallation!,
-                    produitAInstaller.CheminExeProduit!, DirectoryHelper.GetCheminCompletParent(produitAInstaller.CheminExeProduit!));
-            case EnumProduit.MyImagesUpdater:
-                return InstallerAvecRegistre(produitAInstaller.Produit.EnumProduit, produitAInstaller.CheminFichierAInstaller!, produitAInstaller.CheminRepertoireDInstallation!,
-                    produitAInstaller.CheminExeProduit!, true, produitAInstaller.IsIconeACreer);
-            default:
-                return InstallerFichiers(produitAInstaller.Produit.EnumProduit, produitAInstaller.CheminFichierAInstaller!, produitAInstaller.CheminRepertoireDInstallation!,
-                    produitAInstaller.CheminExeProduit!, true, produitAInstaller.IsIconeACreer);
         }
     }
 
@@ -243,7 +107,7 @@ public sealed class Installer : IInstaller
                     return result;
                 }
 
-                if (produit == EnumProduit.MyAPIClient_V3Service)
+                if (produit == EnumProduit.BusinessEvolutionServer)
                 {
                     // The service unregisters itself through its own exe, so this must run before
                     // the folder holding that exe is deleted.
@@ -255,11 +119,11 @@ public sealed class Installer : IInstaller
             }
 
             // Supprime le produit dans le registre
-            if (produit == EnumProduit.CenterService)
+            if (produit == EnumProduit.BusinessEvolutionBuilderAddins)
             {
                 RegistryHelper.SetPathOfficeInstallInRegistry();
             }
-            if (produit == EnumProduit.CenterApp)
+            if (produit == EnumProduit.UpdaterManager)
             {
                 RetourAvecErreur resultSupprimerDansRegistry2 = RegistryHelper.DeleteMyKernelBIRegistry();
                 if (!resultSupprimerDansRegistry2.IsOperationReussie)
@@ -284,6 +148,16 @@ public sealed class Installer : IInstaller
                 return resultDesinstallationProduit;
             }
 
+            // Pour le site Center, supprimer aussi les raccourcis du site du port.
+            if (produit == EnumProduit.BusinessEvolutionCenter)
+            {
+                RetourAvecErreur retourDesinstallerAjoutSUpprogramme = DesintallAjoutSupProgramme(Traduction.rs_PowerShellObservateur);
+                if (!retourDesinstallerAjoutSUpprogramme.IsOperationReussie)
+                {
+                    return retourDesinstallerAjoutSUpprogramme;
+                }
+            }
+
             return RetourAvecErreur.OperationReussie;
         }
         catch (Exception e)
@@ -293,23 +167,6 @@ public sealed class Installer : IInstaller
         }
     }
 
-    /// <summary>
-    /// This only acts when the manager folder exists. It is safe to repeat, since AjoutPath skips a
-    /// folder already in PATH.
-    /// </summary>
-    public IRetourAvecErreur VerifierCoherenceUpdater(string cheminService, string cheminManager)
-    {
-        if (DirectoryHelper.IsDossierExiste(cheminManager))
-        {
-            AjoutPath(cheminManager);
-            RetourAvecErreur resultat = RegistryHelper.AddManagerPath(cheminManager!);
-            if (!resultat.IsOperationReussie)
-            {
-                return resultat;
-            }
-        }
-        return RetourAvecErreur.OperationReussie;
-    }
     #endregion
 
     #region Service Pattern
@@ -319,7 +176,7 @@ public sealed class Installer : IInstaller
     /// </summary>
     private static RetourAvecErreur InstallerFichiers(EnumProduit produit, string cheminFichier, string cheminDossierInstallation, string cheminExe, bool isRaccourciACreer, bool isIconeACreer)
     {
-        RetourAvecErreur resultDecompression = ArchiveHelper.DecompactInstaller(cheminFichier, cheminDossierInstallation, produit);
+        RetourAvecErreur resultDecompression = PackageHelper.Deployer(cheminFichier, cheminDossierInstallation, produit);
         if (!resultDecompression.IsOperationReussie)
         {
             return resultDecompression;
@@ -356,30 +213,6 @@ public sealed class Installer : IInstaller
         return (RetourAvecErreur<bool>)Process.GetProcessesByName(PathHelper.GetNomFichier(cheminExe, false)).Any(process => process.MainModule?.FileName == cheminExe);
     }
 
-    /// <summary>
-    /// A missing exe counts as stoppable. Otherwise "/canstop" decides: 0 means true, -1 or a
-    /// failed start is an error, and any other code means false.
-    /// </summary>
-    public RetourAvecErreur<bool> CanStopService(string pathExeProduit)
-    {
-        if (!FileHelper.IsFichierExiste(pathExeProduit))
-        {
-            return new RetourAvecErreur<bool>(true, true);
-        }
-
-        using (Process? process = ProcessHelper.Start(pathExeProduit, "/canstop", false, false, false, false))
-        {
-            process?.WaitForExit();
-
-            if (process == null || process.ExitCode == -1)
-            {
-                return new RetourAvecErreur<bool>("Impossible de savoir si le service peut être arrêté.", null);
-            }
-
-            return new RetourAvecErreur<bool>(process.ExitCode == 0, true);
-        }
-    }
-
     private static RetourAvecErreur<bool> IsOfficeInstall()
     {
         return (RetourAvecErreur<bool>)GetMyKernelBIExeProcess().Any();
@@ -390,7 +223,7 @@ public sealed class Installer : IInstaller
     /// </summary>
     private static RetourAvecErreur<bool> IsSiteWebInstalle(string cheminPhysique, string nomSite)
     {
-        RetourAvecErreur<bool> retourIIS = IISHelper.IsIISServerManagerExists();
+        RetourAvecErreur<bool> retourIIS = IISHelper.IsIISInstalled();
         if (!retourIIS.IsOperationReussie)
         {
             return RetourAvecErreurHelper.ToRetour(retourIIS, false);
@@ -462,7 +295,7 @@ public sealed class Installer : IInstaller
     private static IRetourAvecErreur StopMyAPIService(string cheminExeMyAPIService)
     {
         // Processes are matched by file name without extension, whatever folder they run from.
-        IEnumerable<Process> processExecutables = Process.GetProcessesByName(PathHelper.GetNomFichier(cheminExeMyAPIService, false)).Where(pProcess => pProcess.Id != ProcessHelper.GetCurrentProcessId());
+        IEnumerable<Process> processExecutables = Process.GetProcessesByName(PathHelper.GetNomFichier(cheminExeMyAPIService, false)).Where(pProcess => pProcess.Id != Environment.ProcessId);
 
         foreach (Process process in processExecutables)
         {
@@ -476,14 +309,14 @@ public sealed class Installer : IInstaller
     /// <summary>
     /// If the service exe is missing, sc.exe is asked to stop the service by its fixed name. The
     /// method waits for it and always reports success, whatever sc.exe returns. Otherwise the exe's
-    /// "/stop" must exit with 0.
+    /// "-stop" must exit with 0.
     /// </summary>
     public IRetourAvecErreur StopService(string pathExeProduit)
     {
         if (!FileHelper.IsFichierExiste(pathExeProduit))
         {
             // Stop updater service even when can't stop when file not exists, so force stop
-            ProcessStartInfo pinfo = new ProcessStartInfo(SYSTEM32_DIRECTORY + "sc.exe", "stop MyApiClient_Service");
+            ProcessStartInfo pinfo = new ProcessStartInfo(Path.Combine(Environment.SystemDirectory, "sc.exe"), "stop " + ConstanteInstaller.NOM_SERVICE_SERVEUR);
             pinfo.UseShellExecute = false;
             pinfo.CreateNoWindow = true;
             Process p = new Process();
@@ -492,7 +325,7 @@ public sealed class Installer : IInstaller
             p.WaitForExit();
             return RetourAvecErreur.OperationReussie;
         }
-        using (Process? process = ProcessHelper.Start(pathExeProduit, "/stop", false, false, false, false))
+        using (Process? process = ProcessHelper.Start(pathExeProduit, "-stop", false, false, false, false))
         {
             process?.WaitForExit();
 
@@ -519,7 +352,7 @@ public sealed class Installer : IInstaller
     /// </summary>
     private static RetourAvecErreur InstallerService(string cheminFichier, string cheminDossierInstallation, string cheminExe, bool isIconeACreer, ProduitAInstaller.InstallateurServiceBE installateur)
     {
-        RetourAvecErreur resultat = InstallerFichiers(EnumProduit.MyAPIClient_V3Service, cheminFichier, cheminDossierInstallation, cheminExe, true, isIconeACreer);
+        RetourAvecErreur resultat = InstallerFichiers(EnumProduit.BusinessEvolutionServer, cheminFichier, cheminDossierInstallation, cheminExe, true, isIconeACreer);
         if (!resultat.IsOperationReussie)
         {
             return resultat;
@@ -566,7 +399,7 @@ public sealed class Installer : IInstaller
         }
 
         AjoutPath(cheminManager);
-        return RegistryHelper.AddManagerPath(cheminManager);
+        return RegistryHelper.AddRegistryIfAbsent_Updater(cheminManager);
     }
 
     /// <summary>
@@ -594,41 +427,16 @@ public sealed class Installer : IInstaller
     {
         try
         {
-            RetourAvecErreur resultat = InstallerFichiers(EnumProduit.MyEasyFlash, cheminFichier, cheminRepertoireDInstallation, string.Empty, false, false);
+            RetourAvecErreur resultat = InstallerFichiers(EnumProduit.BusinessEvolutionBuilderAddins, cheminFichier, cheminRepertoireDInstallation, string.Empty, false, false);
             if (!resultat.IsOperationReussie)
             {
                 return resultat;
             }
 
-            RetourAvecErreur resultatService = RegistryHelper.AddMyAPIClientToRegistry(cheminRepertoireDInstallation, platform);
+            RetourAvecErreur resultatService = RegistryHelper.AddSystemVariable_MANAGER_HOME(cheminRepertoireDInstallation, platform);
             if (!resultatService.IsOperationReussie)
             {
                 return resultatService;
-            }
-
-            return RetourAvecErreur.OperationReussie;
-        }
-        catch (Exception ex)
-        {
-            Journal.EcrireException(ex);
-            return new RetourAvecErreur(ex, true);
-        }
-    }
-
-    private static RetourAvecErreur InstallerAvecRegistre(EnumProduit produit, string cheminFichier, string cheminDossierInstallation, string cheminExe, bool isRaccourciACreer, bool isIconeACreer)
-    {
-        try
-        {
-            RetourAvecErreur resultat = InstallerFichiers(produit, cheminFichier, cheminDossierInstallation, cheminExe, isRaccourciACreer, isIconeACreer);
-            if (!resultat.IsOperationReussie)
-            {
-                return resultat;
-            }
-
-            RetourAvecErreur resultatRegistry = RegistryHelper.AddInstallationDansRegistry(cheminDossierInstallation);
-            if (!resultatRegistry.IsOperationReussie)
-            {
-                return resultatRegistry;
             }
 
             return RetourAvecErreur.OperationReussie;
@@ -653,14 +461,14 @@ public sealed class Installer : IInstaller
 
         if (isIconeACreer)
         {
-            RetourAvecErreur resultatIcone = RaccourciHelper.AjouterIconeBureau(EnumProduitHelper.GetLibelle(produit), cheminExe);
+            RetourAvecErreur resultatIcone = IconeHelper.CreerIconeBureau(EnumProduitHelper.GetLibelle(produit), cheminExe, null);
             if (!resultatIcone.IsOperationReussie)
             {
                 return resultatIcone;
             }
         }
 
-        return RaccourciHelper.AjouterRaccourciMenu(EnumProduitHelper.GetLibelle(produit), cheminExe);
+        return IconeHelper.CreerRaccourciProgramme(EnumProduitHelper.GetLibelle(produit), cheminExe, null);
     }
 
     /// <summary>
@@ -668,33 +476,19 @@ public sealed class Installer : IInstaller
     /// </summary>
     private static RetourAvecErreur SupprimerRaccourcis(string libelleProduit)
     {
-        RetourAvecErreur resultat = RaccourciHelper.SupprimerRaccourciMenu(libelleProduit);
+        RetourAvecErreur resultat = IconeHelper.SupprimerRaccourciProgramme(libelleProduit);
         if (!resultat.IsOperationReussie)
         {
             return resultat;
         }
 
-        resultat = RaccourciHelper.SupprimerIconeBureau(libelleProduit);
+        resultat = IconeHelper.SupprimerIconeBureau(libelleProduit);
         if (!resultat.IsOperationReussie)
         {
             return resultat;
         }
 
         return RetourAvecErreur.OperationReussie;
-    }
-
-    /// <summary>
-    /// The website is stopped only when the IIS server manager is found.
-    /// </summary>
-    public RetourAvecErreur StopCenterSiInstalled(string centerCheminRepertoireProduit)
-    {
-        RetourAvecErreur<bool> retourIIS = IISHelper.IsIISServerManagerExists();
-        if (retourIIS.IsOperationReussie && retourIIS.Retour)
-        {
-            return IISHelper.StopWebsite(centerCheminRepertoireProduit);
-        }
-
-        return RetourAvecErreurHelper.ToRetourAvecErreur(retourIIS);
     }
 
     /// <summary>
@@ -705,7 +499,7 @@ public sealed class Installer : IInstaller
         RetourAvecErreur<bool> retourSiteWeb = IISHelper.IsWebsiteExistsByPhysicalPath(centerCheminRepertoireProduit);
         if (retourSiteWeb.IsOperationReussie && retourSiteWeb.Retour)
         {
-            return IISHelper.StartWebsite(centerCheminRepertoireProduit);
+            return IISHelper.StartSite(centerCheminRepertoireProduit);
         }
 
         return RetourAvecErreurHelper.ToRetourAvecErreur(retourSiteWeb);
@@ -738,7 +532,7 @@ public sealed class Installer : IInstaller
                 return resultat;
             }
 
-            resultat = ArchiveHelper.DecompactInstaller(cheminFichier, cheminRepertoireDInstallation, EnumProduit.WebSiteCenter);
+            resultat = PackageHelper.Deployer(cheminFichier, cheminRepertoireDInstallation, EnumProduit.BusinessEvolutionCenter);
             if (!resultat.IsOperationReussie)
             {
                 return resultat;
@@ -790,13 +584,13 @@ public sealed class Installer : IInstaller
                 return RetourAvecErreur.OperationReussie;
             }
 
-            RetourAvecErreur resultat = IISHelper.CreerApplicationPool("CenterExportPool", false, ManagedPipelineMode.Integrated, ProcessModelIdentityType.LocalSystem, string.Empty);
+            RetourAvecErreur resultat = IISHelper.CreerPoolApplication("CenterExportPool", false, ManagedPipelineMode.Integrated, ProcessModelIdentityType.LocalSystem, string.Empty);
             if (!resultat.IsOperationReussie)
             {
                 return resultat;
             }
 
-            resultat = IISHelper.CreerApplicationPool("CenterPublicPool", false, ManagedPipelineMode.Integrated, ProcessModelIdentityType.LocalSystem, string.Empty);
+            resultat = IISHelper.CreerPoolApplication("CenterPublicPool", false, ManagedPipelineMode.Integrated, ProcessModelIdentityType.LocalSystem, string.Empty);
             if (!resultat.IsOperationReussie)
             {
                 return resultat;
@@ -846,19 +640,19 @@ public sealed class Installer : IInstaller
 
             // The pools are created before the site and its applications, because CreerSiteWeb and
             // CreerApplication refer to them by name.
-            RetourAvecErreur resultat = IISHelper.CreerApplicationPool("Center", false, ManagedPipelineMode.Integrated, ProcessModelIdentityType.LocalSystem, string.Empty);
+            RetourAvecErreur resultat = IISHelper.CreerPoolApplication("Center", false, ManagedPipelineMode.Integrated, ProcessModelIdentityType.LocalSystem, string.Empty);
             if (!resultat.IsOperationReussie)
             {
                 return resultat;
             }
 
-            resultat = IISHelper.CreerApplicationPool("CenterApiPool", false, ManagedPipelineMode.Integrated, ProcessModelIdentityType.LocalSystem, string.Empty);
+            resultat = IISHelper.CreerPoolApplication("CenterApiPool", false, ManagedPipelineMode.Integrated, ProcessModelIdentityType.LocalSystem, string.Empty);
             if (!resultat.IsOperationReussie)
             {
                 return resultat;
             }
 
-            resultat = IISHelper.CreerApplicationPool("CenterAuthPool", false, ManagedPipelineMode.Integrated, ProcessModelIdentityType.LocalSystem, string.Empty);
+            resultat = IISHelper.CreerPoolApplication("CenterAuthPool", false, ManagedPipelineMode.Integrated, ProcessModelIdentityType.LocalSystem, string.Empty);
             if (!resultat.IsOperationReussie)
             {
                 return resultat;
@@ -866,7 +660,7 @@ public sealed class Installer : IInstaller
 
             // The site's root is the WebCenter subfolder. Api and Auth are separate applications
             // on sibling folders, each with its own pool.
-            resultat = IISHelper.CreerSiteWeb("Center", "http", port, cheminRepertoire + @"\WebCenter", "Center");
+            resultat = IISHelper.CreerSite("Center", "http", port, cheminRepertoire + @"\WebCenter", "Center", string.Empty);
             if (!resultat.IsOperationReussie)
             {
                 return resultat;
@@ -954,7 +748,7 @@ public sealed class Installer : IInstaller
             return retourKB;
         }
 
-        RetourAvecErreur<bool> retourIIS = IISHelper.IsIISServerManagerExists();
+        RetourAvecErreur<bool> retourIIS = IISHelper.IsIISInstalled();
         if (!retourIIS.TryGetRetour(out bool isIISInstalled))
         {
             return retourIIS;
@@ -972,7 +766,7 @@ public sealed class Installer : IInstaller
     {
         try
         {
-            return (RetourAvecErreur<bool>)FileHelper.IsFichierExiste(Resource.WebCoreDLLPath);
+            return (RetourAvecErreur<bool>)FileHelper.IsFichierExiste(CheminSysteme.ModuleAspNetCore);
         }
         catch (Exception e)
         {
@@ -992,11 +786,11 @@ public sealed class Installer : IInstaller
         string rootPath;
         if (thirdParty.Platform == EnumPlatform.X64 && Environment.Is64BitOperatingSystem)
         {
-            rootPath = Resource.ProgramFilesPath;
+            rootPath = CheminSysteme.ProgramFiles;
         }
         else
         {
-            rootPath = Resource.ProgramFilesx86;
+            rootPath = CheminSysteme.ProgramFilesX86;
         }
 
         // Exemple version ==5.0.2:("C:\Program Files\dotnet\shared\Microsoft.AspNetCore.App\")
@@ -1007,7 +801,7 @@ public sealed class Installer : IInstaller
             return RetourAvecErreurHelper.Create(false);
         }
 
-        foreach (string directory in DirectoryHelper.EnumererDossiers(runtimePath, true))
+        foreach (string directory in DirectoryHelper.EnumererDossiers(runtimePath, true, null, false))
         {
             Version version2 = new Version(DirectoryHelper.GetNomDossier(directory));
             if (version2.Major == version.Major && version2 >= version)
@@ -1021,24 +815,24 @@ public sealed class Installer : IInstaller
 
     private static RetourAvecErreur InstallerMicrosoftEdgeWebView2Runtime(string cheminFichierExe)
     {
-        return InstallerExecutable(cheminFichierExe, "/install /quiet /norestart", EnumProduit.MicrosoftEdgeWebView2Runtime);
+        return InstallerExecutable(cheminFichierExe, "/install /quiet /norestart", EnumProduit.ThirdPartyDotnet);
     }
 
     private static RetourAvecErreur InstallerKBNetFx4_8(string cheminFichierExe)
     {
-        return InstallerExecutable(cheminFichierExe, "/q /norestart", EnumProduit.KBNetFx4_8);
+        return InstallerExecutable(cheminFichierExe, "/q /norestart", EnumProduit.ThirdPartyFramework);
     }
 
     private static RetourAvecErreur InstallerKBIISUrlReWrite(string cheminFichierMsi)
     {
         // msiexec is resolved through PATH. The package path is quoted so paths with spaces stay
         // one argument.
-        return InstallerExecutable("msiexec", "/i \"" + cheminFichierMsi + "\" /qn", EnumProduit.KBIISUrlReWrite);
+        return InstallerExecutable("msiexec", "/i \"" + cheminFichierMsi + "\" /qn", EnumProduit.ThirdPartyURLRewrite);
     }
 
     private static RetourAvecErreur InstallerKBOfficeOpenXMLUrl(string cheminFichierExe)
     {
-        return InstallerExecutable(cheminFichierExe, "/install /quiet /norestart", EnumProduit.KBOfficeOpenXMLUrl);
+        return InstallerExecutable(cheminFichierExe, "/install /quiet /norestart", EnumProduit.ThirdPartyVcRedist);
     }
 
     /// <summary>
@@ -1048,7 +842,7 @@ public sealed class Installer : IInstaller
     /// </summary>
     private static RetourAvecErreur InstallerDotNetHostingBundle(string cheminFichierExe, MyVersion version)
     {
-        RetourAvecErreur resultat = InstallerExecutable(cheminFichierExe, "/install /quiet /norestart", EnumProduit.DotNetHostingBundle);
+        RetourAvecErreur resultat = InstallerExecutable(cheminFichierExe, "/install /quiet /norestart", EnumProduit.ThirdPartyDotnetBundle);
         if (resultat.IsOperationReussie)
         {
             return resultat;
@@ -1071,7 +865,7 @@ public sealed class Installer : IInstaller
     {
         // On failure, the detail message shows only the major and minor version, for example
         // "8.0.11" becomes "8.0".
-        RetourAvecErreur resultat = InstallerExecutable(cheminFichierExe, "/repair /quiet /norestart", EnumProduit.DotNetHostingBundle);
+        RetourAvecErreur resultat = InstallerExecutable(cheminFichierExe, "/repair /quiet /norestart", EnumProduit.ThirdPartyDotnetBundle);
         if (!resultat.IsOperationReussie)
         {
             return new RetourAvecErreur(false,
@@ -1084,7 +878,7 @@ public sealed class Installer : IInstaller
 
     private static RetourAvecErreur InstallerKBOfficeOpenXML(string cheminFichierExe)
     {
-        return InstallerExecutable(cheminFichierExe, "/quiet /norestart", EnumProduit.KBOfficeOpenXML);
+        return InstallerExecutable(cheminFichierExe, "/quiet /norestart", EnumProduit.ThirdPartyWebView);
     }
 
     /// <summary>

@@ -27,57 +27,39 @@ namespace MyInstaller.Engine;
 /// <summary>
 /// Installation des produits
 /// </summary>
-public sealed class Installer : IInstaller
+public sealed partial class Installer : IInstaller
 {
     #region Const
-
-    private static readonly string SysNativPath = Environment.SystemDirectory + "\\WindowsPowerShell\\v1.0\\powershell.exe";
 
     private const string c_CleCheminMaintenance = "Maintenance";
     private const string c_ExtensionSauvegarde = ".bak";
 
-    private const string c_RepertoireRuntimes = "dotnet\\shared";
+    private const string c_RepertoireRuntimes = "dotnet/shared";
     private const string c_RuntimeDesktop = "Microsoft.WindowsDesktop.App";
     private const string c_RuntimeAspNet = "Microsoft.AspNetCore.App";
 
     private const string c_ArgumentsInstallationSilencieuse = "/install /quiet /norestart";
     private const string c_ArgumentsInstallationDesktop32 = "/q /norestart";
-    private const string c_ArgumentsInstallationEntreprise64 = "/passive /norestart";
+    private const string c_ArgumentsInstallationEntreprise64 = "/quiet /norestart";
     private const string c_ArgumentsReparationSilencieuse = "/repair /quiet /norestart";
     private const string c_Msiexec = "msiexec.exe";
 
     private const string c_Protocole = "http";
-    private const string c_RepertoireApi = "\\Api";
+    private const string c_RepertoireApi = "/Api";
     private const string c_PoolApi = "CenterApi";
-    private const string c_RepertoireSitePort = "\\Port";
+    private const string c_RepertoireSitePort = "/Port";
     private const string c_PoolSitePort = "CenterPortPool";
     private const string c_NomSitePort = "CenterPort";
     private const string c_HoteSitePort = "localhost";
     private const string c_UrlLocale = "http://localhost:";
-    private const string c_IconeSitePort = "\\favicon.ico";
-    private const string c_RepertoireClient = "\\Client";
-    private const string c_RepertoireAdmin = "\\Admin";
+    private const string c_IconeSitePort = "/favicon.ico";
+    private const string c_RepertoireClient = "/Client";
+    private const string c_RepertoireAdmin = "/Admin";
     private const string c_PoolAdmin = "CenterAdmin";
     private const string c_PoolClient = "CenterClient";
     private const string c_PoolHub = "CenterHub";
     private const string c_PoolService = "CenterService";
 
-    #endregion
-
-    #region Methodes Private
-
-    /// <summary>
-    /// Installer l'exe maintenance
-    /// </summary>
-    /// <param name="cheminFichierAInstaller">Chemin du fichier installateur</param>
-    /// <param name="cheminRepertoireDInstallation">Chemin d'installation du produit</param>
-    private static RetourAvecErreur Install(string cheminFichierAInstaller, string cheminRepertoireDInstallation)
-    {
-        RetourAvecErreur<string> retour = Verificateur.GetCheminInstallation(c_CleCheminMaintenance);
-        return retour.TryGetRetour(out var cheminInstallation)
-                   ? Verificateur.InstallerMaintenance(cheminInstallation, cheminFichierAInstaller, cheminRepertoireDInstallation)
-                   : retour.ToRetourAvecErreur();
-    }
     #endregion
 
     #region IInstaller Membres
@@ -93,11 +75,11 @@ public sealed class Installer : IInstaller
     {
         switch (produit)
         {
-            case EnumProduit.Ensemble:
+            case EnumProduit.BusinessEvolutionBuilderAddins:
                 return IsAnyOfficeProcessRunning();
-            case EnumProduit.WebApi:
+            case EnumProduit.BusinessEvolutionCenter:
                 return false;
-            case EnumProduit.Center:
+            case EnumProduit.BusinessEvolutionServer:
                 return IsCenterEnCours(pathExeProduit);
             default:
                 return GetIsProduitToKill(pathExeProduit);
@@ -109,15 +91,15 @@ public sealed class Installer : IInstaller
     /// </summary>
     public RetourAvecErreur<EnumRetourInstallation> InstallIIS()
     {
-        var openIisRetour = IISHelper.CheckIfIISIsInstalled();
+        var openIisRetour = IISHelper.IsIISInstalled();
         if (!openIisRetour.TryGetRetour(out var retour))
         {
-            return openIisRetour.ToRetour(EnumRetourInstallation.Erreur);
+            return openIisRetour.ToRetour(EnumRetourInstallation.Error);
         }
 
-        if (retour) return RetourAvecErreurHelper.Create(EnumRetourInstallation.Ok);
+        if (retour) return RetourAvecErreurHelper.Create(EnumRetourInstallation.OK);
         var installIIS = IISHelper.InstallIIS();
-        return installIIS.IsOperationReussie ? EnumRetourInstallation.AEteInstalle : installIIS.ToRetour(EnumRetourInstallation.Erreur);
+        return installIIS.IsOperationReussie ? EnumRetourInstallation.NeedRestart : installIIS.ToRetour(EnumRetourInstallation.Error);
     }
 
     /// <summary>
@@ -127,36 +109,21 @@ public sealed class Installer : IInstaller
     {
         switch (thirdParty.EnumProduit)
         {
-            case EnumProduit.VsRuntimeX64:
+            case EnumProduit.ThirdPartyDotnet:
                 return CheckVsRuntimeRetour(thirdParty);
-            case EnumProduit.NetDesktop64:
+            case EnumProduit.ThirdPartyURLRewrite:
                 return RegistryHelper.GetIsNetDesktop64Installed(thirdParty);
-            case EnumProduit.NetDesktop32:
+            case EnumProduit.ThirdPartyFramework:
                 return RegistryHelper.GetIsNetDesktop32Installed(thirdParty.Version);
-            case EnumProduit.NetRuntimeX64:
+            case EnumProduit.ThirdPartyDotnetBundle:
                 return CheckNetRuntimeRetour(thirdParty);
-            case EnumProduit.NetEntreprise64:
+            case EnumProduit.ThirdPartyWebView:
                 return RegistryHelper.GetIsNetEntreprice64Installed(thirdParty.Version);
-            case EnumProduit.NetEntreprise32:
+            case EnumProduit.ThirdPartyVcRedist:
                 return RegistryHelper.GetIsNetEntreprice32Installed(thirdParty);
             default:
                 return new RetourAvecErreur<bool>(Traduction.rs_TypeProduitIncorrect, null);
         }
-    }
-
-    /// <summary>
-    /// Arrêter les services ou application associées à un produit.
-    /// </summary>
-    public IRetourAvecErreur StopProduit(EnumProduit produit, string pathExeProduit)
-    {
-        return produit switch
-        {
-            EnumProduit.Maintenance => RetourAvecErreur.OperationReussie,
-            EnumProduit.Center => StopEnsembleParExe(pathExeProduit),
-            EnumProduit.Ensemble => StopEnsemble(),
-            EnumProduit.WebApi => RetourAvecErreur.OperationReussie,
-            _ => StopProduitParExe(pathExeProduit)
-        };
     }
 
     /// <summary>
@@ -168,7 +135,7 @@ public sealed class Installer : IInstaller
     {
         switch (produitAInstaller.Produit.EnumProduit)
         {
-            case EnumProduit.Center:
+            case EnumProduit.BusinessEvolutionServer:
                 if (produitAInstaller.Installateur == null)
                 {
                     throw new InterneException(Traduction.InstallateurInformationsInvalide);
@@ -181,61 +148,42 @@ public sealed class Installer : IInstaller
                                produitAInstaller.IsIconeACreer,
                                produitAInstaller.Installateur.Value);
 
-            case EnumProduit.WebApi:
+            case EnumProduit.BusinessEvolutionCenter:
                 return Install(produitAInstaller.CheminFichierAInstaller,
                                produitAInstaller.PortSiteCenter,
-                               produitAInstaller.CheminInstallCenter,
+                               produitAInstaller.CheminRepertoireDInstallation,
                                produitAInstaller.IsSansInstallerCenterDansIIS);
 
-            case EnumProduit.Ensemble:
+            case EnumProduit.BusinessEvolutionBuilderAddins:
                 return Install(produitAInstaller.CheminFichierAInstaller,
                                produitAInstaller.CheminRepertoireDInstallation,
                                produitAInstaller.Produit.Platform);
 
-            case EnumProduit.VsRuntimeX64:
+            case EnumProduit.ThirdPartyDotnet:
                 return Install_VsRuntimeX64(produitAInstaller.CheminFichierAInstaller);
 
-            case EnumProduit.NetDesktop64:
+            case EnumProduit.ThirdPartyURLRewrite:
                 return Install_NetDesktop64(produitAInstaller.CheminFichierAInstaller);
 
-            case EnumProduit.NetDesktop32:
+            case EnumProduit.ThirdPartyFramework:
                 return Install_NetDesktop32(produitAInstaller.CheminFichierAInstaller);
 
-            case EnumProduit.NetRuntimeX64:
+            case EnumProduit.ThirdPartyDotnetBundle:
                 return Install_NetRuntimeX64(produitAInstaller.CheminFichierAInstaller, produitAInstaller.Produit.Version);
 
-            case EnumProduit.NetEntreprise64:
+            case EnumProduit.ThirdPartyWebView:
                 return Install_NetEntreprise64(produitAInstaller.CheminFichierAInstaller);
 
-            case EnumProduit.NetEntreprise32:
+            case EnumProduit.ThirdPartyVcRedist:
                 return Install_NetEntreprise32(produitAInstaller.CheminFichierAInstaller);
 
-            case EnumProduit.Maintenance:
-                return Install(produitAInstaller.CheminFichierAInstaller,
-                               produitAInstaller.CheminRepertoireDInstallation);
-
-            case EnumProduit.Watcher:
-                return Install(EnumProduit.Watcher,
+            case EnumProduit.UpdaterManager:
+                return Install(EnumProduit.UpdaterManager,
                                produitAInstaller.CheminFichierAInstaller,
                                produitAInstaller.CheminRepertoireDInstallation,
                                produitAInstaller.CheminExeProduit,
                                true, produitAInstaller.IsIconeACreer,
                                DirectoryHelper.GetCheminCompletParent(produitAInstaller.CheminExeProduit));
-
-            case EnumProduit.Observateur:
-                return Install(EnumProduit.Observateur,
-                               produitAInstaller.CheminFichierAInstaller,
-                               produitAInstaller.CheminRepertoireDInstallation,
-                               produitAInstaller.CheminExeProduit,
-                               DirectoryHelper.GetCheminCompletParent(produitAInstaller.CheminExeProduit));
-
-            case EnumProduit.Creator:
-                return Install_Creator(produitAInstaller.Produit.EnumProduit,
-                                       produitAInstaller.CheminFichierAInstaller,
-                                       produitAInstaller.CheminRepertoireDInstallation,
-                                       produitAInstaller.CheminExeProduit,
-                                       true,
-                                       produitAInstaller.IsIconeACreer);
 
             default:
                 return Install(produitAInstaller.Produit.EnumProduit,
@@ -264,103 +212,6 @@ public sealed class Installer : IInstaller
 
         valeur = chemin + Path.PathSeparator + valeur;
         Environment.SetEnvironmentVariable("PATH", valeur, EnvironmentVariableTarget.Machine);
-    }
-
-    /// <summary>
-    /// Effectue l'action de démarrage
-    /// </summary>
-    /// <param name="command">Commande powersell</param>
-    public RetourAvecErreur ActionStartUp(string command)
-    {
-        try
-        {
-            string tempName = Path.ChangeExtension(Path.GetTempFileName(), ".ps1");
-
-            using (FileStream fs = File.Create(tempName))
-            {
-                var info = new UTF8Encoding(true).GetBytes(command);
-                fs.Write(info, 0, info.Length);
-            }
-
-            return RegistryHelper.GetIsInstallUpdate(tempName);
-        }
-        catch (Exception ex)
-        {
-            Journal.EcrireException(ex, null);
-            return new RetourAvecErreur(false, ex.Message, null);
-        }
-    }
-
-    /// <summary>
-    /// Supprimer le produit de la machine
-    /// </summary>
-    public IRetourAvecErreur SupprimerProduit(EnumProduit produit, string cheminRepertoireProduit, string cheminExe)
-    {
-        try
-        {
-            if (FileHelper.IsFichierExiste(cheminExe))
-            {
-                // Arréter le produit
-                IRetourAvecErreur retourArreterProduit = StopProduit(produit, cheminExe);
-                if (!retourArreterProduit.IsOperationReussie)
-                {
-                    return retourArreterProduit;
-                }
-
-                // Stopper tous les services si l'exe existe
-                if (produit == EnumProduit.Center)
-                {
-                    using var process2 = ProcessHelper.Start(cheminExe, "-stop", false, false, false);
-                    process2?.WaitForExit();
-                }
-            }
-
-            // Arreter les services démarré par une autre package de MyPackageManager comme ici MyCenterAgentRole
-            if (produit == EnumProduit.Ensemble)
-            {
-                RegistryHelper.Stop_MyCenterAgentRole();
-            }
-
-            // Supprimer la clé registry de l'observateur
-            if (produit == EnumProduit.Watcher)
-            {
-                RetourAvecErreur retourSupression = RegistryHelper.SupprimerCleRegistryObservateur();
-                if (!retourSupression.IsOperationReussie)
-                {
-                    return retourSupression;
-                }
-            }
-
-            // Supprimer le répertoire
-            if (!StringHelper.IsStringNullOrEmpty(cheminRepertoireProduit) && DirectoryHelper.IsDossierExiste(cheminRepertoireProduit))
-            {
-                Directory.Delete(cheminRepertoireProduit, true);
-            }
-
-            // Supprimer les raccourcis du produit
-            RetourAvecErreur retourDesinstallerAjoutSUpprogramme = DesintallAjoutSupProgramme(EnumProduitHelper.GetLibelle(produit));
-            if (!retourDesinstallerAjoutSUpprogramme.IsOperationReussie)
-            {
-                return retourDesinstallerAjoutSUpprogramme;
-            }
-
-            // Pour le produit WebApi, supprimer aussi les raccourcis du site associé.
-            if (produit == EnumProduit.WebApi)
-            {
-                retourDesinstallerAjoutSUpprogramme = DesintallAjoutSupProgramme(Traduction.rs_PowerShellObservateur);
-                if (!retourDesinstallerAjoutSUpprogramme.IsOperationReussie)
-                {
-                    return retourDesinstallerAjoutSUpprogramme;
-                }
-            }
-
-            return RetourAvecErreur.OperationReussie;
-        }
-        catch (Exception ex)
-        {
-            Journal.EcrireException(ex, null);
-            return new RetourAvecErreur(ex, true);
-        }
     }
 
     /// <summary>
@@ -453,7 +304,7 @@ public sealed class Installer : IInstaller
 
     private static RetourAvecErreur<bool> CheckIfCenterIsRunning(string cheminCenter, string nomSite)
     {
-        RetourAvecErreur<bool> retourIIS = IISHelper.CheckIfIISIsInstalled();
+        RetourAvecErreur<bool> retourIIS = IISHelper.IsIISInstalled();
         if (!retourIIS.IsOperationReussie)
         {
             return retourIIS.ToRetour(false);
@@ -524,65 +375,6 @@ public sealed class Installer : IInstaller
         return RetourAvecErreur.OperationReussie;
     }
 
-    private static IRetourAvecErreur StopEnsembleParExe(string pathExeEnsemble)
-    {
-        IEnumerable<Process> processus =
-            Process.GetProcessesByName(PathHelper.GetNomFichier(pathExeEnsemble, false))
-                   .Where(p => p.MainModule != null && !MyPath.IsCheminIdentique(p.MainModule.FileName, MyPath.CheminExecutable));
-
-        foreach (Process p in processus)
-        {
-            p.Kill(true);
-        }
-
-        return RetourAvecErreur.OperationReussie;
-    }
-
-    /// <summary>
-    /// Stopper le service du produit en parlant directement à son exe
-    /// </summary>
-    /// <param name="pathExeProduit">Exe pour arrêter le service</param>
-    public IRetourAvecErreur StopService(string pathExeProduit)
-    {
-        if (!FileHelper.IsFichierExiste(pathExeProduit))
-        {
-            ProcessStartInfo psi = new ProcessStartInfo(SysNativPath, " -command \"get-service '" + MyGlobal.FW.Classe.Produit.c_NomServiceProduit + "' | restart-service\"")
-                                   {
-                                       UseShellExecute = false,
-                                       CreateNoWindow = true
-                                   };
-
-            Process p = new Process
-                        {
-                            StartInfo = psi
-                        };
-            p.Start();
-            p.WaitForExit();
-
-            return RetourAvecErreur.OperationReussie;
-        }
-
-        using (Process? p = ProcessHelper.Start(pathExeProduit, "-stop", false, false, false))
-        {
-            p?.WaitForExit();
-
-            if (p == null || p.ExitCode != 0)
-            {
-                return new RetourAvecErreur(false, string.Format(Traduction.ErreurStopServiceCenter, p?.ExitCode), null);
-            }
-        }
-
-        return RetourAvecErreur.OperationReussie;
-    }
-
-    /// <summary>
-    /// Récupérer le port du center avec IIS
-    /// </summary>
-    public RetourAvecErreur<int> GetPortCenter(string cheminCenter)
-    {
-        return IISHelper.GetPortDuSite(cheminCenter);
-    }
-
     /// <summary>
     /// Installer le Service, le manager et l'exe maintenance.    
     /// </summary>
@@ -600,7 +392,7 @@ public sealed class Installer : IInstaller
         bool isIconeACreer,
         ProduitAInstaller.InstallateurServiceBE installateur)
     {
-        RetourAvecErreur retourInstallerService = Install(EnumProduit.Center,
+        RetourAvecErreur retourInstallerService = Install(EnumProduit.BusinessEvolutionServer,
                                                           cheminFichierAInstaller,
                                                           cheminInstallManager,
                                                           cheminExeProduit,
@@ -627,7 +419,7 @@ public sealed class Installer : IInstaller
         if (!string.IsNullOrEmpty(installateur.ServerMotDePasse))
         {
             string serverPassword =
-                MyDES.DeCrypter(installateur.ServerMotDePasse, Traduction.Administrateur);
+                MyDES.DeCrypter(installateur.ServerMotDePasse, Traduction.rs_Administrateur);
             serverArguments = "-passwordServer " + EchapperArgument(serverPassword);
         }
 
@@ -737,7 +529,7 @@ public sealed class Installer : IInstaller
         try
         {
             // Serveur MSI
-            RetourAvecErreur retour = Install(EnumProduit.Serveur,
+            RetourAvecErreur retour = Install(EnumProduit.BusinessEvolutionBuilderAddins,
                                               cheminFichierAInstaller,
                                               cheminRepertoireDInstallation,
                                               string.Empty, false, false);
@@ -750,42 +542,6 @@ public sealed class Installer : IInstaller
             if (!retour2.IsOperationReussie)
             {
                 return retour2;
-            }
-
-            return RetourAvecErreur.OperationReussie;
-        }
-        catch (Exception ex)
-        {
-            Journal.EcrireException(ex, null);
-            return new RetourAvecErreur(ex, true);
-        }
-    }
-
-    private static RetourAvecErreur Install_Creator(EnumProduit produit,
-                                                    string cheminFichierAInstaller,
-                                                    string cheminRepertoireDInstallation,
-                                                    string cheminExeProduit,
-                                                    bool isRaccourcisACreer,
-                                                    bool isIconeACreer)
-    {
-        try
-        {
-            RetourAvecErreur retour = Install(produit,
-                                              cheminFichierAInstaller,
-                                              cheminRepertoireDInstallation,
-                                              cheminExeProduit,
-                                              isRaccourcisACreer,
-                                              isIconeACreer);
-            if (!retour.IsOperationReussie)
-            {
-                return retour;
-            }
-
-            // Observateur clé de registre pour le démarrage automatique
-            var retourCleRegistre = RegistryHelper.AjouterCleRegistryObservateur(cheminRepertoireDInstallation);
-            if (!retourCleRegistre.IsOperationReussie)
-            {
-                return retourCleRegistre;
             }
 
             return RetourAvecErreur.OperationReussie;
@@ -851,7 +607,7 @@ public sealed class Installer : IInstaller
     /// </summary>
     public RetourAvecErreur StopCenterSiInstalled(string centerCheminRepertoireProduit)
     {
-        RetourAvecErreur<bool> retourIIS = IISHelper.CheckIfIISIsInstalled();
+        RetourAvecErreur<bool> retourIIS = IISHelper.IsIISInstalled();
         if (retourIIS.IsOperationReussie && retourIIS.Retour)
         {
             return IISHelper.StopSite(centerCheminRepertoireProduit);
@@ -876,11 +632,11 @@ public sealed class Installer : IInstaller
         {
             List<string> fichiersConserves = new List<string>
             {
-                cheminInstallCenter + "\\appsettings.json",
-                cheminInstallCenter + "\\appsettings.Production.json",
-                cheminInstallCenter + "\\web.config",
-                cheminInstallCenter + "\\nlog.config",
-                cheminInstallCenter + "\\connectionstrings.json"
+                Path.Combine(cheminInstallCenter, "appsettings.json"),
+                Path.Combine(cheminInstallCenter, "appsettings.Production.json"),
+                Path.Combine(cheminInstallCenter, "web.config"),
+                Path.Combine(cheminInstallCenter, "nlog.config"),
+                Path.Combine(cheminInstallCenter, "connectionstrings.json")
             };
 
             RetourAvecErreur retour = SauvegarderFichiers(fichiersConserves);
@@ -889,7 +645,7 @@ public sealed class Installer : IInstaller
                 return retour;
             }
 
-            retour = PackageHelper.Deployer(cheminFichierAInstaller, cheminInstallCenter, EnumProduit.WebApi);
+            retour = PackageHelper.Deployer(cheminFichierAInstaller, cheminInstallCenter, EnumProduit.BusinessEvolutionCenter);
             if (!retour.IsOperationReussie)
             {
                 return retour;
@@ -984,7 +740,7 @@ public sealed class Installer : IInstaller
                     return retour;
                 }
 
-                RetourAvecErreur<List<int>> retourPorts = IISHelper.GetPortsDisponibles(cheminCenter + c_RepertoireSitePort);
+                RetourAvecErreur<List<int>> retourPorts = IISHelper.GetPortsMOMAdminsDisponible(cheminCenter + c_RepertoireSitePort);
                 if (!retourPorts.TryGetRetour(out var ports))
                 {
                     return retourPorts.ToRetourAvecErreur();
@@ -1115,19 +871,19 @@ public sealed class Installer : IInstaller
                 return retour;
             }
 
-            retour = IISHelper.CreerSite(Traduction.NomWebSiteCenter, c_Protocole, port, cheminCenter + "\\wwwroot", Traduction.NomWebSiteCenter, string.Empty);
+            retour = IISHelper.CreerSite(Traduction.NomWebSiteCenter, c_Protocole, port, cheminCenter, Traduction.NomWebSiteCenter, string.Empty);
             if (!retour.IsOperationReussie)
             {
                 return retour;
             }
 
-            retour = IISHelper.CreerApplication(Traduction.NomWebSiteCenter, "/hub", cheminCenter + "\\Hub", c_PoolHub);
+            retour = IISHelper.CreerApplication(Traduction.NomWebSiteCenter, "/hub", Path.Combine(cheminCenter, "Hub"), c_PoolHub);
             if (!retour.IsOperationReussie)
             {
                 return retour;
             }
 
-            retour = IISHelper.CreerApplication(Traduction.NomWebSiteCenter, "/service", cheminCenter + "\\Service", c_PoolService);
+            retour = IISHelper.CreerApplication(Traduction.NomWebSiteCenter, "/service", Path.Combine(cheminCenter, "Service"), c_PoolService);
             return retour;
         }
         catch (Exception ex)
@@ -1197,7 +953,7 @@ public sealed class Installer : IInstaller
             return retourRuntime;
         }
 
-        RetourAvecErreur<bool> retourIIS = IISHelper.CheckIfIISIsInstalled();
+        RetourAvecErreur<bool> retourIIS = IISHelper.IsIISInstalled();
         if (!retourIIS.TryGetRetour(out var isIISInstalle))
         {
             return retourIIS;
@@ -1262,22 +1018,22 @@ public sealed class Installer : IInstaller
 
     private static RetourAvecErreur Install_VsRuntimeX64(string cheminFichierAInstaller)
     {
-        return ExecuterInstallateur(cheminFichierAInstaller, c_ArgumentsInstallationSilencieuse, EnumProduit.VsRuntimeX64);
+        return ExecuterInstallateur(cheminFichierAInstaller, c_ArgumentsInstallationSilencieuse, EnumProduit.ThirdPartyDotnet);
     }
 
     private static RetourAvecErreur Install_NetDesktop32(string cheminFichierAInstaller)
     {
-        return ExecuterInstallateur(cheminFichierAInstaller, c_ArgumentsInstallationDesktop32, EnumProduit.NetDesktop32);
+        return ExecuterInstallateur(cheminFichierAInstaller, c_ArgumentsInstallationDesktop32, EnumProduit.ThirdPartyFramework);
     }
 
     private static RetourAvecErreur Install_NetDesktop64(string cheminFichierAInstaller)
     {
-        return ExecuterInstallateur(c_Msiexec, "/i \"" + cheminFichierAInstaller + "\" /qn", EnumProduit.NetDesktop64);
+        return ExecuterInstallateur(c_Msiexec, "/i \"" + cheminFichierAInstaller + "\" /qn", EnumProduit.ThirdPartyURLRewrite);
     }
 
     private static RetourAvecErreur Install_NetEntreprise32(string cheminFichierAInstaller)
     {
-        return ExecuterInstallateur(cheminFichierAInstaller, c_ArgumentsInstallationSilencieuse, EnumProduit.NetEntreprise32);
+        return ExecuterInstallateur(cheminFichierAInstaller, c_ArgumentsInstallationSilencieuse, EnumProduit.ThirdPartyVcRedist);
     }
 
     /// <summary>
@@ -1288,7 +1044,7 @@ public sealed class Installer : IInstaller
     /// <returns>Retour avec erreur ou opération réussie</returns>
     private static RetourAvecErreur Install_NetRuntimeX64(string cheminFichierAInstaller, MyVersion majorMinorPatch)
     {
-        RetourAvecErreur retour = ExecuterInstallateur(cheminFichierAInstaller, c_ArgumentsInstallationSilencieuse, EnumProduit.NetRuntimeX64);
+        RetourAvecErreur retour = ExecuterInstallateur(cheminFichierAInstaller, c_ArgumentsInstallationSilencieuse, EnumProduit.ThirdPartyDotnetBundle);
         if (retour.IsOperationReussie)
         {
             return retour;
@@ -1309,11 +1065,11 @@ public sealed class Installer : IInstaller
 
     private static RetourAvecErreur Install_NetRuntimeX64Reparation(string cheminFichierAInstaller, MyVersion majorMinorPatch)
     {
-        RetourAvecErreur retour = ExecuterInstallateur(cheminFichierAInstaller, c_ArgumentsReparationSilencieuse, EnumProduit.NetRuntimeX64);
+        RetourAvecErreur retour = ExecuterInstallateur(cheminFichierAInstaller, c_ArgumentsReparationSilencieuse, EnumProduit.ThirdPartyDotnetBundle);
         if (!retour.IsOperationReussie)
         {
             return new RetourAvecErreur(false,
-                                        string.Format(Traduction.rs_ErreurInstall0, Traduction.rs_dotnetHostingBundleDetailled),
+                                        string.Format(Traduction.rs_ErreurInstall0, Traduction.rs_dotnetHostingBundleDetailled, string.Empty),
                                         string.Format(Traduction.rs_DetailErreurInstallDotNetBundle, new Version((string)majorMinorPatch).ToString(2))
                                        );
         }
@@ -1323,7 +1079,7 @@ public sealed class Installer : IInstaller
 
     private static RetourAvecErreur Install_NetEntreprise64(string cheminFichierAInstaller)
     {
-        return ExecuterInstallateur(cheminFichierAInstaller, c_ArgumentsInstallationEntreprise64, EnumProduit.NetEntreprise64);
+        return ExecuterInstallateur(cheminFichierAInstaller, c_ArgumentsInstallationEntreprise64, EnumProduit.ThirdPartyWebView);
     }
 
     /// <summary>
@@ -1342,7 +1098,7 @@ public sealed class Installer : IInstaller
 
                 if (p == null || p.ExitCode != 0)
                 {
-                    return new RetourAvecErreur(false, string.Format(Traduction.rs_ErreurInstall0, EnumProduitHelper.GetLibelle(produit)), null);
+                    return new RetourAvecErreur(false, string.Format(Traduction.rs_ErreurInstall0, EnumProduitHelper.GetLibelle(produit), p?.ExitCode), null);
                 }
 
                 return RetourAvecErreur.OperationReussie;

@@ -23,6 +23,7 @@ public interface IInstaller
     RetourAvecErreur<EnumRetourInstallation> InstallIIS();
     RetourAvecErreur ActionStartUp(string command);
     RetourAvecErreur StopCenterSiInstalled(string centerCheminRepertoireProduit);
+    RetourAvecErreur StartCenterSiInstalled(string centerCheminRepertoireProduit);
     RetourAvecErreur<bool> CanStopService(string pathExeProduit);
     IRetourAvecErreur StopService(string pathExeProduit);
     /// <summary>

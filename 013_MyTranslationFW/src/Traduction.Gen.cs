@@ -4,7 +4,7 @@ namespace MyTranslation.FW
 	/// <summary>
 	/// Cette classe permet d'accéder aux ressources de la classe StringResources depuis du code
 	/// </summary>
-    public static class Traduction
+    public static partial class Traduction
     {
 
 	#region Methods

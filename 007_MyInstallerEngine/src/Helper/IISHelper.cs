@@ -6,6 +6,8 @@ using MyException.FW.Interface;
 using MyGlobal.FW.Helper;
 using MyTranslation.FW;
 using System.ServiceProcess;
+using System.Security.AccessControl;
+using System.Security.Principal;
 
 
 namespace MyInstaller.Engine.Helper;
@@ -47,7 +49,7 @@ public static class IISHelper
 			using var proc = Process.Start(psi);
 			if (proc == null)
 			{
-				return new RetourAvecErreur(false, string.Format(Traduction.rs_ErreurInstall0, "appcmd"));
+				return new RetourAvecErreur(false, string.Format(Traduction.rs_ErreurInstall0, "appcmd", string.Empty));
 			}
 
 			proc.WaitForExit();
@@ -346,7 +348,7 @@ private static ServiceControllerStatus getStatusService(string serviceName)
 	return sc.Status;
 }
 
-	internal static RetourAvecErreur SetAppPool(string appPoolName, bool activeAppPool32bsModeCompatibleWith64BitOs, ManagedPipelineMode managedPipelineMode,
+	internal static RetourAvecErreur CreerPoolApplication(string appPoolName, bool activeAppPool32bsModeCompatibleWith64BitOs, ManagedPipelineMode managedPipelineMode,
 		ProcessModelIdentityType processModelIdentityType, string mode)
 	{
 
@@ -381,7 +383,7 @@ private static ServiceControllerStatus getStatusService(string serviceName)
 		}
 	}
 
-	internal static RetourAvecErreur AddSite(string strsiteName, string protocol, int port, string pathBin, string modeWebsiteAppPoolName, string host)
+	internal static RetourAvecErreur CreerSite(string strsiteName, string protocol, int port, string pathBin, string modeWebsiteAppPoolName, string host)
 	{
 		try
 		{
@@ -400,7 +402,7 @@ private static ServiceControllerStatus getStatusService(string serviceName)
 		}
 	}
 
-	internal static RetourAvecErreur AddApplication(string siteName, string applicationName, string fullPathApplicationName, string applicationPoolName)
+	internal static RetourAvecErreur CreerApplication(string siteName, string applicationName, string fullPathApplicationName, string applicationPoolName)
 	{
 		try
 		{
@@ -488,7 +490,7 @@ private static ServiceControllerStatus getStatusService(string serviceName)
 				// they already hold count as free and can be offered again. The comparison is an
 				// exact match ignoring case, so the path must be written the same way as the
 				// stored PhysicalPath.
-				if (IsExistsVirtualDirectoriesByRoot(site, pathInstallCenter.InsureAntiSlashFinal()))
+				if (IsExistsVirtualDirectoriesByRoot(site, pathInstallCenter))
 				{
 					continue;
 				}
@@ -514,7 +516,7 @@ private static ServiceControllerStatus getStatusService(string serviceName)
 	/// </summary>
 	/// <param name="pathInstallWebSite"></param>
 	/// <returns></returns>
-	public static RetourAvecErreur<int> GetPortDuSite(string pathInstallWebSite)
+	public static RetourAvecErreur<int> GetPortCenter(string pathInstallWebSite)
 	{
 		try
 		{
@@ -661,6 +663,68 @@ private static ServiceControllerStatus getStatusService(string serviceName)
 		{
 			Journal.EcrireException(ex);
 			return new RetourAvecErreur<string>(ex, true, Traduction.rs_ErreurRecupUrlMomAdmin);
+		}
+	}
+
+	/// <summary>
+	/// "protocole://hôte:port" du site dont la racine est pathInstallWebSite, https d'abord ; vide sans site.
+	/// </summary>
+	internal static RetourAvecErreur<string> GetSslBindingFromSitePath(string pathInstallWebSite)
+	{
+		try
+		{
+			var isiisinstalled = IsIISInstalled();
+			if (!isiisinstalled.TryGetRetour(out var isiisinstalledRetour) || !isiisinstalledRetour)
+			{
+				return isiisinstalled.ToRetour(string.Empty);
+			}
+
+			using var serverManager = new ServerManager();
+			var returnResult = serverManager.GetSitesByPhysicalPath(pathInstallWebSite);
+			if (!returnResult.TryGetRetour(out var listSite))
+			{
+				return returnResult.ToRetour<string>();
+			}
+
+			var binding = listSite.SelectMany(s => s.Bindings).OrderBy(b => b.Protocol != "https").FirstOrDefault();
+			if (binding == null)
+			{
+				return string.Empty;
+			}
+
+			var host = string.IsNullOrEmpty(binding.Host) ? "localhost" : binding.Host;
+			return $"{binding.Protocol}://{host}:{binding.EndPoint.Port}";
+		}
+		catch (Exception ex)
+		{
+			Journal.EcrireException(ex);
+			return new RetourAvecErreur<string>(ex, true, Traduction.rs_ErreurRecupUrlMomAdmin);
+		}
+	}
+
+	/// <summary>
+	/// Donne aux identités IIS (IIS_IUSRS) la lecture et l'exécution du dossier ; hors Windows le site tourne sous
+	/// l'utilisateur du service, rien à faire.
+	/// </summary>
+	internal static RetourAvecErreur AttribuerDroitsRepertoire(string chemin)
+	{
+		try
+		{
+			if (OperatingSystem.IsWindows())
+			{
+				var dossier = new DirectoryInfo(chemin);
+				var securite = dossier.GetAccessControl();
+				securite.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier("S-1-5-32-568"), FileSystemRights.ReadAndExecute,
+				                                                InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.None, AccessControlType.Allow));
+				dossier.SetAccessControl(securite);
+			}
+
+			return RetourAvecErreur.OperationReussie;
+		}
+		catch (Exception ex)
+		{
+			Journal.EcrireException(ex);
+			return new RetourAvecErreur(ex, true);
 		}
 	}
 

@@ -1,6 +1,16 @@
 using System.Management;
 using System.ServiceProcess;
 using System.Text.RegularExpressions;
+using System.Diagnostics;
+using MyException.FW.Classe;
+using MyException.FW.Interface;
+using MyFile.Data.Helper;
+using MyGlobal.FW.Helper;
+using MyTranslation.FW;
+using MyUpdater.BI.Helpers;
+using MyUpdater.BI.MyEnum;
+using VallaRix.FW.Helper;
+using static MyInstaller.Engine.Helper.RegistryHelper;
 
 namespace MyInstaller.Engine.Helper;
 
@@ -14,7 +24,6 @@ public sealed partial class PrimoInstallHelper : IPrimoInstallHelper
     private static bool _isAncienSetup2InstalledOn64Bit;
     private static bool _isAncienSetup2InstalledOn32Bit;
 
-    private static readonly string _cWindowsPathBaseWinExe = Environment.SystemDirectory + @"\";
     /// <summary>
     /// DeplacerFichiersDeConfig sets this during GetAnciensProduitsInstalled. While it is null,
     /// LesFichierDeConfigDuDossierTemp restores nothing, so the scan must run before
@@ -24,8 +33,8 @@ public sealed partial class PrimoInstallHelper : IPrimoInstallHelper
 
     public bool IsUninstallBENecessaire()
     {
-        _isAncienSetup2InstalledOn64Bit = IsCheminProduitOldBE(CRegistreConstants.cIdentifiantAncienSetupBE, EnumPlatform.Plateform64Bit);
-        _isAncienSetup2InstalledOn32Bit = IsCheminProduitOldBE(CRegistreConstants.cIdentifiantAncienSetupBE, EnumPlatform.Plateform32Bit);
+        _isAncienSetup2InstalledOn64Bit = IsCheminProduitOldBE(CRegistreConstants.cIdentifiantAncienSetupBE, EnumPlatform.X64);
+        _isAncienSetup2InstalledOn32Bit = IsCheminProduitOldBE(CRegistreConstants.cIdentifiantAncienSetupBE, EnumPlatform.X86);
 
         return _isAncienSetup2InstalledOn64Bit || _isAncienSetup2InstalledOn32Bit;
     }
@@ -34,16 +43,16 @@ public sealed partial class PrimoInstallHelper : IPrimoInstallHelper
     {
         // 64-bit is used whenever its uninstall key exists, whether or not the 32-bit one does.
         // Otherwise 32-bit is used, including when neither key exists.
-        EnumPlatform plateformVersion = _isAncienSetup2InstalledOn64Bit && _isAncienSetup2InstalledOn32Bit || _isAncienSetup2InstalledOn64Bit ? EnumPlatform.Plateform64Bit : EnumPlatform.Plateform32Bit;
+        EnumPlatform plateformVersion = _isAncienSetup2InstalledOn64Bit && _isAncienSetup2InstalledOn32Bit || _isAncienSetup2InstalledOn64Bit ? EnumPlatform.X64 : EnumPlatform.X86;
 
-        string? produitsInstalled = GetRegistreValue(Traduction.rs_RegistrySubKeyAncienSetupProduitInstalled, plateformVersion);
+        string? produitsInstalled = GetRegistreValue(CRegistreConstants.cRegistrySubKeyAncienSetupProduitInstalled, plateformVersion);
 
-        bool isMateriauListeManuellement = ConvertToBool(GetRegistreValue(Traduction.rs_RegistrySubKeyAncienSetupProduitIsMateriauxListeManuellement, plateformVersion));
-        string anciensProduitInstallePath = GetRegistreValue(Traduction.rs_RegistrySubKeyAnciensProduitInstallePath, plateformVersion) ?? string.Empty;
-        string? exeAncienSetupPath = GetRegistreValue(Traduction.rs_RegistrySubKeyExeAncienSetupPath, plateformVersion);
-        string eanReference = GetRegistreValue(Traduction.rs_RegistrySubKeyAncienSetupProduitEANReference, plateformVersion) ?? string.Empty;
+        bool isMateriauListeManuellement = ConvertToBool(GetRegistreValue(CRegistreConstants.cRegistrySubKeyAncienSetupProduitIsMateriauxListeManuellement, plateformVersion));
+        string anciensProduitInstallePath = GetRegistreValue(CRegistreConstants.cRegistrySubKeyAnciensProduitInstallePath, plateformVersion) ?? string.Empty;
+        string? exeAncienSetupPath = GetRegistreValue(CRegistreConstants.cRegistrySubKeyExeAncienSetupPath, plateformVersion);
+        string eanReference = GetRegistreValue(CRegistreConstants.cRegistrySubKeyAncienSetupProduitEANReference, plateformVersion) ?? string.Empty;
         string exeInstaller = GetTypeInstalleurActuel();
-        string version = GetRegistreValue(Traduction.rs_RegistrySubKeyAncienSetupProduitVersion, plateformVersion) ?? string.Empty;
+        string version = GetRegistreValue(CRegistreConstants.cRegistrySubKeyAncienSetupProduitVersion, plateformVersion) ?? string.Empty;
         bool isNewPlateFormBit = HasAncienSetup2Install(plateformVersion);
 
         // The values above are read before this check, but none is acted on when the product list
@@ -64,17 +73,17 @@ public sealed partial class PrimoInstallHelper : IPrimoInstallHelper
 
             if (enumProduitManager is not null)
             {
-                // Only non-BusinessManager products get the URL protocol, and only when an EAN
+                // Only non-Center products get the URL protocol, and only when an EAN
                 // reference is stored.
-                bool isAvecProtocole = enumProduitManager is not EnumProduitManager.BusinessManager && !StringHelper.IsStringNullOrEmpty(eanReference);
+                bool isAvecProtocole = enumProduitManager is not EnumProduitManager.Center && !StringHelper.IsStringNullOrEmpty(eanReference);
                 string pathProduit = anciensProduitInstallePath + enumProduitManager.Value.ToIdentifiantProduit();
                 // Every product gets the same version, parsed from the old setup's single version
                 // value.
                 listeProduits.Add((isAvecProtocole, enumProduitManager.Value, pathProduit, enumProduitManager.Value.GetNomExeAncienProduits(), version.GetVersionFromString()));
 
-                // Configuration is saved only for a BusinessManager entry. A failed save discards
+                // Configuration is saved only for a Center entry. A failed save discards
                 // the products already listed and returns the error.
-                if (enumProduitManager == EnumProduitManager.BusinessManager && exeAncienSetupPath is not null)
+                if (enumProduitManager == EnumProduitManager.Center && exeAncienSetupPath is not null)
                 {
                     RetourAvecErreur ret = DeplacerFichiersDeConfig(exeAncienSetupPath);
 
@@ -90,14 +99,14 @@ public sealed partial class PrimoInstallHelper : IPrimoInstallHelper
         // A stored true forces 32-bit. A missing or non-boolean value keeps the detected platform.
         if (isMateriauListeManuellement)
         {
-            isMachineRunningOn64Bit = EnumPlatform.Plateform32Bit;
+            isMachineRunningOn64Bit = EnumPlatform.X86;
         }
 
         EnumPlatform isOldAncienSetup64Bit = EnumPlatformHelper.GetSystemPlateform();
         // A true isNewPlateFormBit forces 32-bit; otherwise the system platform is kept.
         if (isNewPlateFormBit)
         {
-            isOldAncienSetup64Bit = EnumPlatform.Plateform32Bit;
+            isOldAncienSetup64Bit = EnumPlatform.X86;
         }
 
         return RetourAvecErreurHelper.Create(new RetourPrimoInstall(listeProduits, plateformVersion, isMachineRunningOn64Bit, anciensProduitInstallePath, exeAncienSetupPath ?? string.Empty, exeInstaller, isOldAncienSetup64Bit));
@@ -107,8 +116,8 @@ public sealed partial class PrimoInstallHelper : IPrimoInstallHelper
     {
         // Both paths are read before anything is closed or uninstalled, and the folder deletions
         // below act on these values.
-        string uninstallPath = GetRegistreValue(Traduction.rs_RegistrySubKeyAnciensProduitInstallePath, EnumPlatform.Plateform32Bit) ?? string.Empty;
-        string uninstallPath64 = GetRegistreValue(Traduction.rs_RegistrySubKeyAnciensProduitInstallePath, EnumPlatform.Plateform64Bit) ?? string.Empty;
+        string uninstallPath = GetRegistreValue(CRegistreConstants.cRegistrySubKeyAnciensProduitInstallePath, EnumPlatform.X86) ?? string.Empty;
+        string uninstallPath64 = GetRegistreValue(CRegistreConstants.cRegistrySubKeyAnciensProduitInstallePath, EnumPlatform.X64) ?? string.Empty;
 
         #region Fermer les produits avant la désinstallation
         // Order matters: running tools are killed, then the service is stopped and removed, then
@@ -171,24 +180,10 @@ public sealed partial class PrimoInstallHelper : IPrimoInstallHelper
 
     private static bool HasAncienSetup2Install(EnumPlatform pEnumPlatformSetup)
     {
-        // A stored value decides alone, and non-boolean text counts as false. The product-list
-        // fallback is used only when the value is missing.
+        // A stored value decides alone; a missing or non-boolean value counts as false.
         string? value = GetRegistreValue(CRegistreConstants.cNomClefAncienSetupInstalle, pEnumPlatformSetup);
 
-        if (value is not null)
-        {
-            return ConvertToBool(value);
-        }
-
-        // The fallback always reads the 32-bit view, whatever platform was requested.
-        string produitsInstalled = GetRegistreValue(Traduction.rs_RegistrySubKeyAncienSetupProduitInstalled, EnumPlatform.Plateform32Bit) ?? string.Empty;
-        if (produitsInstalled.IsNullOrEmpty())
-        {
-            return false;
-        }
-
-        string[] tabProduits = produitsInstalled.Split(CGlobalConstant.cSplitCharPrimeEt1, StringSplitOptions.None);
-        return tabProduits.Any(cproduit => EnumProduitManagerHelper.GetEnum(cproduit.Trim()) == EnumProduitManager.BusinessExplorer);
+        return ConvertToBool(value);
     }
 
     /// <summary>
@@ -343,7 +338,7 @@ public sealed partial class PrimoInstallHelper : IPrimoInstallHelper
 
     private static bool IsCheminProduitOldBE(string eanReference, EnumPlatform pEnumPlatform)
     {
-        string identifiant = pEnumPlatform == EnumPlatform.Plateform32Bit ? CRegistreConstants.cCheminRegistreUninstall : CRegistreConstants.cCheminRegistreUninstall64;
+        string identifiant = pEnumPlatform == EnumPlatform.X86 ? CRegistreConstants.cCheminRegistreUninstall : CRegistreConstants.cCheminRegistreUninstall64;
         return RegistryHelper.IsKeyExiste(@$"{identifiant}\{eanReference}", pEnumPlatform);
     }
 
@@ -368,12 +363,12 @@ public sealed partial class PrimoInstallHelper : IPrimoInstallHelper
         // The 64-bit setup is listed before the 32-bit one, so it is uninstalled first.
         if (_isAncienSetup2InstalledOn64Bit)
         {
-            AddOldSetup(EnumPlatform.Plateform64Bit, ref listeOldsetups);
+            AddOldSetup(EnumPlatform.X64, ref listeOldsetups);
         }
 
         if (_isAncienSetup2InstalledOn32Bit)
         {
-            AddOldSetup(EnumPlatform.Plateform32Bit, ref listeOldsetups);
+            AddOldSetup(EnumPlatform.X86, ref listeOldsetups);
         }
 
         return listeOldsetups;
@@ -393,7 +388,7 @@ public sealed partial class PrimoInstallHelper : IPrimoInstallHelper
 
             // The sc exit codes are not read; success is returned once both commands have
             // finished.
-            ProcessStartInfo startinfo = new(_cWindowsPathBaseWinExe + Traduction.rs_CheminFichierSc, @$"stop {CRegistreConstants.cNomServiceBaseCenter}")
+            ProcessStartInfo startinfo = new(Path.Combine(Environment.SystemDirectory, CGlobalConstant.cCheminFichierSc), @$"stop {CRegistreConstants.cNomServiceBaseCenter}")
             {
                 UseShellExecute = false,
                 CreateNoWindow = true,
@@ -405,7 +400,7 @@ public sealed partial class PrimoInstallHelper : IPrimoInstallHelper
 
             // Deletion comes after the stop, because deleting a running service only marks it for
             // removal.
-            startinfo = new ProcessStartInfo(_cWindowsPathBaseWinExe + Traduction.rs_CheminFichierSc, @$"delete {CRegistreConstants.cNomServiceBaseCenter}")
+            startinfo = new ProcessStartInfo(Path.Combine(Environment.SystemDirectory, CGlobalConstant.cCheminFichierSc), @$"delete {CRegistreConstants.cNomServiceBaseCenter}")
             {
                 UseShellExecute = false,
                 CreateNoWindow = true,
@@ -493,7 +488,7 @@ public sealed partial class PrimoInstallHelper : IPrimoInstallHelper
         string? produitExePath;
 
         {
-            produitExePath = GetRegistreValue(Traduction.rs_RegistrySubKeyExeAncienSetupPath, pEnumPlatform);
+            produitExePath = GetRegistreValue(CRegistreConstants.cRegistrySubKeyExeAncienSetupPath, pEnumPlatform);
             // Only a stored exe path is added; an absent value adds nothing.
             if (produitExePath is not null)
             {

@@ -1,14 +1,20 @@
+using Microsoft.Win32;
+using MyException.FW.Classe;
+using MyTranslation.FW;
+using MyUpdater.BI.Classes;
+using MyUpdater.BI.MyEnum;
+
 namespace MyInstaller.Engine.Helper;
 
 public static class RegistryHelper
 {
     /// <summary>
-    /// Registry64 is used only on a 64-bit OS, for any value other than Plateform32Bit, Invalide
+    /// Registry64 is used only on a 64-bit OS, for any value other than X86, AnyCpu
     /// included. A 32-bit OS always gets Registry32.
     /// </summary>
     private static RegistryView GetPlateformRegistryView(EnumPlatform enumPlateVersion)
     {
-        if (Environment.Is64BitOperatingSystem && enumPlateVersion is not EnumPlatform.Plateform32Bit)
+        if (Environment.Is64BitOperatingSystem && enumPlateVersion is not EnumPlatform.X86)
         {
             return RegistryView.Registry64;
         }
@@ -66,7 +72,7 @@ public static class RegistryHelper
             return RetourAvecErreur.OperationReussie;
         }
 
-        return new RetourAvecErreur(false, Traduction.rs_ImpossibleCreerClefRegedit, maskDetails: false);
+        return new RetourAvecErreur(false, Traduction.rs_ImpossibleCreerClefRegedit);
     }
 
     /// <summary>
@@ -205,8 +211,8 @@ public static class RegistryHelper
 
     internal static RetourAvecErreur CreerRegKeyPrimo(string pCheminInstall)
     {
-        // Invalide selects the 64-bit view on a 64-bit OS.
-        RegistryKey hive = GetRegistryHive(EnumPlatform.Invalide);
+        // AnyCpu selects the 64-bit view on a 64-bit OS.
+        RegistryKey hive = GetRegistryHive(EnumPlatform.AnyCpu);
 
         // The Libre key alone is taken to mean all five keys exist. In that case nothing is
         // written or refreshed.
@@ -225,5 +231,134 @@ public static class RegistryHelper
         subPELDAVELSoftware.SetValue(CRegistreConstants.cValueNamePELDAVELSoftware, string.Empty);
 
         return RetourAvecErreur.OperationReussie;
+    }
+
+    /// <summary>
+    /// IIS est installé (clef InetStp)
+    /// </summary>
+    internal static RetourAvecErreur<bool> IsInstalled()
+    {
+        try
+        {
+            return IsKeyExiste(CRegistreConstants.cCheminRegistreIIS, EnumPlatform.X64);
+        }
+        catch (Exception ex)
+        {
+            return new RetourAvecErreur<bool>(false, false, false, string.Format(Traduction.rs_DetectionRegistreImpossible, ex.Message));
+        }
+    }
+
+    /// <summary>
+    /// Valeur de la clef de l'ancien setup dans la vue 32 ou 64 bits
+    /// </summary>
+    internal static string? GetRegistreValue(string nomValeur, EnumPlatform pEnumPlatform)
+    {
+        string cheminUninstall = pEnumPlatform == EnumPlatform.X86 ? CRegistreConstants.cCheminRegistreUninstall : CRegistreConstants.cCheminRegistreUninstall64;
+        return GetValue<string>(@$"{cheminUninstall}\{CRegistreConstants.cIdentifiantAncienSetupBE}", nomValeur, GetPlateformRegistryView(pEnumPlatform), RegistryHive.LocalMachine);
+    }
+
+    /// <summary>
+    /// Plateforme d'Office (Click-to-Run), celle du système sans Office
+    /// </summary>
+    public static EnumPlatform GetPlateformAddins()
+    {
+        return GetValue<string>(@"SOFTWARE\Microsoft\Office\ClickToRun\Configuration", "Platform", RegistryView.Registry64, RegistryHive.LocalMachine) switch
+        {
+            "x86" => EnumPlatform.X86,
+            "x64" => EnumPlatform.X64,
+            _ => EnumPlatformHelper.GetSystemPlateform()
+        };
+    }
+
+    /// <summary>
+    /// URL Rewrite d'IIS, au moins dans la version du produit
+    /// </summary>
+    internal static RetourAvecErreur<bool> GetIsNetDesktop64Installed(Produit produit)
+        => IsVersionInstallee(@"SOFTWARE\Microsoft\IIS Extensions\URL Rewrite", "Version", RegistryView.Registry64, produit.Version);
+
+    /// <summary>
+    /// .NET Framework 4, au moins dans cette version
+    /// </summary>
+    internal static RetourAvecErreur<bool> GetIsNetDesktop32Installed(MyVersion version)
+        => IsVersionInstallee(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full", "Version", RegistryView.Registry64, version);
+
+    /// <summary>
+    /// Runtime WebView2, au moins dans cette version
+    /// </summary>
+    internal static RetourAvecErreur<bool> GetIsNetEntreprice64Installed(MyVersion version)
+        => IsVersionInstallee(@"SOFTWARE\Microsoft\EdgeUpdate\Clients\{F3017226-FE2A-4295-8BDF-00C3A9A7E4C5}", "pv", RegistryView.Registry32, version);
+
+    /// <summary>
+    /// Redistribuable Visual C++ de la plateforme du produit, au moins dans sa version
+    /// </summary>
+    internal static RetourAvecErreur<bool> GetIsNetEntreprice32Installed(Produit produit)
+        => IsVersionInstallee(@"SOFTWARE\Microsoft\VisualStudio\14.0\VC\Runtimes\" + (produit.Platform == EnumPlatform.X86 ? "x86" : "x64"), "Version", RegistryView.Registry32, produit.Version);
+
+    private static bool IsVersionInstallee(string pPath, string pNomKey, RegistryView pRegisterView, MyVersion version)
+        => Version.TryParse(GetValue<string>(pPath, pNomKey, pRegisterView, RegistryHive.LocalMachine)?.TrimStart('v'), out Version installee) && installee >= new Version((string)version);
+
+    /// <summary>
+    /// Lancer le script au prochain démarrage (RunOnce)
+    /// </summary>
+    internal static RetourAvecErreur EnableActionStartUp(string cheminScript)
+        => SetValeur(CRegistreConstants.cCheminRegistreRunOnce, CRegistreConstants.cNomValeurActionStartUp, $"\"{cheminScript}\"", EnumPlatform.X64);
+
+    /// <summary>
+    /// Enregistrer le chemin du manager s'il ne l'est pas
+    /// </summary>
+    internal static RetourAvecErreur AddRegistryIfAbsent_Updater(string cheminManager)
+        => GetValue<string>(CRegistreConstants.cCheminRegistreUpdater, CRegistreConstants.cNomValeurCheminManager, RegistryView.Registry64, RegistryHive.LocalMachine) is not null
+               ? RetourAvecErreur.OperationReussie
+               : SetValeur(CRegistreConstants.cCheminRegistreUpdater, CRegistreConstants.cNomValeurCheminManager, cheminManager, EnumPlatform.X64);
+
+    /// <summary>
+    /// Supprimer le chemin du manager
+    /// </summary>
+    internal static RetourAvecErreur DeleteMyKernelBIRegistry()
+        => SupprimerValeur(CRegistreConstants.cCheminRegistreUpdater, CRegistreConstants.cNomValeurCheminManager, EnumPlatform.X64);
+
+    /// <summary>
+    /// Variable MANAGER_HOME de la machine vers le dossier des add-ins, dans la vue de leur plateforme
+    /// </summary>
+    internal static RetourAvecErreur AddSystemVariable_MANAGER_HOME(string chemin, EnumPlatform platform)
+        => SetValeur(CRegistreConstants.cCheminRegistreEnvironnement, CRegistreConstants.cNomVariableManagerHome, chemin, platform);
+
+    /// <summary>
+    /// Retirer la variable MANAGER_HOME des add-ins désinstallés, dans les deux vues
+    /// </summary>
+    internal static RetourAvecErreur SetPathOfficeInstallInRegistry()
+    {
+        RetourAvecErreur retour = SupprimerValeur(CRegistreConstants.cCheminRegistreEnvironnement, CRegistreConstants.cNomVariableManagerHome, EnumPlatform.X86);
+        return retour.IsOperationReussie ? SupprimerValeur(CRegistreConstants.cCheminRegistreEnvironnement, CRegistreConstants.cNomVariableManagerHome, EnumPlatform.X64) : retour;
+    }
+
+    private static RetourAvecErreur SetValeur(string pPath, string pNomKey, string valeur, EnumPlatform pEnumPlatform)
+    {
+        try
+        {
+            using RegistryKey hive = GetRegistryHive(pEnumPlatform);
+            using RegistryKey key = hive.CreateSubKey(pPath);
+            key.SetValue(pNomKey, valeur);
+            return RetourAvecErreur.OperationReussie;
+        }
+        catch (Exception ex)
+        {
+            return new RetourAvecErreur(ex, true, Traduction.rs_ImpossibleCreerClefRegedit);
+        }
+    }
+
+    private static RetourAvecErreur SupprimerValeur(string pPath, string pNomKey, EnumPlatform pEnumPlatform)
+    {
+        try
+        {
+            using RegistryKey hive = GetRegistryHive(pEnumPlatform);
+            using RegistryKey? key = hive.OpenSubKey(pPath, true);
+            key?.DeleteValue(pNomKey, false);
+            return RetourAvecErreur.OperationReussie;
+        }
+        catch (Exception ex)
+        {
+            return new RetourAvecErreur(ex, true);
+        }
     }
 }
