@@ -25,7 +25,7 @@ public interface IUpdaterAPIClient : IDisposable
     /// <param name="produitsList">Liste des produits et de leurs plateforme</param>
     /// <param name="channelCode">Channel sur le quel chercher</param>
     /// <returns>La liste des produits avec leurs informations</returns>
-    RetourAvecErreur<List<Produit>> LastVersion(EnumEdition edition, IEnumerable<(EnumProduit produit, EnumPlatform plateform)> produitsList,
+    RetourAvecErreur<List<Produit>> LastVersion(EnumEdition edition, IEnumerable<(EnumProduit produit, EnumPlatform platform)> produitsList,
         string channelCode);
 
     /// <summary>Permet de récupérer la liste des produits avec les informations pour une liste de produit donnée</summary>

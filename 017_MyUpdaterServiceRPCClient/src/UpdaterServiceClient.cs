@@ -35,10 +35,9 @@ namespace MyUpdaterService.RPC.Client
                 HttpClient = _httpClient,
                 MaxReceiveMessageSize = 1024 * 1024 * 1024 // Définit la taille maximale à 1 Go
             };
-            // Only host and port are used. The third tuple value is discarded, and the address is
-            // always HTTPS.
-            var (host, port, _) = config();
-            var channel = GrpcChannel.ForAddress($"https://{host}:{port}", optionGrpc);
+            // desactiveSSL dials plain http instead of https.
+            var (host, port, desactiveSSL) = config();
+            var channel = GrpcChannel.ForAddress($"{(desactiveSSL ? "http" : "https")}://{host}:{port}", optionGrpc);
             _clientUpdateService = new UpdateService.UpdateServiceClient(channel);
         }
 
@@ -171,7 +170,7 @@ namespace MyUpdaterService.RPC.Client
             {
                 using var reply = CreerClient().GetFile(new GetFilesRequest()
                 {
-                    Product = (int)produit,
+                    Product = (int)produit.EnumProduit,
                     CompleteName = nomComplet
                 });
 

@@ -15,7 +15,6 @@ namespace UpdaterClientInterface.V1 {
   /// <summary>gRPC definitions for the update service</summary>
   public static class Update {
 
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly string __ServiceName = "update.v1.Update";
@@ -49,52 +48,40 @@ namespace UpdaterClientInterface.V1 {
       return parser.ParseFrom(context.PayloadAsNewBuffer());
     }
 
-      [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly grpc::Marshaller<global::UpdaterClientInterface.V1.Empty> __Marshaller_update_v1_Empty = grpc::Marshallers.Create(__Helper_SerializeMessage, context => __Helper_DeserializeMessage(context, global::UpdaterClientInterface.V1.Empty.Parser));
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly grpc::Marshaller<global::UpdaterClientInterface.V1.PingReply> __Marshaller_update_v1_PingReply = grpc::Marshallers.Create(__Helper_SerializeMessage, context => __Helper_DeserializeMessage(context, global::UpdaterClientInterface.V1.PingReply.Parser));
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly grpc::Marshaller<global::UpdaterClientInterface.V1.LastVersionRequest> __Marshaller_update_v1_LastVersionRequest = grpc::Marshallers.Create(__Helper_SerializeMessage, context => __Helper_DeserializeMessage(context, global::UpdaterClientInterface.V1.LastVersionRequest.Parser));
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly grpc::Marshaller<global::UpdaterClientInterface.V1.LastVersionReply> __Marshaller_update_v1_LastVersionReply = grpc::Marshallers.Create(__Helper_SerializeMessage, context => __Helper_DeserializeMessage(context, global::UpdaterClientInterface.V1.LastVersionReply.Parser));
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly grpc::Marshaller<global::UpdaterClientInterface.V1.ProductsInformationsRequest> __Marshaller_update_v1_ProductsInformationsRequest = grpc::Marshallers.Create(__Helper_SerializeMessage, context => __Helper_DeserializeMessage(context, global::UpdaterClientInterface.V1.ProductsInformationsRequest.Parser));
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly grpc::Marshaller<global::UpdaterClientInterface.V1.ProductsInformationsReply> __Marshaller_update_v1_ProductsInformationsReply = grpc::Marshallers.Create(__Helper_SerializeMessage, context => __Helper_DeserializeMessage(context, global::UpdaterClientInterface.V1.ProductsInformationsReply.Parser));
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly grpc::Marshaller<global::UpdaterClientInterface.V1.GetProductURLRequest> __Marshaller_update_v1_GetProductURLRequest = grpc::Marshallers.Create(__Helper_SerializeMessage, context => __Helper_DeserializeMessage(context, global::UpdaterClientInterface.V1.GetProductURLRequest.Parser));
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly grpc::Marshaller<global::UpdaterClientInterface.V1.GetProductURLReply> __Marshaller_update_v1_GetProductURLReply = grpc::Marshallers.Create(__Helper_SerializeMessage, context => __Helper_DeserializeMessage(context, global::UpdaterClientInterface.V1.GetProductURLReply.Parser));
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly grpc::Marshaller<global::UpdaterClientInterface.V1.IsChannelExisteRequest> __Marshaller_update_v1_IsChannelExisteRequest = grpc::Marshallers.Create(__Helper_SerializeMessage, context => __Helper_DeserializeMessage(context, global::UpdaterClientInterface.V1.IsChannelExisteRequest.Parser));
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly grpc::Marshaller<global::UpdaterClientInterface.V1.IsChannelExisteReply> __Marshaller_update_v1_IsChannelExisteReply = grpc::Marshallers.Create(__Helper_SerializeMessage, context => __Helper_DeserializeMessage(context, global::UpdaterClientInterface.V1.IsChannelExisteReply.Parser));
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly grpc::Marshaller<global::UpdaterClientInterface.V1.AllChannelsReply> __Marshaller_update_v1_AllChannelsReply = grpc::Marshallers.Create(__Helper_SerializeMessage, context => __Helper_DeserializeMessage(context, global::UpdaterClientInterface.V1.AllChannelsReply.Parser));
 
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly grpc::Method<global::UpdaterClientInterface.V1.Empty, global::UpdaterClientInterface.V1.PingReply> __Method_Ping = new grpc::Method<global::UpdaterClientInterface.V1.Empty, global::UpdaterClientInterface.V1.PingReply>(
@@ -103,7 +90,6 @@ namespace UpdaterClientInterface.V1 {
           "Ping",
           __Marshaller_update_v1_Empty,
           __Marshaller_update_v1_PingReply);
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly grpc::Method<global::UpdaterClientInterface.V1.LastVersionRequest, global::UpdaterClientInterface.V1.LastVersionReply> __Method_LastVersion = new grpc::Method<global::UpdaterClientInterface.V1.LastVersionRequest, global::UpdaterClientInterface.V1.LastVersionReply>(
@@ -112,7 +98,6 @@ namespace UpdaterClientInterface.V1 {
           "LastVersion",
           __Marshaller_update_v1_LastVersionRequest,
           __Marshaller_update_v1_LastVersionReply);
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly grpc::Method<global::UpdaterClientInterface.V1.ProductsInformationsRequest, global::UpdaterClientInterface.V1.ProductsInformationsReply> __Method_ProductsInformations = new grpc::Method<global::UpdaterClientInterface.V1.ProductsInformationsRequest, global::UpdaterClientInterface.V1.ProductsInformationsReply>(
@@ -121,7 +106,6 @@ namespace UpdaterClientInterface.V1 {
           "ProductsInformations",
           __Marshaller_update_v1_ProductsInformationsRequest,
           __Marshaller_update_v1_ProductsInformationsReply);
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly grpc::Method<global::UpdaterClientInterface.V1.GetProductURLRequest, global::UpdaterClientInterface.V1.GetProductURLReply> __Method_GetProductURL = new grpc::Method<global::UpdaterClientInterface.V1.GetProductURLRequest, global::UpdaterClientInterface.V1.GetProductURLReply>(
@@ -130,7 +114,6 @@ namespace UpdaterClientInterface.V1 {
           "GetProductURL",
           __Marshaller_update_v1_GetProductURLRequest,
           __Marshaller_update_v1_GetProductURLReply);
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly grpc::Method<global::UpdaterClientInterface.V1.IsChannelExisteRequest, global::UpdaterClientInterface.V1.IsChannelExisteReply> __Method_IsChannelExiste = new grpc::Method<global::UpdaterClientInterface.V1.IsChannelExisteRequest, global::UpdaterClientInterface.V1.IsChannelExisteReply>(
@@ -139,7 +122,6 @@ namespace UpdaterClientInterface.V1 {
           "IsChannelExiste",
           __Marshaller_update_v1_IsChannelExisteRequest,
           __Marshaller_update_v1_IsChannelExisteReply);
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
       [global::System.Runtime.CompilerServices.CompilerGenerated]
       [System.CodeDom.Compiler.GeneratedCode("grpc_csharp_plugin", null)]
       static readonly grpc::Method<global::UpdaterClientInterface.V1.Empty, global::UpdaterClientInterface.V1.AllChannelsReply> __Method_AllChannels = new grpc::Method<global::UpdaterClientInterface.V1.Empty, global::UpdaterClientInterface.V1.AllChannelsReply>(

@@ -11,7 +11,6 @@ using MyTranslation.FW;
 using MyUpdater.BI.Classes;
 using MyUpdater.BI.Helper;
 using MyUpdater.BI.MyEnum;
-using MyUpdater.BI.Static;
 using MyUpdaterAPI.Interface;
 using UpdaterClientInterface.V1;
 using Channel = MyUpdater.BI.Classes.Channel;
@@ -67,7 +66,7 @@ namespace MyUpdaterAPI.RPC.Client
 		{
 			try
 			{
-				RetourPing reply = this.GrpcClient().Ping(new Empty());
+				PingReply reply = this.GrpcClient().Ping(new Empty());
 				return reply.Message;
 			}
 			catch (RpcException rpcException)
