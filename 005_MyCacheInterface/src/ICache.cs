@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using MyException.FW.Classe;
 using MyPersistance.Interface;
-using TelbeZa.Package.MyVersion;
 using MyUpdater.BI.Classes;
 using MyUpdater.BI.MyEnum;
 using MyUpdater.BI.Struct;
@@ -16,7 +15,7 @@ namespace MyCache.Interface
         /// The telecharger delegate is given the product, three strings, the total size and a
         /// progress callback; callbackTelechargement receives progress updates during downloads.
         /// </summary>
-        Task<RetourAvecErreur<List<ProduitTelecharged>>> GetProduitsTelecharged(List<(Produit produit, string version, long tailleTotale, string hashContent)> produits,
+        Task<RetourAvecErreur<List<ProduitTelecharged>>> GetProduitsTelecharged(List<(Produit produit, string chemin, long tailleTotale, string hashContent)> produits,
             bool isFromClientUpdater,
             Func<Produit, string, string, long, string, Func<UpdaterProgressionCallbackStruct, Task>, Task<RetourAvecErreur>> telecharger,
             Func<UpdaterProgressionCallbackStruct, Task> callbackTelechargement);

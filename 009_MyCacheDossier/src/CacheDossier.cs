@@ -3,7 +3,6 @@ using MyException.FW.Classe;
 using MyFile.Data.Helper;
 using MyGlobal.FW.Helper;
 using MyPersistance.Interface;
-using TelbeZa.Package.MyVersion;
 using MyTranslation.FW;
 using MyUpdater.BI.Classes;
 using MyUpdater.BI.MyEnum;
@@ -12,7 +11,7 @@ using System.Security.Cryptography;
 
 namespace MyCache.Dossier;
 
-public sealed class CacheDossier : ICache
+public sealed class Cache : ICache
 {
     /// <summary>
     /// Static, so every instance shares one list. Initialiser replaces it, and every addition or
@@ -30,7 +29,7 @@ public sealed class CacheDossier : ICache
     /// the items gathered so far. An empty input returns an empty list without touching the folder.
     /// </summary>
     public async Task<RetourAvecErreur<List<ProduitTelecharged>>> GetProduitsTelecharged(
-        List<(Produit produit, string chemin, long tailleTotale, string hashcontent)> produits,
+        List<(Produit produit, string chemin, long tailleTotale, string hashContent)> produits,
         bool isFromClientUpdater,
         Func<Produit, string, string, long, string, Func<UpdaterProgressionCallbackStruct, Task>?, Task<RetourAvecErreur>> telecharger,
         Func<UpdaterProgressionCallbackStruct, Task>? callbackTelechargement)
@@ -72,7 +71,7 @@ public sealed class CacheDossier : ICache
                 /// Je vérifie si l'instance du produit est deja presente dans le cache
                 ProduitTelecharged? existingProduitTelecharged = ProduitsTelecharged.Produits.FirstOrDefault(produitTelecharged => produitTelecharged.Produit.Equals(produit));
                 // The lookup uses Produit.Equals, but removal matches on EnumProduit, Platform and
-                // TagName. A failed check therefore drops every entry that shares those three
+                // Version. A failed check therefore drops every entry that shares those three
                 // values.
                 if (existingProduitTelecharged != null)
                 {
@@ -210,7 +209,7 @@ public sealed class CacheDossier : ICache
         {
             // Only entries with both an edition and a platform are deleted, one by one. The folder
             // and all other entries stay, and deletion stops at the first failure.
-            return this.SupprimerListeProduitsTelecharged(ProduitsTelecharged.Produits.Where(produitTelecharged => produitTelecharged.Produit.EnumEdition != null && produitTelecharged.Produit.Platform != null).ToList());
+            return this.SupprimerListeProduitsTelecharged(ProduitsTelecharged.Produits.Where(produitTelecharged => produitTelecharged.Produit.Platform != null).ToList());
         }
 
         // Je supprime physiquement le dossier des téléchargements
@@ -265,7 +264,7 @@ public sealed class CacheDossier : ICache
     public List<Produit> GetVersionEditionComplete(EnumEdition edition)
     {
         // Built from the listed products only. CompleteEditionTelecharged is not consulted.
-        return ProduitsTelecharged.Produits.Select(produitTelecharged => produitTelecharged.Produit).Where(produit => produit.EnumEdition == edition).ToList();
+        return ProduitsTelecharged.Produits.Select(produitTelecharged => produitTelecharged.Produit).Where(produit => produit.EnumProduit.ToEdition() == edition).ToList();
     }
 
     private RetourAvecErreur AjouterProduitTelecharged(ProduitTelecharged produitTelecharged)
@@ -296,9 +295,9 @@ public sealed class CacheDossier : ICache
             }
 
             // Je supprime du persistance
-            if (ProduitsTelecharged.Produits.Any(_produit => _produit.Produit.EnumProduit == produitTelecharged.Produit.EnumProduit && _produit.Produit.Platform == produitTelecharged.Produit.Platform && _produit.Produit.TagName == produitTelecharged.Produit.TagName))
+            if (ProduitsTelecharged.Produits.Any(_produit => _produit.Produit.EnumProduit == produitTelecharged.Produit.EnumProduit && _produit.Produit.Platform == produitTelecharged.Produit.Platform && _produit.Produit.Version == produitTelecharged.Produit.Version))
             {
-                ProduitsTelecharged.Produits.RemoveAll(_produit => _produit.Produit.EnumProduit == produitTelecharged.Produit.EnumProduit && _produit.Produit.Platform == produitTelecharged.Produit.Platform && _produit.Produit.TagName == produitTelecharged.Produit.TagName);
+                ProduitsTelecharged.Produits.RemoveAll(_produit => _produit.Produit.EnumProduit == produitTelecharged.Produit.EnumProduit && _produit.Produit.Platform == produitTelecharged.Produit.Platform && _produit.Produit.Version == produitTelecharged.Produit.Version);
 
                 // Je met à jours dans le persistance
                 RetourAvecErreur _retourSauvegardePersistance = _persistance!.EnregistrerProduitsTelecharged(ProduitsTelecharged);

@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 
-internal static class AsyncChunks
+internal static partial class AsyncChunks
 {
     internal static async IAsyncEnumerable<byte[]> ReadChunksAsync(Stream stream)
     {

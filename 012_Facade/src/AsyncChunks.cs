@@ -21,7 +21,7 @@ internal static partial class AsyncChunks
         await using (var fileStream = new FileStream(chemin, FileMode.Create, FileAccess.Write))
         {
             // Lire les octets par "chunks"
-            await foreach (var buffer in ReadStreamAsync(flux))
+            await foreach (var buffer in ReadChunksAsync(flux))
             {
                 // Ecriture
                 await fileStream.WriteAsync(buffer.AsMemory(0, buffer.Length));

@@ -1,6 +1,5 @@
 using VallaRix.FW.Helper;
-using TelbeZa.Package;
-using TelbeZa.Package.MyVersion;
+using MyUpdater.BI.Classes;
 using MyUpdater.BI.MyEnum;
 using System;
 using System.Collections.Generic;
@@ -46,7 +45,7 @@ public sealed class ProduitDemandedList
                                string serverSessionLogin,
                                string serverSessionPassword,
                                string serverPassword,
-                               EnumPlatform? platformAddInsOffice)
+                               EnumPlatform? platformAddInsOffice = null)
     {
         // Products are added one by one so the duplicate rule also applies within the initial
         // list.
@@ -144,7 +143,7 @@ public sealed class ProduitDemandedList
         }
 
         // Center settings are logged only when a Center product is requested.
-        if (GetProduits().Any(pd => pd.EnumProduit == EnumProduit.Center))
+        if (GetProduits().Any(pd => pd.EnumProduit == EnumProduit.BusinessEvolutionCenter))
         {
             lv_Retour += Environment.NewLine + StringTable.br(-674646281) + GetRepertoireInstallationCenter();
             lv_Retour += Environment.NewLine + StringTable.br(-674646382) + GetPortSiteCenter();
@@ -153,7 +152,7 @@ public sealed class ProduitDemandedList
         lv_Retour += Environment.NewLine + StringTable.br(-674646389) + GetIsSansInstallerCenterDansIIS();
 
         // Server settings are logged only for a Server product. Both password values are masked.
-        if (GetProduits().Any(pd => pd.EnumProduit == EnumProduit.Server))
+        if (GetProduits().Any(pd => pd.EnumProduit == EnumProduit.BusinessEvolutionServer))
         {
             lv_Retour += Environment.NewLine + StringTable.br(-674646362) + GetServerPlatform();
             lv_Retour += Environment.NewLine + StringTable.br(-674646178) + GetServerSessionLogin();
@@ -161,7 +160,7 @@ public sealed class ProduitDemandedList
             lv_Retour += Environment.NewLine + StringTable.br(-674646255) + "********";
         }
 
-        if (GetProduits().Any(pd => pd.EnumProduit == EnumProduit.AddInsOffice))
+        if (GetProduits().Any(pd => pd.EnumProduit == EnumProduit.BusinessEvolutionBuilderAddins))
         {
             lv_Retour += Environment.NewLine + StringTable.br(-674646258) + GetPlatformAddInsOffice();
         }

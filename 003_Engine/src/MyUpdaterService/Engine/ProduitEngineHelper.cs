@@ -1,3 +1,4 @@
+using MyUpdater.BI.Classes;
 using MyUpdater.BI.MyEnum;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,11 +7,36 @@ namespace MyUpdaterService.Engine;
 
 public static class ProduitEngineHelper
 {
+    extension(ProduitInstalled produitInstalled)
+    {
+        public EnumPlatform Platform => produitInstalled.Produit.Platform;
+    }
+
+    extension(Produit produit)
+    {
+        public EnumEdition Edition => produit.EnumProduit.ToEdition();
+
+        public bool IsUpdatable() => produit.EnumProduit.IsUpdatable();
+    }
+
     /// <summary>
-    /// Family products match on product alone and ignore platform. All other products need both
+    /// Les produits tiers ne sont pas demandés : ils reviennent du serveur comme dépendances.
+    /// </summary>
+    public static bool IsUpdatable(this EnumProduit enumProduit) => enumProduit.ToEdition() != EnumEdition.ThirdParty;
+
+    /// <summary>
+    /// Le serveur a fourni un fichier à installer.
+    /// </summary>
+    public static bool IsForInstall(this ProduitInformation produitInformation) => !string.IsNullOrEmpty(produitInformation.NomComplet);
+
+    public static (Produit produit, string nomFichier, long tailleTotale, string hashContent) ToProduitATelecharger(this ProduitInformation produitInformation)
+        => (produitInformation.Produit, produitInformation.NomComplet, produitInformation.TailleTotale, produitInformation.HashContent);
+
+    /// <summary>
+    /// Third-party products match on product alone and ignore platform. All other products need both
     /// product and platform to match.
     /// </summary>
-    internal static bool TryFindInstalledProduit(this List<ProductInstaller> installers, EnumProduit produit, EnumPlatform? platform, [System.Diagnostics.CodeAnalysis.MaybeNullWhen(false)] out ProductInstaller installer)
+    internal static bool TryFindInstalledProduit(this List<ProduitToProcess> installers, EnumProduit produit, EnumPlatform? platform, [System.Diagnostics.CodeAnalysis.MaybeNullWhen(false)] out ProduitToProcess installer)
     {
         installer = null;
 
@@ -19,7 +45,7 @@ public static class ProduitEngineHelper
             return false;
         }
 
-        if (produit.ToEdition() == EnumEdition.Family)
+        if (produit.ToEdition() == EnumEdition.ThirdParty)
         {
             installer = installers.Find(pd => pd.EnumProduit == produit);
         }
@@ -36,26 +62,18 @@ public static class ProduitEngineHelper
         return true;
     }
 
-    /// <summary>
-    /// Installer entries are left out. All other products are kept in their original order.
-    /// </summary>
-    internal static List<ProductInstaller> FilterInstalledProduits(this List<ProductInstaller> installers)
-    {
-        return installers.Where(pd => pd.EnumProduit != EnumProduit.Installer).ToList();
-    }
-
     internal static string GetRepertoireForProduit(this Dictionary<EnumEdition, string> repertoireInstallationParEdtion, EnumProduit produit)
     {
         return repertoireInstallationParEdtion.GetRepertoireDInstallationParEdition(produit.ToEdition());
     }
 
     /// <summary>
-    /// Family returns an empty string without a lookup. Any other edition missing from the
+    /// ThirdParty returns an empty string without a lookup. Any other edition missing from the
     /// dictionary throws KeyNotFoundException.
     /// </summary>
     public static string GetRepertoireDInstallationParEdition(this Dictionary<EnumEdition, string> repertoireInstallationParEdtion, EnumEdition enumEdition)
     {
-        string lv_Retour = enumEdition is EnumEdition.Family ? string.Empty : repertoireInstallationParEdtion[enumEdition];
+        string lv_Retour = enumEdition is EnumEdition.ThirdParty ? string.Empty : repertoireInstallationParEdtion[enumEdition];
         return lv_Retour;
     }
 }

@@ -81,34 +81,34 @@ public static class UpdaterServiceEngine
         var isNeedSave = false;
 
         // After this block, the Updater entry always exists and points to the edition folder +
-        // "\MyUpdater".
-        var mvcInstalled = ProduitInstalledListe.Produits.FirstOrDefault(x => x.EnumProduit == EnumProduit.Updater);
+        // "MyUpdater".
+        var mvcInstalled = ProduitInstalledListe.Produits.FirstOrDefault(x => x.EnumProduit == EnumProduit.UpdaterService);
         if (mvcInstalled == null)
         {
-            ProduitInstalledListe.RepertoireDInstallationParEdition[EnumEdition.Normal] = editionFolder;
-            ProduitInstalledListe.Produits.Add(new ProduitInstalled(new Produit(EnumProduit.Updater, new MyVersion(Editeur.Version.ToString()), EnumPlatform.x32), editionFolder + @"\MyUpdater", string.Empty));
+            ProduitInstalledListe.RepertoireDInstallationParEdition[EnumEdition.Updater] = editionFolder;
+            ProduitInstalledListe.Produits.Add(new ProduitInstalled(new Produit(EnumProduit.UpdaterService, new MyVersion(Editeur.Version.ToString()), EnumPlatform.X86), Path.Combine(editionFolder, "MyUpdater"), string.Empty));
 
             isNeedSave = true;
         }
-        else if (!string.Equals(mvcInstalled.CheminRepertoireInstallationProduit, editionFolder + @"\MyUpdater", StringComparison.OrdinalIgnoreCase))
+        else if (!string.Equals(mvcInstalled.CheminRepertoireInstallationProduit, Path.Combine(editionFolder, "MyUpdater"), StringComparison.OrdinalIgnoreCase))
         {
-            mvcInstalled.SetPrepertoireDInstallationProduit(editionFolder + @"\MyUpdater");
+            mvcInstalled.SetPrepertoireDInstallationProduit(Path.Combine(editionFolder, "MyUpdater"));
             isNeedSave = true;
         }
 
         // UpdaterServer is only relocated when present, never added. The members that look it up
         // with First require it to be installed.
-        var mvcServerInstalled = ProduitInstalledListe.Produits.FirstOrDefault(x => x.EnumProduit == EnumProduit.UpdaterServer);
-        if (mvcServerInstalled != null && !string.Equals(mvcServerInstalled.CheminRepertoireInstallationProduit, editionFolder + @"\MyUpdaterServer", StringComparison.OrdinalIgnoreCase))
+        var mvcServerInstalled = ProduitInstalledListe.Produits.FirstOrDefault(x => x.EnumProduit == EnumProduit.UpdaterManager);
+        if (mvcServerInstalled != null && !string.Equals(mvcServerInstalled.CheminRepertoireInstallationProduit, Path.Combine(editionFolder, "MyUpdaterServer"), StringComparison.OrdinalIgnoreCase))
         {
-            mvcServerInstalled.SetPrepertoireDInstallationProduit(editionFolder + @"\MyUpdaterServer");
+            mvcServerInstalled.SetPrepertoireDInstallationProduit(Path.Combine(editionFolder, "MyUpdaterServer"));
             isNeedSave = true;
         }
 
         // After this step, the Normal edition folder always equals the current edition folder.
-        if (!ProduitInstalledListe.RepertoireDInstallationParEdition.TryGetValue(EnumEdition.Normal, out var installFolderNormal) || !string.Equals(installFolderNormal, editionFolder, StringComparison.OrdinalIgnoreCase))
+        if (!ProduitInstalledListe.RepertoireDInstallationParEdition.TryGetValue(EnumEdition.Updater, out var installFolderNormal) || !string.Equals(installFolderNormal, editionFolder, StringComparison.OrdinalIgnoreCase))
         {
-            ProduitInstalledListe.RepertoireDInstallationParEdition[EnumEdition.Normal] = editionFolder;
+            ProduitInstalledListe.RepertoireDInstallationParEdition[EnumEdition.Updater] = editionFolder;
             isNeedSave = true;
         }
 
@@ -138,7 +138,7 @@ public static class UpdaterServiceEngine
         var path = Path.Combine(produitInstalled?.CheminRepertoireInstallationProduit ?? string.Empty, produitInstalled?.NomExe ?? string.Empty);
         if (!FileHelper.IsFichierExiste(path))
         {
-            return new RetourAvecErreur<string>(string.Format(Traduction.rs_ImpossibleTrouverFichierApp0Path1, produitInstalled, path), null);
+            return new RetourAvecErreur<string>(string.Format(Traduction.rs_ImpossibleTrouverFichierApp0Path1, enumProduit, path));
         }
 
         return path;
@@ -176,7 +176,7 @@ public static class UpdaterServiceEngine
         }
 
         var path = InstallPathHelper.GetPathEdition();
-        var retourRedemarage = Installer.VerifierCoherenceUpdater(path + @"\MyUpdater", path + @"\MyUpdaterServer");
+        var retourRedemarage = Installer.VerifierCoherenceUpdater(Path.Combine(path, "MyUpdater"), Path.Combine(path, "MyUpdaterServer"));
         return retourRedemarage;
     }
 
@@ -190,16 +190,16 @@ public static class UpdaterServiceEngine
         // The install folder is the parent of the product folder. For example,
         // C:\Apps\MyUpdaterServer gives C:\Apps. First throws when no UpdaterServer entry is
         // installed.
-        var repInstallUpdaterServer = DirectoryHelper.GetNomCompletDossierParent(ProduitInstalledListe.Produits.First(x => x.EnumProduit == EnumProduit.UpdaterServer).CheminRepertoireInstallationProduit ?? string.Empty);
+        var repInstallUpdaterServer = DirectoryHelper.GetNomCompletDossierParent(ProduitInstalledListe.Produits.First(x => x.EnumProduit == EnumProduit.UpdaterManager).CheminRepertoireInstallationProduit ?? string.Empty);
 
-        var produitDemandedUpdaterServer = new ProduitDemanded(EnumProduit.UpdaterServer, EnumPlatform.x32, true);
+        var produitDemandedUpdaterServer = new ProduitDemanded(EnumProduit.UpdaterManager, EnumPlatform.X86, true);
         // These updater requests are forced. Running products are stopped instead of being
         // reported, and old setups are removed without asking.
         return new ProduitDemandedList
         (
             [produitDemandedUpdaterServer],
             codeService,
-            EnumEdition.Normal,
+            EnumEdition.Updater,
             MyVersion.Empty,
             repInstallUpdaterServer,
             false,
@@ -221,14 +221,14 @@ public static class UpdaterServiceEngine
     /// <returns></returns>
     private static ProduitDemandedList GetProduitDemandedUpdater(string codeService)
     {
-        var repInstalledUpdater = DirectoryHelper.GetNomCompletDossierParent(ProduitInstalledListe.Produits.First(x => x.EnumProduit == EnumProduit.Updater).CheminRepertoireInstallationProduit ?? string.Empty);
-        var produitDemandedUpdater = new ProduitDemanded(EnumProduit.Updater, EnumPlatform.x32, false);
+        var repInstalledUpdater = DirectoryHelper.GetNomCompletDossierParent(ProduitInstalledListe.Produits.First(x => x.EnumProduit == EnumProduit.UpdaterService).CheminRepertoireInstallationProduit ?? string.Empty);
+        var produitDemandedUpdater = new ProduitDemanded(EnumProduit.UpdaterService, EnumPlatform.X86, false);
 
         return new ProduitDemandedList
         (
             [produitDemandedUpdater],
             codeService,
-            EnumEdition.Normal,
+            EnumEdition.Updater,
             MyVersion.Empty,
             repInstalledUpdater,
             false,
@@ -249,14 +249,14 @@ public static class UpdaterServiceEngine
     /// <returns></returns>
     private static ProduitDemandedList GetProduitDemandedUpdater()
     {
-        var repInstallUpdater = DirectoryHelper.GetNomCompletDossierParent(ProduitInstalledListe.Produits.First(x => x.EnumProduit == EnumProduit.Updater).CheminRepertoireInstallationProduit ?? string.Empty);
+        var repInstallUpdater = DirectoryHelper.GetNomCompletDossierParent(ProduitInstalledListe.Produits.First(x => x.EnumProduit == EnumProduit.UpdaterService).CheminRepertoireInstallationProduit ?? string.Empty);
 
-        var produitDemandedMveUpdaterServer = new ProduitDemanded(EnumProduit.UpdaterServer, EnumPlatform.x32, true);
-        var produitDemandedMvcUpdater = new ProduitDemanded(EnumProduit.Updater, EnumPlatform.x32, false);
+        var produitDemandedMveUpdaterServer = new ProduitDemanded(EnumProduit.UpdaterManager, EnumPlatform.X86, true);
+        var produitDemandedMvcUpdater = new ProduitDemanded(EnumProduit.UpdaterService, EnumPlatform.X86, false);
         return new ProduitDemandedList
             ([produitDemandedMvcUpdater, produitDemandedMveUpdaterServer],
             string.Empty,
-            EnumEdition.Normal,
+            EnumEdition.Updater,
             MyVersion.Empty,
             repInstallUpdater,
             false,
@@ -281,7 +281,7 @@ public static class UpdaterServiceEngine
         // belong to it, or ToComplete's dictionary lookup throws.
         var produits = GetProduitDemandedUpdater().ToProduitsByEdition();
 
-        var retour = produits.ToComplete(EnumEdition.Normal);
+        var retour = produits.ToComplete(EnumEdition.Updater);
         if (!retour.IsOperationReussie)
         {
             return retour.ToRetour<bool>();
@@ -316,7 +316,7 @@ public static class UpdaterServiceEngine
         // downloading.
         if (IsTelechargementEnCours)
         {
-            return RetourAvecErreurHelper.CreateAvecErreur(EnumRetourInstallation.AErreur, Traduction.rs_DesElementsSontEnCoursDeTelechargementVeuillezReessayerDansQuelquesInstants, null);
+            return RetourAvecErreurHelper.CreateAvecErreur(EnumRetourInstallation.Error, Traduction.rs_DesElementsSontEnCoursDeTelechargementVeuillezReessayerDansQuelquesInstants, null);
         }
 
         // This check sits outside the try block on purpose. Returning here must not reach the
@@ -324,7 +324,7 @@ public static class UpdaterServiceEngine
         // first is still running.
         if (ProduitADemanderList != null)
         {
-            return RetourAvecErreurHelper.CreateAvecErreur(EnumRetourInstallation.AErreur, Traduction.rs_UneInstallationEstDejaEnCours + Environment.NewLine + ProduitADemanderList.ToStrings(), null);
+            return RetourAvecErreurHelper.CreateAvecErreur(EnumRetourInstallation.Error, Traduction.rs_UneInstallationEstDejaEnCours + Environment.NewLine + ProduitADemanderList.ToStrings(), null);
         }
 
         try
@@ -332,14 +332,14 @@ public static class UpdaterServiceEngine
             var configReferent = GetConfigReferent();
             if (!configReferent.TryGetRetour(out var configReferentSuccess))
             {
-                return configReferent.ToRetour(EnumRetourInstallation.AErreur);
+                return configReferent.ToRetour(EnumRetourInstallation.Error);
             }
 
             // An NA platform is resolved to the system platform before the request is stored and
             // used.
             foreach (var product in produitDemandedListe.GetProduits())
             {
-                if (product.Platform == EnumPlatform.NA)
+                if (product.Platform == EnumPlatform.AnyCpu)
                 {
                     product.Platform = EnumPlatformHelper.GetSystemPlateform();
                 }
@@ -364,7 +364,7 @@ public static class UpdaterServiceEngine
                 var mvcToolsTraitement = await TelechargerPourReferent(produitDemandedListe.GetVersion(), produitDemandedListe.GetCode());
                 if (!mvcToolsTraitement.IsOperationReussie)
                 {
-                    return mvcToolsTraitement.ToRetour(EnumRetourInstallation.AErreur);
+                    return mvcToolsTraitement.ToRetour(EnumRetourInstallation.Error);
                 }
             }
 
@@ -379,13 +379,13 @@ public static class UpdaterServiceEngine
             var productInformationRetour = await GetProduitsByEdition(isMvcVersionFilled);
             if (!productInformationRetour.TryGetRetour(out var productInformation))
             {
-                return productInformationRetour.ToRetour(EnumRetourInstallation.AErreur);
+                return productInformationRetour.ToRetour(EnumRetourInstallation.Error);
             }
 
             // When nothing is newer, nothing is stopped or downloaded.
             if (!productInformation.IsNewVersionAvailable())
             {
-                return EnumRetourInstallation.OperationReussie;
+                return EnumRetourInstallation.OK;
             }
 
             var productsInformationList = await GetProductAInstallerInformation(productInformation, isMvcVersionFilled, codeManager);
@@ -410,7 +410,7 @@ public static class UpdaterServiceEngine
             var retourTelechargement = await TelechargerProduits(productInformation);
             if (!retourTelechargement.TryGetRetour(out var productAInstallerListe))
             {
-                return retourTelechargement.ToRetour(EnumRetourInstallation.AErreur);
+                return retourTelechargement.ToRetour(EnumRetourInstallation.Error);
             }
 
             var retourIis = await InstallIis(productAInstallerListe);
@@ -422,7 +422,7 @@ public static class UpdaterServiceEngine
             // IIS can report OperationNecessaire while the operation still counts as successful.
             // The run stops here, before any product is installed, and the caller receives
             // OperationNecessaire instead of OperationReussie.
-            if (retourIis.Retour == EnumRetourInstallation.OperationNecessaire)
+            if (retourIis.Retour == EnumRetourInstallation.NeedRestart)
             {
                 return retourIis;
             }
@@ -439,14 +439,14 @@ public static class UpdaterServiceEngine
                 return retourStartCenter;
             }
 
-            return EnumRetourInstallation.OperationReussie;
+            return EnumRetourInstallation.OK;
         }
         catch (Exception ex)
         {
             Journal.EcrireException(ex);
 
             // The current request is still set here, so its products can be named in the message.
-            return RetourAvecErreurHelper.CreateAvecErreur(EnumRetourInstallation.AErreur, string.Format(Traduction.rs_ErreurImprevueInstallProduits0, ProduitADemanderList?.ToStrings()), null);
+            return RetourAvecErreurHelper.CreateAvecErreur(EnumRetourInstallation.Error, string.Format(Traduction.rs_ErreurImprevueInstallProduits0, ProduitADemanderList?.ToStrings()), null);
         }
         finally
         {
@@ -466,7 +466,7 @@ public static class UpdaterServiceEngine
     {
         // The Center is started only when it was part of this install and is a
         // ProduitInstalledCenter.
-        var productAInstaller = productAInstallerListe.FirstOrDefault(x => x.GetEnumProduit() == EnumProduit.Center)?.GetProduitInstalled();
+        var productAInstaller = productAInstallerListe.FirstOrDefault(x => x.GetEnumProduit() == EnumProduit.BusinessEvolutionCenter)?.GetProduitInstalled();
 
         var productInstalled = productAInstaller as ProduitInstalledCenter;
         if (productInstalled != null)
@@ -476,11 +476,11 @@ public static class UpdaterServiceEngine
             var retourStartCenter = Installer.StartCenterSiInstalled(productInstalled.CheminRepertoireInstallationProduit ?? string.Empty);
             if (!retourStartCenter.IsOperationReussie)
             {
-                return retourStartCenter.ToRetour(EnumRetourInstallation.AErreur);
+                return retourStartCenter.ToRetour(EnumRetourInstallation.Error);
             }
         }
 
-        return EnumRetourInstallation.OperationReussie;
+        return EnumRetourInstallation.OK;
     }
 
     /// <summary>
@@ -506,7 +506,7 @@ public static class UpdaterServiceEngine
         {
             Journal.EcrireException(exception);
 
-            return RetourAvecErreurHelper.CreateAvecErreur(EnumRetourInstallation.AErreur, string.Format(Traduction.rs_ImpossibleCreerDossier0, produits.GetRepertoiresParEdition()), null);
+            return RetourAvecErreurHelper.CreateAvecErreur(EnumRetourInstallation.Error, string.Format(Traduction.rs_ImpossibleCreerDossier0, produits.GetRepertoiresParEdition()), null);
         }
 
         // Products are installed in OrdreDInstallation order. A kind missing from that order is
@@ -528,28 +528,28 @@ public static class UpdaterServiceEngine
             {
                 await UpdaterCallbackHelper.ProgressionCallbackAsync(EnumEtapeInstallation.Installation, new UpdaterProgressionCallbackStruct(string.Format(Traduction.rs_InstallationDeX, enumProduit.GetLibelle()), i, produitsOrdonnes.Count));
 
-                var installDirectory = ProduitEngineHelper.GetDirectoryInstall(produits.GetRepertoiresParEdition(), productAInstaller.GetEnumProduit());
+                var installDirectory = ProduitEngineHelper.GetRepertoireForProduit(produits.GetRepertoiresParEdition(), productAInstaller.GetEnumProduit());
 
                 // UpdaterServer is stopped with force right before its own install, whatever the
                 // request's force setting.
-                if (productAInstaller.GetEnumProduit() == EnumProduit.UpdaterServer)
+                if (productAInstaller.GetEnumProduit() == EnumProduit.UpdaterManager)
                 {
                     var code = ServerStopWithToProduct([productAInstaller], true);
                     if (!code.IsOperationReussie)
                     {
-                        return code.ToRetour(EnumRetourInstallation.AErreur);
+                        return code.ToRetour(EnumRetourInstallation.Error);
                     }
                 }
 
                 var code1 = InstallerSoftware(productAInstaller, installDirectory);
                 if (!code1.IsOperationReussie)
                 {
-                    return code1.ToRetour(EnumRetourInstallation.AErreur);
+                    return code1.ToRetour(EnumRetourInstallation.Error);
                 }
             }
         }
 
-        return EnumRetourInstallation.OperationReussie;
+        return EnumRetourInstallation.OK;
     }
 
     /// <summary>
@@ -559,7 +559,7 @@ public static class UpdaterServiceEngine
     /// <returns></returns>
     private static async Task<RetourAvecErreur<EnumRetourInstallation>> InstallIis(List<ProduitToProcess> productAInstallerListe)
     {
-        var productAInstaller = productAInstallerListe.FirstOrDefault(x => x.GetEnumProduit() == EnumProduit.Center)?.GetProduitInstalled();
+        var productAInstaller = productAInstallerListe.FirstOrDefault(x => x.GetEnumProduit() == EnumProduit.BusinessEvolutionCenter)?.GetProduitInstalled();
 
         var productInstalled = productAInstaller as ProduitInstalledCenter;
         if (productInstalled != null)
@@ -574,19 +574,19 @@ public static class UpdaterServiceEngine
 
             // When IIS requires an extra operation, the startup action receives a message
             // describing the request, and the run ends before any install.
-            if (retourIis.Retour == EnumRetourInstallation.OperationNecessaire)
+            if (retourIis.Retour == EnumRetourInstallation.NeedRestart)
             {
                 // Reads the current request, which is set while Update runs.
                 var retourMessage = GetExecutableTroubleshootingMessage(ProduitADemanderList);
                 if (!retourMessage.TryGetRetour(out var message))
                 {
-                    return retourMessage.ToRetour(EnumRetourInstallation.AErreur);
+                    return retourMessage.ToRetour(EnumRetourInstallation.Error);
                 }
 
                 var retourStartUp = Installer.ActionStartUp(message);
                 if (!retourStartUp.IsOperationReussie)
                 {
-                    return retourStartUp.ToRetour(EnumRetourInstallation.AErreur);
+                    return retourStartUp.ToRetour(EnumRetourInstallation.Error);
                 }
 
                 return retourIis;
@@ -596,11 +596,11 @@ public static class UpdaterServiceEngine
             var retourStopCenter = Installer.StopCenterSiInstalled(productInstalled.CheminRepertoireInstallationProduit ?? string.Empty);
             if (!retourStopCenter.IsOperationReussie)
             {
-                return retourStopCenter.ToRetour(EnumRetourInstallation.AErreur);
+                return retourStopCenter.ToRetour(EnumRetourInstallation.Error);
             }
         }
 
-        return EnumRetourInstallation.OperationReussie;
+        return EnumRetourInstallation.OK;
     }
 
     /// <summary>
@@ -645,7 +645,7 @@ public static class UpdaterServiceEngine
                 var needInstall = Installer.IsInstalledThirdParty(produit);
                 if (!needInstall.TryGetRetour(out var needInstallSuccess))
                 {
-                    return needInstall.ToRetour(EnumRetourInstallation.AErreur);
+                    return needInstall.ToRetour(EnumRetourInstallation.Error);
                 }
 
                 // The flag stored is the negation of the installer's answer.
@@ -655,11 +655,11 @@ public static class UpdaterServiceEngine
             {
                 Journal.EcrireException(exception);
 
-                return RetourAvecErreurHelper.CreateAvecErreur(EnumRetourInstallation.AErreur, string.Format(Traduction.rs_ErreurImprevuTestProduit0, productAInstaller.GetEnumProduit().GetLibelle()), exception.Message);
+                return RetourAvecErreurHelper.CreateAvecErreur(EnumRetourInstallation.Error, string.Format(Traduction.rs_ErreurImprevuTestProduit0, productAInstaller.GetEnumProduit().GetLibelle()), exception.Message);
             }
         }
 
-        return EnumRetourInstallation.OperationReussie;
+        return EnumRetourInstallation.OK;
     }
 
     /// <summary>
@@ -673,13 +673,13 @@ public static class UpdaterServiceEngine
         await UpdaterCallbackHelper.ProgressionCallbackAsync(EnumEtapeInstallation.Called, new UpdaterProgressionCallbackStruct(Traduction.rs_ArretProduits, 3, 4));
         // The Updater is excluded, and the request's force setting decides whether running
         // products are stopped or reported.
-        var retour = ServerStopWithToProduct(produits.GetProduitsAInstaller().Where(x => x.GetEnumProduit() != EnumProduit.Updater), ProduitADemanderList.IsForce());
+        var retour = ServerStopWithToProduct(produits.GetProduitsAInstaller().Where(x => x.GetEnumProduit() != EnumProduit.UpdaterService), ProduitADemanderList.GetIsKillCurrentProcess());
         if (!retour.IsOperationReussie)
         {
-            return retour.ToRetour(EnumRetourInstallation.AErreur);
+            return retour.ToRetour(EnumRetourInstallation.Error);
         }
 
-        return EnumRetourInstallation.OperationReussie;
+        return EnumRetourInstallation.OK;
     }
 
     /// <summary>
@@ -709,12 +709,12 @@ public static class UpdaterServiceEngine
 
             if (!productInformationRetour.TryGetRetour(out var productInformationList))
             {
-                return productInformationRetour.ToRetour(EnumRetourInstallation.AErreur);
+                return productInformationRetour.ToRetour(EnumRetourInstallation.Error);
             }
 
             // The operating system's bitness is used here, not the process's, to choose which
             // dependency variants apply.
-            var mvcTypePlatform = Environment.Is64BitOperatingSystem ? EnumPlatform.x64 : EnumPlatform.x32;
+            var mvcTypePlatform = Environment.Is64BitOperatingSystem ? EnumPlatform.X64 : EnumPlatform.X86;
 
             foreach (var productInformation in productInformationList.GetDependanceNecessaire(mvcTypePlatform))
             {
@@ -722,7 +722,7 @@ public static class UpdaterServiceEngine
             }
         }
 
-        return EnumRetourInstallation.OperationReussie;
+        return EnumRetourInstallation.OK;
     }
 
     /// <summary>
@@ -732,7 +732,7 @@ public static class UpdaterServiceEngine
     /// <returns></returns>
     private static async Task<RetourAvecErreur<ProduitsByEdition>> GetProduitsByEdition(bool isForced)
     {
-        // The request is extended first, so the added Manager products are included in the
+        // The request is extended first, so the added ManagerServer product is included in the
         // grouping below.
         ProduitADemanderList.UpdatePonctually();
 
@@ -791,13 +791,13 @@ public static class UpdaterServiceEngine
             var anciensProduitsRetour = PrimoInstallHelper.GetAnciensProduitsAArreter();
             if (!anciensProduitsRetour.TryGetRetour(out var anciensProduits))
             {
-                return anciensProduitsRetour.ToRetour(EnumRetourInstallation.AErreur);
+                return anciensProduitsRetour.ToRetour(EnumRetourInstallation.Error);
             }
 
             // Without force, running old products abort the run with their list.
-            if (!produitDemandedListe.IsForce() && anciensProduits.Any())
+            if (!produitDemandedListe.GetIsKillCurrentProcess() && anciensProduits.Any())
             {
-                return new RetourAvecErreur(false, GetMessage(anciensProduits)).ToRetour(EnumRetourInstallation.AErreur);
+                return new RetourAvecErreur(false, GetMessage(anciensProduits)).ToRetour(EnumRetourInstallation.Error);
             }
 
             await UpdaterCallbackHelper.ProgressionCallbackAsync(EnumEtapeInstallation.Called, new UpdaterProgressionCallbackStruct(Traduction.rs_UninstallAncienSetup, 0, 4));
@@ -805,7 +805,7 @@ public static class UpdaterServiceEngine
             PrimoInstallHelper.DesinstallerOldSetups();
         }
 
-        return EnumRetourInstallation.OperationReussie;
+        return EnumRetourInstallation.OK;
     }
 
     /// <summary>
@@ -824,8 +824,8 @@ public static class UpdaterServiceEngine
         var produitsReferent = new List<Produit>();
         // Expert products are fetched in both x32 and x64, so the referent can relay packages to
         // machines of either platform.
-        produitsReferent.AddRange(EnumProduitHelper.ToProduits(EnumEdition.Expert).Select(x => new Produit(x, version, EnumPlatform.x32)));
-        produitsReferent.AddRange(EnumProduitHelper.ToProduits(EnumEdition.Expert).Select(x => new Produit(x, version, EnumPlatform.x64)));
+        produitsReferent.AddRange(EnumProduitHelper.ToProduits(EnumEdition.BusinessEvolution).Select(x => new Produit(x, version, EnumPlatform.X86)));
+        produitsReferent.AddRange(EnumProduitHelper.ToProduits(EnumEdition.BusinessEvolution).Select(x => new Produit(x, version, EnumPlatform.X64)));
 
         RetourAvecErreur<List<ProduitInformation>> productInformation;
         // A code takes precedence over the version. Version lookup happens only without a code.
@@ -837,7 +837,7 @@ public static class UpdaterServiceEngine
         {
             if (version == MyVersion.Empty)
             {
-                var mvVersion = AccessProduit.GetLastVersion(EnumEdition.Expert, produitsReferent.Select(x => (x.EnumProduit, x.Platform)).ToList(), false, false);
+                var mvVersion = AccessProduit.GetLastVersion(EnumEdition.BusinessEvolution, produitsReferent.Select(x => (x.EnumProduit, x.Platform)).ToList(), false, false);
                 if (!mvVersion.TryGetRetour(out var versions))
                 {
                     IsTelechargementEnCours = false;
@@ -854,7 +854,7 @@ public static class UpdaterServiceEngine
                 }
             }
 
-            productInformation = AccessProduit.GetProductsInformations(EnumEdition.Expert, produitsReferent);
+            productInformation = AccessProduit.GetProductsInformations(EnumEdition.BusinessEvolution, produitsReferent);
         }
 
         if (!productInformation.TryGetRetour(out var productInformationsSuccess))
@@ -867,11 +867,11 @@ public static class UpdaterServiceEngine
         produitsATelecharger.AddRange(productInformationsSuccess.Select(x => x.ToProduitATelecharger()));
 
         // Produits installés de l'édition normale
-        var produitsInstalles = ProduitInstalledListe.Produits.Where(x => x is ProduitInstalledServeurBE).Select(x => x.Produit).ToList();
+        var produitsInstalles = ProduitInstalledListe.Produits.Where(x => x is ProduitInstalledServeurBE).Select(x => new Produit(x.EnumProduit, x.Produit.Version, x.Produit.Platform)).ToList();
 
-        // The installed ServeurBE products are moved to the latest published Normal version before
-        // their packages are added to the same download.
-        var lastVersionRetour = AccessProduit.GetLastVersion(EnumEdition.Normal, produitsInstalles.Select(x => (x.EnumProduit, x.Platform)).ToList(), false, false);
+        // Copies of the installed ServeurBE products are moved to the latest published version before
+        // their packages are added to the same download; the installed list keeps its versions.
+        var lastVersionRetour = AccessProduit.GetLastVersion(EnumEdition.BusinessEvolution, produitsInstalles.Select(x => (x.EnumProduit, x.Platform)).ToList(), false, false);
         if (!lastVersionRetour.TryGetRetour(out var lastVersions))
         {
             IsTelechargementEnCours = false;
@@ -885,7 +885,7 @@ public static class UpdaterServiceEngine
             produitToUpdateInformation?.SetVersion(lastVersion.Version);
         }
 
-        productInformation = AccessProduit.GetProductsInformations(EnumEdition.Normal, produitsInstalles);
+        productInformation = AccessProduit.GetProductsInformations(EnumEdition.BusinessEvolution, produitsInstalles);
         if (!productInformation.TryGetRetour(out productInformationsSuccess))
         {
             IsTelechargementEnCours = false;
@@ -905,7 +905,7 @@ public static class UpdaterServiceEngine
 
         // The Expert edition is recorded as completely downloaded only after every package has
         // been downloaded.
-        var retourPersister = AccessProduit.PersisterEditionVersionCompleteTelecharged(EnumEdition.Expert, version);
+        var retourPersister = AccessProduit.PersisterEditionVersionCompleteTelecharged(EnumEdition.BusinessEvolution, version);
         if (!retourPersister.IsOperationReussie)
         {
             IsTelechargementEnCours = false;
@@ -928,33 +928,33 @@ public static class UpdaterServiceEngine
     {
         var mvDependanceAInstaller = new List<ProduitInformation>();
 
-        // Only dependencies declared by non-updatable products marked for install are collected. A
+        // Only dependencies declared by updatable products marked for install are collected. A
         // non-updatable product is returned only if some product in the list names it as a
-        // dependency. Dependencies are matched by EnumProduit against the same list, so every
+        // dependency. Dependencies are matched by file name against the same list, so every
         // platform variant is tested.
-        foreach (var produitInformationV2 in productInformationList.Where(x => x.IsForInstall() && !x.Produit.IsUpdatable()))
+        foreach (var produitInformationV2 in productInformationList.Where(x => x.IsForInstall() && x.Produit.IsUpdatable()))
         {
             var applPlateformTypeXpClient = produitInformationV2.Produit.Platform;
-            foreach (var dependance in produitInformationV2.Dependances.SelectMany(d => productInformationList.Where(x => x.Produit.EnumProduit == d.EnumProduit)))
+            foreach (var dependance in produitInformationV2.Dependances.SelectMany(d => productInformationList.Where(x => x.NomComplet == d.NomComplet)))
             {
                 // Example on a 64-bit OS: a product with platform NA whose dependency exists as
                 // NA, x32 and x64 yields the NA and x64 variants. The same product as x32 yields
                 // NA and x32. An x64 dependency is never taken on a 32-bit OS.
                 switch (dependance.Produit.Platform)
                 {
-                    case EnumPlatform.NA:
+                    case EnumPlatform.AnyCpu:
                         mvDependanceAInstaller.AddIfNotContains(dependance);
                         break;
-                    case EnumPlatform.x32:
-                        if (applPlateformTypeXpClient == EnumPlatform.x32
-                            || (applPlateformTypeXpClient == EnumPlatform.NA && mvApplPlateform == EnumPlatform.x32))
+                    case EnumPlatform.X86:
+                        if (applPlateformTypeXpClient == EnumPlatform.X86
+                            || (applPlateformTypeXpClient == EnumPlatform.AnyCpu && mvApplPlateform == EnumPlatform.X86))
                         {
                             mvDependanceAInstaller.AddIfNotContains(dependance);
                         }
                         break;
-                    case EnumPlatform.x64:
-                        if (applPlateformTypeXpClient.IsIn(EnumPlatform.x64, EnumPlatform.NA)
-                            && mvApplPlateform == EnumPlatform.x64)
+                    case EnumPlatform.X64:
+                        if (applPlateformTypeXpClient.IsIn(EnumPlatform.X64, EnumPlatform.AnyCpu)
+                            && mvApplPlateform == EnumPlatform.X64)
                         {
                             mvDependanceAInstaller.AddIfNotContains(dependance);
                         }
@@ -984,10 +984,10 @@ public static class UpdaterServiceEngine
             var productInstalledCenter = productAInstaller.GetProduitInstalled() as ProduitInstalledCenter;
             // Center installs into its own install path. Every other product uses the edition
             // folder passed in as InstallerData.
-            var original1 = new ProduitAInstaller(new Produit(productAInstaller.GetEnumProduit(), productAInstaller.GetVersion(), productAInstaller.GetPlatform()), productAInstaller.GetCheminRepertoireInstallationProduit(), productAInstaller.GetEnumProduit() == EnumProduit.Center ? productAInstaller.GetCheminRepertoireInstallProduit() : InstallerData, productAInstaller.IsIconeBureau(), installateurService, productAInstaller.GetCheminExe(), productInstalledCenter?.PortDuSite ?? 0, productInstalledCenter?.IsSansInstallerDansIIS ?? false);
+            var original1 = new ProduitAInstaller(new Produit(productAInstaller.GetEnumProduit(), productAInstaller.GetVersion(), productAInstaller.GetPlatform()), productAInstaller.GetCheminRepertoireInstallationProduit(), productAInstaller.GetEnumProduit() == EnumProduit.BusinessEvolutionCenter ? productAInstaller.GetCheminRepertoireInstallProduit() : InstallerData, productAInstaller.IsIconeBureau(), installateurService, productAInstaller.GetCheminExe(), productInstalledCenter?.CheminRepertoireInstallationProduit ?? string.Empty, productInstalledCenter?.PortDuSite ?? 0, productInstalledCenter?.IsSansInstallerDansIIS ?? false);
             // The Updater is recorded and saved in the installed list before its installer runs.
             // Every other product is recorded only after a successful install.
-            if (productAInstaller.GetEnumProduit() == EnumProduit.Updater)
+            if (productAInstaller.GetEnumProduit() == EnumProduit.UpdaterService)
             {
                 var result = productAInstaller.AddProduitInstaller();
                 if (!result.IsOperationReussie)
@@ -1004,12 +1004,12 @@ public static class UpdaterServiceEngine
             }
 
             // Si l'installation doit être silencieuse on sort
-            if (productAInstaller.GetFileType() == EnumFileType.Hidden)
+            if (productAInstaller.GetFileType() == EnumFileType.ThirdParty)
             {
                 return retourHasCallBack;
             }
 
-            if (productAInstaller.GetEnumProduit() != EnumProduit.Updater)
+            if (productAInstaller.GetEnumProduit() != EnumProduit.UpdaterService)
             {
                 var retourUpdater = productAInstaller.AddProduitInstaller();
                 if (!retourUpdater.IsOperationReussie)
@@ -1035,10 +1035,10 @@ public static class UpdaterServiceEngine
         RetourAvecErreur result;
         foreach (var productAInstaller in productAInstallerListe)
         {
-            if (productAInstaller.GetEnumProduit() != EnumProduit.Updater)
+            if (productAInstaller.GetEnumProduit() != EnumProduit.UpdaterService)
             {
                 // Le service est il installé ?
-                if (productAInstaller.GetEnumProduit() == EnumProduit.Service)
+                if (productAInstaller.GetEnumProduit() == EnumProduit.BusinessEvolutionServer)
                 {
                     var serverCanStop = Installer.CanStopService(productAInstaller.GetCheminExe());
                     if (!serverCanStop.TryGetRetour(out var serverCanStopSuccess))
@@ -1154,34 +1154,25 @@ public static class UpdaterServiceEngine
     /// <returns></returns>
     public static async Task<IRetourAvecErreur> Remove(List<ProduitInstalled> produitsToRemove)
     {
-        // Removing ManagerServer also removes Center, Service and Manager when they are installed.
+        // Removing ManagerServer also removes Center and Service when they are installed.
         // The caller's list is modified in place.
-        if (produitsToRemove.Any(x => x.EnumProduit == EnumProduit.ManagerServer))
+        if (produitsToRemove.Any(x => x.EnumProduit == EnumProduit.BusinessEvolutionServer))
         {
-            if (produitsToRemove.All(x => x.EnumProduit != EnumProduit.Center))
+            if (produitsToRemove.All(x => x.EnumProduit != EnumProduit.BusinessEvolutionCenter))
             {
-                var center = ProduitInstalledListe.Produits.FirstOrDefault(x => x.EnumProduit == EnumProduit.Center);
+                var center = ProduitInstalledListe.Produits.FirstOrDefault(x => x.EnumProduit == EnumProduit.BusinessEvolutionCenter);
                 if (center != null)
                 {
                     produitsToRemove.Add(center);
                 }
             }
 
-            if (produitsToRemove.All(x => x.EnumProduit != EnumProduit.Service))
+            if (produitsToRemove.All(x => x.EnumProduit != EnumProduit.BusinessEvolutionServer))
             {
-                var service = ProduitInstalledListe.Produits.FirstOrDefault(x => x.EnumProduit == EnumProduit.Service);
+                var service = ProduitInstalledListe.Produits.FirstOrDefault(x => x.EnumProduit == EnumProduit.BusinessEvolutionServer);
                 if (service != null)
                 {
                     produitsToRemove.Add(service);
-                }
-            }
-
-            if (produitsToRemove.All(x => x.EnumProduit != EnumProduit.Manager))
-            {
-                var manager = ProduitInstalledListe.Produits.FirstOrDefault(x => x.EnumProduit == EnumProduit.Manager);
-                if (manager != null)
-                {
-                    produitsToRemove.Add(manager);
                 }
             }
         }
@@ -1198,7 +1189,7 @@ public static class UpdaterServiceEngine
                 await UpdaterCallbackHelper.ProgressionCallbackAsync(EnumEtapeInstallation.Desinstallation, new UpdaterProgressionCallbackStruct(string.Format(Traduction.rs_DesinstallationDeX, productToInstall.GetLibelle()), i, produitsOrdonnes.Count));
 
                 // Arret de Center si present
-                if (productInstalled.Produit.EnumProduit == EnumProduit.Center)
+                if (productInstalled.Produit.EnumProduit == EnumProduit.BusinessEvolutionCenter)
                 {
                     var productInstalledCenter = productInstalled as ProduitInstalledCenter;
 
@@ -1328,7 +1319,7 @@ public static class UpdaterServiceEngine
     public static RetourAvecErreur<LastVersion> GetLastVersion(EnumProduit produit, EnumEdition edition, bool isLastPublished)
     {
         // The operating system's bitness decides which platform variant is queried.
-        var enumPlatform = Environment.Is64BitOperatingSystem ? EnumPlatform.x64 : EnumPlatform.x32;
+        var enumPlatform = Environment.Is64BitOperatingSystem ? EnumPlatform.X64 : EnumPlatform.X86;
         var produitEdition = edition;
         var list = new List<(EnumProduit, EnumPlatform)>(1)
         {
@@ -1369,7 +1360,7 @@ public static class UpdaterServiceEngine
     /// </summary>
     private static RetourAvecErreur<string> GetExecutableTroubleshootingMessage(ProduitDemandedList produitADemanderList)
     {
-        var pathService = GetPathExecutableProduct(EnumProduit.UpdaterServer);
+        var pathService = GetPathExecutableProduct(EnumProduit.UpdaterManager);
         if (!pathService.TryGetRetour(out var pathServiceSuccess))
         {
             return pathService;
@@ -1395,38 +1386,38 @@ public static class UpdaterServiceEngine
             messages.Add("- Icone forcée sur le serveur");
         }
 
-        if (produitADemanderList.GetPlatformChoisie() != null)
+        if (produitADemanderList.GetPlatformAddInsOffice() != null)
         {
-            messages.Add($"- Plateforme choisie : {produitADemanderList.GetPlatformChoisie()}");
+            messages.Add($"- Plateforme choisie : {produitADemanderList.GetPlatformAddInsOffice()}");
         }
 
-        if (!string.IsNullOrEmpty(produitADemanderList.GetCheminSite()))
+        if (!string.IsNullOrEmpty(produitADemanderList.GetRepertoireInstallationCenter()))
         {
-            messages.Add($"- Nom du site d'installation : {produitADemanderList.GetCheminSite()}");
+            messages.Add($"- Nom du site d'installation : {produitADemanderList.GetRepertoireInstallationCenter()}");
         }
 
-        messages.Add($"- Port : {produitADemanderList.GetPort()}");
+        messages.Add($"- Port : {produitADemanderList.GetPortSiteCenter()}");
 
-        if (produitADemanderList.IsSansInstallerDansIIS())
+        if (produitADemanderList.GetIsSansInstallerCenterDansIIS())
         {
             messages.Add("- Pas d'installation sur IIS");
         }
 
-        messages.Add($"- Plateforme de l'application : {produitADemanderList.GetPlatformApplication()}");
+        messages.Add($"- Plateforme de l'application : {produitADemanderList.GetServerPlatform()}");
 
-        if (!string.IsNullOrEmpty(produitADemanderList.GetServiceMotDePasse()))
+        if (!string.IsNullOrEmpty(produitADemanderList.GetServerSessionPassword()))
         {
-            messages.Add($"- Mot de passe service : {produitADemanderList.GetServiceMotDePasse()}");
+            messages.Add($"- Mot de passe service : {produitADemanderList.GetServerSessionPassword()}");
         }
 
-        if (!string.IsNullOrEmpty(produitADemanderList.GetServiceMotDePasse()))
+        if (!string.IsNullOrEmpty(produitADemanderList.GetServerSessionPassword()))
         {
-            messages.Add($"- Mot de passe gestionnaire : {produitADemanderList.GetServerMotDePasse()}");
+            messages.Add($"- Mot de passe gestionnaire : {produitADemanderList.GetServerPassword()}");
         }
 
-        if (!string.IsNullOrEmpty(produitADemanderList.GetLogin()))
+        if (!string.IsNullOrEmpty(produitADemanderList.GetServerSessionLogin()))
         {
-            messages.Add($"- Login utilisateur : {produitADemanderList.GetLogin()}");
+            messages.Add($"- Login utilisateur : {produitADemanderList.GetServerSessionLogin()}");
         }
 
         return "Erreur sur le service : " + pathServiceSuccess + " : " + string.Join("\n", messages);
@@ -1444,24 +1435,13 @@ public static class UpdaterServiceEngine
     /// <param name="productDemandedToTreat"></param>
     private static void UpdatePonctually(this ProduitDemandedList productDemandedToTreat)
     {
-        var experimentalPlateformType = Environment.Is64BitOperatingSystem ? EnumPlatform.x64 : EnumPlatform.x32;
+        var experimentalPlateformType = Environment.Is64BitOperatingSystem ? EnumPlatform.X64 : EnumPlatform.X86;
 
         // When ManagerServer is requested, another ManagerServer entry is added for the operating
         // system's platform.
-        if (productDemandedToTreat.GetProduits().FirstOrDefault(i => i.EnumProduit == EnumProduit.ManagerServer) != null)
+        if (productDemandedToTreat.GetProduits().FirstOrDefault(i => i.EnumProduit == EnumProduit.BusinessEvolutionServer) != null)
         {
-            productDemandedToTreat.AddProduit(new ProduitDemanded(EnumProduit.ManagerServer, experimentalPlateformType, false));
-        }
-
-        // On force le telechargement des produits manager
-        var mvGestion = productDemandedToTreat.GetProduits().FirstOrDefault(i => i.EnumProduit == EnumProduit.Manager);
-        if (mvGestion != null)
-        {
-            // Manager uses the chosen platform, falling back to its own. FtpClient and Library
-            // follow the operating system's platform and copy Manager's icon flag.
-            productDemandedToTreat.AddProduit(new ProduitDemanded(EnumProduit.Manager, productDemandedToTreat.GetPlatformChoisie() ?? mvGestion.Platform, false));
-            productDemandedToTreat.AddProduit(new ProduitDemanded(EnumProduit.FtpClient, experimentalPlateformType, mvGestion.IsIconeACreer));
-            productDemandedToTreat.AddProduit(new ProduitDemanded(EnumProduit.Library, experimentalPlateformType, mvGestion.IsIconeACreer));
+            productDemandedToTreat.AddProduit(new ProduitDemanded(EnumProduit.BusinessEvolutionServer, experimentalPlateformType, false));
         }
     }
 
@@ -1472,7 +1452,7 @@ public static class UpdaterServiceEngine
     /// <returns></returns>
     private static ProduitsByEdition ToProduitsByEdition(this ProduitDemandedList produitADemanderList)
     {
-        var produitsByEdition = new ProduitsByEdition(produitADemanderList.GetRepertoireDInstallation());
+        var produitsByEdition = new ProduitsByEdition(produitADemanderList.GetRepertoireInstallationParEdition());
         foreach (var produitADemander in produitADemanderList.GetProduits())
         {
             produitsByEdition.Add(produitADemander, produitADemanderList);
@@ -1542,14 +1522,14 @@ public static class UpdaterServiceEngine
         var installedListResult = InterneGetProduitInstalled(enumEdition);
         if (!installedListResult.TryGetRetour(out var installedListe))
         {
-            return installedListResult.ToRetour(EnumRetourInstallation.AErreur);
+            return installedListResult.ToRetour(EnumRetourInstallation.Error);
         }
 
         // When no installed product belongs to the edition, the call does nothing and reports
         // success.
         if (installedListe.Produits.All(x => x.Produit.Edition != enumEdition))
         {
-            return EnumRetourInstallation.OperationReussie;
+            return EnumRetourInstallation.OK;
         }
 
         if (version == MyVersion.Empty)
@@ -1561,7 +1541,7 @@ public static class UpdaterServiceEngine
 
             if (!versionRetour.TryGetRetour(out var versions))
             {
-                return versionRetour.ToRetour(EnumRetourInstallation.AErreur);
+                return versionRetour.ToRetour(EnumRetourInstallation.Error);
             }
 
             // The first non-empty version the server returns for this edition is used. If there is
@@ -1573,7 +1553,7 @@ public static class UpdaterServiceEngine
 
             if (version == MyVersion.Empty)
             {
-                return new RetourAvecErreur<EnumRetourInstallation>(EnumRetourInstallation.AErreur, false, null);
+                return new RetourAvecErreur<EnumRetourInstallation>(EnumRetourInstallation.Error, false, null);
             }
         }
 
@@ -1581,12 +1561,12 @@ public static class UpdaterServiceEngine
         // target version, the update is skipped for all products of the edition.
         if (isCheckIsUpdate && installedListe.Produits.First(x => x.Produit.Edition == enumEdition).Produit.Version == version)
         {
-            return EnumRetourInstallation.OperationReussie;
+            return EnumRetourInstallation.OK;
         }
 
-        var center = installedListe.Produits.FirstOrDefault(x => x.EnumProduit == EnumProduit.Center) as ProduitInstalledCenter;
-        var favourite = installedListe.Produits.FirstOrDefault(x => x.EnumProduit == EnumProduit.ManagerServer) as ProduitInstalledServeurBE;
-        var mvcStop = installedListe.Produits.FirstOrDefault(x => x.EnumProduit == EnumProduit.Updater);
+        var center = installedListe.Produits.FirstOrDefault(x => x.EnumProduit == EnumProduit.BusinessEvolutionCenter) as ProduitInstalledCenter;
+        var favourite = installedListe.Produits.FirstOrDefault(x => x.EnumProduit == EnumProduit.BusinessEvolutionServer) as ProduitInstalledServeurBE;
+        var mvcStop = installedListe.Produits.FirstOrDefault(x => x.EnumProduit == EnumProduit.UpdaterService);
 
         var editionInstallDirectory = ProduitEngineHelper.GetRepertoireDInstallationParEdition(installedListe.RepertoireDInstallationParEdition, enumEdition);
 
@@ -1622,7 +1602,7 @@ public static class UpdaterServiceEngine
         var primoInstallHelper = Fabrique<IPrimoInstallHelper>.Fabriquer();
         // For Expert with an old setup present, the list is built from the old installation rather
         // than from persistence. The result is marked HasOldSetup.
-        if (edition == EnumEdition.Expert && primoInstallHelper.IsUninstallBENecessaire())
+        if (edition == EnumEdition.BusinessEvolution && primoInstallHelper.IsUninstallBENecessaire())
         {
             var productAInstall = primoInstallHelper.GetAnciensProduitsInstalled();
             if (!productAInstall.TryGetRetour(out var productAInstallSuccess))
@@ -1633,13 +1613,13 @@ public static class UpdaterServiceEngine
             var (anciensProduits, platform, enumPlatformNormal, repertoireInstall, login, repertoireServeur, platformServeur) = productAInstallSuccess;
             var result = new ProduitInstalledListe
             {
-                RepertoireDInstallationParEdition = { [EnumEdition.Expert] = repertoireInstall },
+                RepertoireDInstallationParEdition = { [EnumEdition.BusinessEvolution] = repertoireInstall },
                 HasOldSetup = true
             };
             foreach (var (isIconeBureau, produitManager, chemin, nomExe, version) in anciensProduits)
             {
                 ProduitInstalled produitInstalled;
-                if (produitManager == EnumProduitManager.FavouriteCenter)
+                if (produitManager == EnumProduitManager.Center)
                 {
                     if (!Installer.GetPortCenter(login).TryGetRetour(out var port))
                     {
@@ -1650,20 +1630,13 @@ public static class UpdaterServiceEngine
 
                     produitInstalled = new ProduitInstalledCenter(MyVersion.Empty, platform, login, port, true);
                 }
-                else if (produitManager == EnumProduitManager.FavouriteServeurBE)
+                else if (produitManager == EnumProduitManager.Server)
                 {
                     produitInstalled = new ProduitInstalledServeurBE(MyVersion.Empty, platformServeur, chemin, repertoireServeur, string.Empty, string.Empty);
                 }
                 else
                 {
                     produitInstalled = new ProduitInstalled(new Produit(produitManager.ToEnumProduit(), MyVersion.Empty, platform), chemin, nomExe);
-                    // Ajout du manager si Management est installé
-                    if (produitManager == EnumProduitManager.Manager)
-                    {
-                        // An old Manager installation also yields a Manager entry with the normal
-                        // edition platform, added before the product itself.
-                        result.Produits.Add(new ProduitInstalled(new Produit(EnumProduit.Manager, MyVersion.Empty, enumPlatformNormal), string.Empty, string.Empty));
-                    }
                 }
 
                 produitInstalled.SetIsIconeBureau(isIconeBureau);
@@ -1722,9 +1695,9 @@ public static class UpdaterServiceEngine
 
         // Only a client of a referent updates here. The run is forced and skipped when the first
         // Expert product is already at the latest version.
-        if (configReferentSuccess.Mode == EnumModeReferent.Client)
+        if (configReferentSuccess.Mode == EnumModeReferent.Customized)
         {
-            var retourMiseAJour = await MettreAJourProductsInstalled(EnumEdition.Expert, MyVersion.Empty, string.Empty, true, false, true);
+            var retourMiseAJour = await MettreAJourProductsInstalled(EnumEdition.BusinessEvolution, MyVersion.Empty, string.Empty, true, false, true);
             if (!retourMiseAJour.IsOperationReussie)
             {
                 return retourMiseAJour.ToRetourAvecErreur();

@@ -26,7 +26,7 @@ namespace MyProductAccess.Facade
 
 		private static ICache cache;
 
-		private static EnumModeReferent modeReferent = EnumModeReferent.Partage;
+		private static EnumModeReferent modeReferent = EnumModeReferent.Managed;
 
 		private static string config;
 
@@ -43,14 +43,14 @@ namespace MyProductAccess.Facade
 			// when the configuration changes.
 			referentInstal?.Dispose();
 			oureferentApi?.Dispose();
-			// Mode to client mapping: the API client exists in every mode except Client, and the
-			// share client exists only in Partage and Client. Partage is the only mode holding
+			// Mode to client mapping: the API client exists in every mode except Customized, and the
+			// share client exists only in Managed and Customized. Managed is the only mode holding
 			// both.
-			if (modeReferent != EnumModeReferent.Client)
+			if (modeReferent != EnumModeReferent.Customized)
 			{
 				oureferentApi = Fabrique<IUpdaterAPIClient>.Fabriquer();
 			}
-			if (modeReferent.IsIn(EnumModeReferent.Partage, EnumModeReferent.Client))
+			if (modeReferent.IsIn(EnumModeReferent.Managed, EnumModeReferent.Customized))
 			{
 				referentInstal = Fabrique<IPartageProduitClient>.Fabriquer();
 			}
@@ -61,9 +61,9 @@ namespace MyProductAccess.Facade
 
 		public static RetourAvecErreur<string> Ping()
 		{
-			// In Partage mode both sources must answer. A share failure is returned without
+			// In Managed mode both sources must answer. A share failure is returned without
 			// pinging the API.
-			if (modeReferent == EnumModeReferent.Partage)
+			if (modeReferent == EnumModeReferent.Managed)
 			{
 				RetourAvecErreur<string> retourAvecErreur = referentInstal.Ping();
 				if (!retourAvecErreur.IsOperationReussie)
@@ -72,7 +72,7 @@ namespace MyProductAccess.Facade
 				}
 				return oureferentApi.Ping();
 			}
-			if (modeReferent == EnumModeReferent.Client)
+			if (modeReferent == EnumModeReferent.Customized)
 			{
 				return referentInstal.Ping();
 			}
@@ -84,19 +84,19 @@ namespace MyProductAccess.Facade
 			// An empty request returns an empty success without contacting any source.
 			if (listeProduit.Count == 0)
 			{
-				return new RetourAvecErreur<List<Produit>>(new List<Produit>());
+				return new RetourAvecErreur<List<Produit>>(new List<Produit>(), true);
 			}
-			if (modeReferent == EnumModeReferent.Both)
+			if (modeReferent == EnumModeReferent.UnManaged)
 			{
 				return oureferentApi.LastVersion(edition, listeProduit, config);
 			}
-			if (modeReferent.IsIn(EnumModeReferent.Partage, EnumModeReferent.Client))
+			if (modeReferent.IsIn(EnumModeReferent.Managed, EnumModeReferent.Customized))
 			{
 				return referentInstal.LastVersion(edition, listeProduit, isLastPublished);
 			}
 			// In Referent mode, a client updater asking for a non-complete edition, and not for
 			// the last published version, is answered from the cache.
-			if (modeReferent == EnumModeReferent.Referent && edition != EnumEdition.Complete && isFromClientUpdater && !isLastPublished)
+			if (modeReferent == EnumModeReferent.Referent && isFromClientUpdater && !isLastPublished)
 			{
 				return (RetourAvecErreur<List<Produit>>)cache.GetVersionEditionComplete(edition);
 			}
@@ -105,7 +105,7 @@ namespace MyProductAccess.Facade
 
 		public static RetourAvecErreur<List<ProduitInformation>> GetProductsInformations(EnumEdition edition, List<Produit> produits)
 		{
-			if (modeReferent.IsIn(EnumModeReferent.Referent, EnumModeReferent.Both))
+			if (modeReferent.IsIn(EnumModeReferent.Referent, EnumModeReferent.UnManaged))
 			{
 				return oureferentApi.ProductsInformations(edition, produits, config);
 			}
@@ -114,7 +114,7 @@ namespace MyProductAccess.Facade
 
 		public static RetourAvecErreur<List<ProduitInformation>> GetProductsInformationsParCode(string codeProduit, List<(EnumProduit, EnumPlatform)> produits)
 		{
-			if (modeReferent.IsIn(EnumModeReferent.Referent, EnumModeReferent.Both))
+			if (modeReferent.IsIn(EnumModeReferent.Referent, EnumModeReferent.UnManaged))
 			{
 				return oureferentApi.ProductsInformationsParCode(codeProduit, produits);
 			}
@@ -127,9 +127,9 @@ namespace MyProductAccess.Facade
 			{
 				return new RetourAvecErreur<List<ProduitTelecharged>>(Traduction.rs_UpdaterNonConfigReferent);
 			}
-			// Client-updater requests are served only in Referent mode. Partage and Client
-			// download from the share, while Referent and Both use the online service.
-			return await cache.GetProduitsTelecharged(produits, isFromClientUpdater, (modeReferent == EnumModeReferent.Client || modeReferent == EnumModeReferent.Partage) ? ((Func<Produit, string, string, long, string, Func<UpdaterProgressionCallbackStruct, Task>, Task<RetourAvecErreur>>)TelechargeProduitPartage) : TelechargeProduitUpdater, callbackTelechargement);
+			// Client-updater requests are served only in Referent mode. Managed and Customized
+			// download from the share, while Referent and UnManaged use the online service.
+			return await cache.GetProduitsTelecharged(produits, isFromClientUpdater, (modeReferent == EnumModeReferent.Customized || modeReferent == EnumModeReferent.Managed) ? ((Func<Produit, string, string, long, string, Func<UpdaterProgressionCallbackStruct, Task>, Task<RetourAvecErreur>>)TelechargeProduitPartage) : TelechargeProduitUpdater, callbackTelechargement);
 		}
 
 		public static RetourAvecErreur PersisterEditionVersionCompleteTelecharged(EnumEdition edition, MyVersion version)
@@ -163,7 +163,7 @@ namespace MyProductAccess.Facade
 					// A partial file is deleted so the next attempt starts from an empty path.
 					AsyncChunks.CleanFile(path);
 					Journal.EcrireException(e);
-					return new RetourAvecErreur(failAfterTry: false, string.Format(Traduction.rs_ErreurTelechargementX, nomProduit));
+					return new RetourAvecErreur(false, string.Format(Traduction.rs_ErreurTelechargementX, nomProduit));
 				}
 			}, 1000, 3);
 		}
@@ -179,10 +179,10 @@ namespace MyProductAccess.Facade
 					if (!retourAvecErreur.IsOperationReussie)
 					{
 						// The partial copy is removed before the fallback writes to the same path.
-						// The fallback runs only in Partage mode, and it brings its own retry loop
+						// The fallback runs only in Managed mode, and it brings its own retry loop
 						// nested inside this one.
 						AsyncChunks.CleanFile(path);
-						if (modeReferent != EnumModeReferent.Client)
+						if (modeReferent != EnumModeReferent.Customized)
 						{
 							return await TelechargeProduitUpdater(produit, nomFichier, path, size, checksum, progressDelegate);
 						}
@@ -193,7 +193,7 @@ namespace MyProductAccess.Facade
 				{
 					AsyncChunks.CleanFile(path);
 					Journal.EcrireException(e);
-					return new RetourAvecErreur(e, failAfterTry: true, string.Format(Traduction.rs_ErreurTelechargementX, nomProduit));
+					return new RetourAvecErreur(e, true, string.Format(Traduction.rs_ErreurTelechargementX, nomProduit));
 				}
 			}, 1000, 3);
 		}

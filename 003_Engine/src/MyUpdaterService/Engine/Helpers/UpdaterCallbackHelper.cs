@@ -29,7 +29,7 @@ public static class UpdaterCallbackHelper
     /// When no client is connected, progress is dropped without error. A missing FileMetadata sends
     /// both byte counts as 0.
     /// </summary>
-    internal static async Task NotifyInstallationProgressAsync(EnumEtapeInstallation etape, MyUpdater.BI.Struct.UpdaterProgressionCallbackStruct progression)
+    internal static async Task ProgressionCallbackAsync(EnumEtapeInstallation etape, MyUpdater.BI.Struct.UpdaterProgressionCallbackStruct progression)
     {
         if (_callBackWriter is not null)
         {
