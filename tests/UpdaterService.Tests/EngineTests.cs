@@ -215,6 +215,21 @@ public sealed class EngineTests(ApiRemplacement api)
     }
 
     [Fact]
+    public void ListeInstallee_AbsenteDonneLaListeVide_AbimeeDonneUneErreur()
+    {
+        Environment.SetEnvironmentVariable("MYUPDATER_APPDATA", Path.Combine(_donnees, "appdata"));
+        var persistance = new Persistance();
+        var absente = persistance.GetProduitsInstalled();
+        Assert.True(absente.IsOperationReussie);
+        Assert.Empty(absente.Retour.Produits);
+
+        Directory.CreateDirectory(Path.GetDirectoryName(ProduitInstalledListe.GetCheminFichier()));
+        File.WriteAllText(ProduitInstalledListe.GetCheminFichier(), "abîmé");
+
+        Assert.False(persistance.GetProduitsInstalled().IsOperationReussie);
+    }
+
+    [Fact]
     public void ConfigReferent_LueEtMiseAJour()
     {
         Demarrer();
