@@ -2,13 +2,14 @@ using Grpc.Core;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
-using MyCache.Dossier.Helper;
+using MyCache.Dossier;
 using MyException.FW.Classe;
 using MyException.FW.Interface;
 using MyGlobal.FW;
 using MyGlobal.FW.Helper;
+using MyInstaller.Engine;
 using MyInstaller.Engine.Helper;
-using MyPersistance.Dossier.Helper;
+using MyPersistance.Dossier;
 using MyPersistance.Interface;
 using MyProductAccess.Facade;
 using MySharedProduct.Interface;
@@ -32,6 +33,7 @@ using System.Threading.Tasks;
 using MyFile.Data;
 using System.CommandLine;
 using System.CommandLine.Invocation;
+using static ServiceHelpers;
 
 static partial class Program
 {
@@ -43,7 +45,7 @@ static partial class Program
         try
         {
             // On repasse en dossier courant car le dossier de demarrage par défaut du service windows est C:\Windows\System32
-            Directory.SetCurrentDirectory(Path.GetDirectoryName(Environment.ProcessPath)!);
+            Directory.SetCurrentDirectory(AppContext.BaseDirectory);
 
             // init fabrique de données
             Fabrique<IPersistance>.Initialiser(() => new Persistance());
@@ -56,14 +58,13 @@ static partial class Program
             IHost host = iHostBuilder.Build();
 
             var monConfiguration = host.Services.GetRequiredService<IConfiguration>();
-            // Read from the host configuration, so it is empty when no "urls" key is set; both
-            // clients below are then built with an empty server.
-            string server = monConfiguration["urls"] ?? string.Empty;
+            // Address of the update API, read from the host configuration (appsettings.json).
+            string server = monConfiguration["UpdaterApi:Url"] ?? string.Empty;
 
             // initialisation des fabriques
             Fabrique<IUpdaterAPIClient>.Initialiser(() => new UpdaterAPIClient(server));
-            Fabrique<IPartageProduitClient>.Initialiser(() => new PartageProduitClient(server));
-            Fabrique<MyInstaller.Interface.IInstaller>.Initialiser(() => InterneFabrique.Fabriquer_Installeur());
+            Fabrique<IPartageProduitClient>.Initialiser(() => new UpdaterServiceClient(() => { ConfigReferent referent = persistance.GetConfigReferent().Retour; return (referent.Host, referent.Port, true); }));
+            Fabrique<MyInstaller.Interface.IInstaller>.Initialiser(() => new Installer());
             Fabrique<MyCache.Interface.ICache>.Initialiser(() => new Cache());
             Fabrique<MyCache.Interface.IControleurCache>.Initialiser(() => new ControleurCache());
             Fabrique<IPrimoInstallHelper>.Initialiser(() => new PrimoInstallHelper());
@@ -205,7 +206,7 @@ static partial class Program
         // Si on est en mode referent telecharge le GEstionnaire de fichier
         if (modeReferent == EnumModeReferent.Referent)
         {
-            RetourAvecErreur<ProduitInstalledListe> retourProduitInstalledListe = UpdaterServiceEngine.InterneGetProduitInstalled(EnumEdition.Developpeur);
+            RetourAvecErreur<ProduitInstalledListe> retourProduitInstalledListe = UpdaterServiceEngine.InterneGetProduitInstalled(EnumEdition.BusinessEvolution);
 
             if (!retourProduitInstalledListe.TryGetRetour(out ProduitInstalledListe? produitInstalledListe))
             {
@@ -220,9 +221,9 @@ static partial class Program
             // A t'il une version de GestionnaireFichier?
             if (produitInstalledListe.HasOldSetup)
             {
-                RetourAvecErreur<LastVersion> retourValiderLastVersion = UpdaterServiceEngine.GetLastVersion(EnumProduit.GestionnaireFichier, EnumEdition.Developpeur, false);
+                RetourAvecErreur<LastVersion> retourValiderLastVersion = UpdaterServiceEngine.GetLastVersion(EnumProduit.BusinessEvolutionTelbeZa, EnumEdition.BusinessEvolution, false);
 
-                if (!retourValiderLastVersion.TryGetRetour(out LastVersion? lastVersion))
+                if (!retourValiderLastVersion.TryGetRetour(out LastVersion lastVersion))
                 {
                     retourValiderLastVersion.EcrireJournal();
                     Environment.Exit(-1);
@@ -268,8 +269,8 @@ static partial class Program
             Environment.Exit(-1);
         }
 
-        // The flag is inverted here: without --deleteFiles only updater products were removed, and
-        // DeleteFiles receives true; with it, all products were removed and it receives false.
+        // The flag is inverted here: without --deleteFiles all products were removed, and
+        // DeleteFiles receives true; with it, only updater products were removed and it receives false.
         IRetourAvecErreur retourFichiers = DeleteFiles(!isForced);
 
         if (!retourFichiers.IsOperationReussie)
@@ -298,7 +299,7 @@ static partial class Program
             // every installed product in the list is passed to Remove.
             if (filterEnabled)
             {
-                produits = produits.Where(w => w.TypeProduit.IsMyUpdaterService()).ToList();
+                produits = produits.Where(w => w.EnumProduit is EnumProduit.UpdaterService or EnumProduit.UpdaterManager).ToList();
             }
 
             IRetourAvecErreur retourStopService = await UpdaterServiceEngine.Remove(produits);
@@ -312,5 +313,46 @@ static partial class Program
             return new RetourAvecErreur(ex, true, null);
         }
     }
+
+    private static IHostBuilder CreerHost(string[] args) => Host.CreateDefaultBuilder(args)
+        .ConfigureWebHostDefaults(web => web.UseStartup<Startup>())
+        .ConfigureServices(services => services.AddHostedService<UpdateWorker>());
+
+    /// <summary>
+    /// Saves the referent mode (and the update API given by --url) before registering this program as the service.
+    /// </summary>
+    private static RetourAvecErreur InstallService(EnumModeReferent? modeReferent, string? server, int port, string devLink, bool forcerInstaller, IPersistance persistance)
+    {
+        if (!string.IsNullOrEmpty(server))
+        {
+            Fabrique<IUpdaterAPIClient>.Initialiser(() => new UpdaterAPIClient(server));
+        }
+
+        RetourAvecErreur<ConfigReferent> retourConfig = persistance.GetConfigReferent();
+        if (!retourConfig.TryGetRetour(out ConfigReferent? config))
+        {
+            return retourConfig.ToRetourAvecErreur();
+        }
+
+        retourConfig = UpdaterServiceEngine.UpdateConfigReferent(config.Host, port, modeReferent ?? config.Mode, config.ChannelCode, true);
+        return retourConfig.IsOperationReussie ? CreerService() : retourConfig.ToRetourAvecErreur();
+    }
+
+    private static void CreerDossierDeltas() => Directory.CreateDirectory(Path.Combine(AppDataHelper.GetCheminAppDataMachineRacine(), "Deltas"));
+
+    /// <summary>
+    /// Handler of the "stop" command: stops the service, exits -1 when it cannot.
+    /// </summary>
+    private static void UnInstall()
+    {
+        RetourAvecErreur retourStop = StopService();
+        if (!retourStop.IsOperationReussie)
+        {
+            retourStop.EcrireJournal();
+            Environment.Exit(-1);
+        }
+    }
+
+    private static IRetourAvecErreur DeleteFiles(bool isSupprimerDossierUpdater) => UpdaterServiceEngine.RemoveInstall(isSupprimerDossierUpdater, false);
     #endregion
 }

@@ -4,7 +4,7 @@ using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
-using MyException.FW;
+using Classe = MyException.FW.Classe;
 using MyInstaller.Engine.Helper;
 
 public sealed class Startup
@@ -33,6 +33,9 @@ public sealed class Startup
 
         app.UseEndpoints(endpoints =>
         {
+            endpoints.MapGrpcService<UpdaterManagerServiceImpl>();
+            endpoints.MapGrpcService<UpdaterGrpcService>();
+
             // Answers with a fixed plain-text product name and version; the value is never read
             // from the installed files, so it must be edited here when the updater version
             // changes.

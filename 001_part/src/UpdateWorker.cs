@@ -43,7 +43,7 @@ public sealed partial class UpdateWorker : Microsoft.Extensions.Hosting.Backgrou
     {
         // Ping retried with the arguments 4000 and 5; the updater is only updated once the server
         // answers.
-        RetourAvecErreur<string> retourPing = DemarrerRetourAvecPingRetry(UpdaterServiceEngine.Ping, 4000, 5);
+        RetourAvecErreur<string> retourPing = RetryRetourAvecErreurHelper.RetryRetourAvecErreur(UpdaterServiceEngine.Ping, 4000, 5);
         if (retourPing.IsOperationReussie)
         {
             IRetourAvecErreur retourUpdaterUpdate = (await UpdaterServiceEngine.UpdateUpdater(string.Empty, string.Empty));

@@ -35,7 +35,8 @@ public sealed class UpdaterGrpcService: UpdateService.UpdateServiceBase
 		RetourAvecErreur<List<Produit>> retour = AccessProduit.GetLastVersion(
 			request.Edition.ToEdition(),
 			request.Products.Select(u => (u.Product.ToEnumProduit(), u.Platform.ToEnumPlatform())).ToList(),
-			lastPublished: request.IsLastPublished
+			true,
+			request.IsLastPublished
 		);
 
 		return Task.FromResult(retour.ToReply());
@@ -66,7 +67,7 @@ public sealed class UpdaterGrpcService: UpdateService.UpdateServiceBase
 				(request.Product.ToProduit(), request.CompleteName, request.Size, request.HashContent)
 			];
 
-			RetourAvecErreur<List<ProduitTelecharged>> retourTelecharge = await AccessProduit.Telecharger(lsProducts);
+			RetourAvecErreur<List<ProduitTelecharged>> retourTelecharge = await AccessProduit.Telecharger(lsProducts, _ => Task.CompletedTask, true);
 
 			// An empty list is reported the same way as a failed download.
 			if (!retourTelecharge.TryGetRetour(out List<ProduitTelecharged> lsProduitsTelecharged) || !lsProduitsTelecharged.Any())

@@ -39,7 +39,7 @@ internal sealed class UpdaterManagerServiceImpl(
     {
         try
         {
-            RetourAvecErreur<ProduitInstalledListe?> produitInstalledListe = UpdaterServiceEngine.InterneGetProduitInstalled(EnumEdition.Offline);
+            RetourAvecErreur<ProduitInstalledListe?> produitInstalledListe = UpdaterServiceEngine.InterneGetProduitInstalled(null);
 
             if (!produitInstalledListe.TryGetRetour(out ProduitInstalledListe? prods))
             {
@@ -63,7 +63,7 @@ internal sealed class UpdaterManagerServiceImpl(
         try
         {
             var products = new List<ProduitDemanded>();
-            products.AddRange(request.Products.Select(x => new ProduitDemanded(x)));
+            products.AddRange(request.Products.Select(x => new ProduitDemanded(x.IdentifiantProduitToEnum(), request.Platform.ToEnum(), request.PinIconToDesktop)));
 
 
             if (!int.TryParse(request.CenterSitePort, out int port))
@@ -96,8 +96,8 @@ internal sealed class UpdaterManagerServiceImpl(
 
             EnumRetourInstallationProto retourInstallation = retour switch
             {
-                EnumRetourInstallation.Ok => EnumRetourInstallationProto.Ok,
-                EnumRetourInstallation.RestartService => EnumRetourInstallationProto.Restartservice,
+                EnumRetourInstallation.OK => EnumRetourInstallationProto.Ok,
+                EnumRetourInstallation.NeedRestart => EnumRetourInstallationProto.NeedRestart,
                 _ => throw new InterneException("Retour installation non pris en charge")
             };
 
@@ -123,8 +123,8 @@ internal sealed class UpdaterManagerServiceImpl(
 
             EnumRetourInstallationProto retourInstallation = retour switch
             {
-                EnumRetourInstallation.Ok => EnumRetourInstallationProto.Ok,
-                EnumRetourInstallation.RestartService => EnumRetourInstallationProto.Restartservice,
+                EnumRetourInstallation.OK => EnumRetourInstallationProto.Ok,
+                EnumRetourInstallation.NeedRestart => EnumRetourInstallationProto.NeedRestart,
                 _ => throw new InterneException("Retour installation non pris en charge")
             };
 
@@ -145,7 +145,7 @@ internal sealed class UpdaterManagerServiceImpl(
             ProduitInstalledListe produitInstalledListe = UpdaterServiceEngine.GetProduitInstalledListe();
 
             List<ProduitInstalled> ret = request.Products
-                .Select(code => produitInstalledListe.FirstOrDefault(x => x.Code == code))
+                .Select(code => produitInstalledListe.Produits.FirstOrDefault(x => x.EnumProduit.ToIdentifiantProduit() == code))
                 .Where(x => x != null).ToList();
 
             return (await UpdaterServiceEngine.Remove(ret)).ToProto();
@@ -266,9 +266,9 @@ internal sealed class UpdaterManagerServiceImpl(
     {
         try
         {
-            RetourAvecErreur<LastVersion?> lastVersion = UpdaterServiceEngine.GetLastVersion(request.Produit.IdentifiantProduitToEnum(), request.Edition.ToEdition(), request.IsLastPublished);
+            RetourAvecErreur<LastVersion> lastVersion = UpdaterServiceEngine.GetLastVersion(request.Produit.IdentifiantProduitToEnum(), request.Edition.ToEdition(), request.IsLastPublished);
 
-            if (!lastVersion.TryGetRetour(out LastVersion? version))
+            if (!lastVersion.TryGetRetour(out LastVersion version))
             {
                 return Task.FromResult(new GetLastVersionResponse() { Erreur = lastVersion.ToProto() });
             }
@@ -286,14 +286,14 @@ internal sealed class UpdaterManagerServiceImpl(
     {
         try
         {
-            RetourAvecErreur<List<Produit>?> produitListe = UpdaterServiceEngine.GetCodeVersion(request.Code, request.Products.Select(x => new Produit(x.Code, x.Version, 0)).ToList());
+            RetourAvecErreur<List<Produit>?> produitListe = UpdaterServiceEngine.GetCodeVersion(request.Code, request.Products.Select(x => new Produit(x.Name.IdentifiantProduitToEnum(), new MyVersion(x.Version), x.Platform.ToEnum())).ToList());
 
             if (!produitListe.TryGetRetour(out List<Produit>? produits))
             {
                 return Task.FromResult(new GetCodeVersionResponse() { Erreur = produitListe.ToProto() });
             }
 
-            return Task.FromResult(new GetCodeVersionResponse() { Items = new CodeVersionProducts() { Products = { produits.Select(x => new ProductProto() { Code = x.CodeProduit, Version = x.VersionProduit }) } } });
+            return Task.FromResult(new GetCodeVersionResponse() { Items = new CodeVersionProducts() { Products = { produits.Select(x => new ProductProto() { Name = x.EnumProduit.ToIdentifiantProduit(), Platform = x.Platform.ToProto(), Version = x.Version }) } } });
         }
         catch (Exception ex)
         {
@@ -458,5 +458,11 @@ internal sealed class UpdaterManagerServiceImpl(
             ex.EcrireException();
             return Task.FromResult(new AllChannelsReply() { Erreur = new RetourAvecErreur(ex).ToProto() });
         }
+    }
+
+    public override Task<RetourStringProto> GetURLServiceDiscoveryAdmin(Empty request, ServerCallContext context)
+    {
+        RetourAvecErreur<string> retour = IISHelper.GetURLServiceDiscoveryAdmin();
+        return Task.FromResult(retour.IsOperationReussie ? new RetourStringProto() { Valeur = retour.Retour } : new RetourStringProto() { Erreur = retour.ToProto() });
     }
 }

@@ -22,7 +22,7 @@ public static class IconeHelper
     private static string Programme(string nom) => Path.Combine(Dossier(Environment.SpecialFolder.CommonPrograms, "Programmes"), nom + ".url");
 
     private static string Dossier(Environment.SpecialFolder dossier, string nom)
-        => Environment.GetFolderPath(dossier) is { Length: > 0 } chemin ? chemin : Path.Combine(AppDataHelper.GetCheminAppDataMachineRacine(), "Raccourcis", nom);
+        => Environment.GetFolderPath(dossier) is { Length: > 0 } chemin ? chemin : Directory.CreateDirectory(Path.Combine(AppDataHelper.GetCheminAppDataMachineRacine(), "Raccourcis", nom)).FullName;
 
     private static RetourAvecErreur Creer(string cheminRaccourci, string cible, string cheminIcone)
     {

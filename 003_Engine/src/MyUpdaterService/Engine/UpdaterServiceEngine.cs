@@ -188,9 +188,9 @@ public static class UpdaterServiceEngine
     private static ProduitDemandedList GetProduitDemandedUpdaterServer(string codeService)
     {
         // The install folder is the parent of the product folder. For example,
-        // C:\Apps\MyUpdaterServer gives C:\Apps. First throws when no UpdaterServer entry is
-        // installed.
-        var repInstallUpdaterServer = DirectoryHelper.GetNomCompletDossierParent(ProduitInstalledListe.Produits.First(x => x.EnumProduit == EnumProduit.UpdaterManager).CheminRepertoireInstallationProduit ?? string.Empty);
+        // C:\Apps\MyUpdaterServer gives C:\Apps. Without an UpdaterServer entry (first install), the
+        // edition folder.
+        var repInstallUpdaterServer = DirectoryHelper.GetNomCompletDossierParent(ProduitInstalledListe.Produits.FirstOrDefault(x => x.EnumProduit == EnumProduit.UpdaterManager)?.CheminRepertoireInstallationProduit ?? Path.Combine(InstallPathHelper.GetPathEdition(), "MyUpdaterServer"));
 
         var produitDemandedUpdaterServer = new ProduitDemanded(EnumProduit.UpdaterManager, EnumPlatform.X86, true);
         // These updater requests are forced. Running products are stopped instead of being
