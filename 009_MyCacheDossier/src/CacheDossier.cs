@@ -119,7 +119,7 @@ public sealed class Cache : ICache
                 // replaces a copy that failed validation.
                 if (isFromClientUpdater && !cacheInvalide)
                 {
-                    return new RetourAvecErreur<List<ProduitTelecharged>>(Traduction.rs_ProduitIntrouvableReferent);
+                    return new RetourAvecErreur<List<ProduitTelecharged>>(string.Format(Traduction.rs_ProduitIntrouvableReferent, nomFichier));
                 }
 
                 // Je télécharge le produit
