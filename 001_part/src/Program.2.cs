@@ -319,22 +319,17 @@ static partial class Program
         .ConfigureServices(services => services.AddHostedService<UpdateWorker>());
 
     /// <summary>
-    /// Saves the referent mode (and the update API given by --url) before registering this program as the service.
+    /// Saves the referent mode and the referent updater given by --url (server:port) before registering this program as the service.
     /// </summary>
     private static RetourAvecErreur InstallService(EnumModeReferent? modeReferent, string? server, int port, string devLink, bool forcerInstaller, IPersistance persistance)
     {
-        if (!string.IsNullOrEmpty(server))
-        {
-            Fabrique<IUpdaterAPIClient>.Initialiser(() => new UpdaterAPIClient(server));
-        }
-
         RetourAvecErreur<ConfigReferent> retourConfig = persistance.GetConfigReferent();
         if (!retourConfig.TryGetRetour(out ConfigReferent? config))
         {
             return retourConfig.ToRetourAvecErreur();
         }
 
-        retourConfig = UpdaterServiceEngine.UpdateConfigReferent(config.Host, port, modeReferent ?? config.Mode, config.ChannelCode, true);
+        retourConfig = UpdaterServiceEngine.UpdateConfigReferent(string.IsNullOrEmpty(server) ? config.Host : server, port, modeReferent ?? config.Mode, config.ChannelCode, true);
         return retourConfig.IsOperationReussie ? CreerService() : retourConfig.ToRetourAvecErreur();
     }
 

@@ -17,6 +17,7 @@ using MyUpdater.BI.MyEnum;
 using MyUpdaterService.Engine;
 using System.IO;
 using MyUpdaterAPI.Interface;
+using MyPersistance.Interface;
 
 using UpdaterServiceInterface.V1;
 
@@ -62,12 +63,16 @@ public sealed class UpdaterGrpcService: UpdateService.UpdateServiceBase
 	{
 		try
 		{
+			Produit? produitDemande = request.ToProduit(Fabrique<IPersistance>.Fabriquer().GetProduitsTelecharged().Retour);
 			List<(Produit, string, long, string)> lsProducts =
 			[
-				(request.Product.ToProduit(), request.CompleteName, request.Size, request.HashContent)
+				(produitDemande, request.CompleteName, request.Size, request.HashContent)
 			];
 
-			RetourAvecErreur<List<ProduitTelecharged>> retourTelecharge = await AccessProduit.Telecharger(lsProducts, _ => Task.CompletedTask, true);
+			// A file the cache never recorded is not served (the cache's own message).
+			RetourAvecErreur<List<ProduitTelecharged>> retourTelecharge = produitDemande is null
+				? new(string.Format(Traduction.rs_ProduitIntrouvableReferent, request.CompleteName))
+				: await AccessProduit.Telecharger(lsProducts, _ => Task.CompletedTask, true);
 
 			// An empty list is reported the same way as a failed download.
 			if (!retourTelecharge.TryGetRetour(out List<ProduitTelecharged> lsProduitsTelecharged) || !lsProduitsTelecharged.Any())

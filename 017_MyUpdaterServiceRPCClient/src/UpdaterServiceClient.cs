@@ -21,7 +21,7 @@ namespace MyUpdaterService.RPC.Client
 {
     public sealed class UpdaterServiceClient : IPartageProduitClient, IDisposable
     {
-        private readonly UpdateService.UpdateServiceClient _clientUpdateService;
+        private readonly Lazy<UpdateService.UpdateServiceClient> _clientUpdateService;
         private readonly HttpClient _httpClient;
 
         public UpdaterServiceClient(Func<(string server, int port, bool desactiveSSL)> config)
@@ -35,10 +35,13 @@ namespace MyUpdaterService.RPC.Client
                 HttpClient = _httpClient,
                 MaxReceiveMessageSize = 1024 * 1024 * 1024 // Définit la taille maximale à 1 Go
             };
-            // desactiveSSL dials plain http instead of https.
-            var (host, port, desactiveSSL) = config();
-            var channel = GrpcChannel.ForAddress($"{(desactiveSSL ? "http" : "https")}://{host}:{port}", optionGrpc);
-            _clientUpdateService = new UpdateService.UpdateServiceClient(channel);
+            // desactiveSSL dials plain http instead of https. The channel is built at the first call, so an
+            // address that does not parse (no host configured) is that call's error, not the constructor's.
+            _clientUpdateService = new(() =>
+            {
+                var (host, port, desactiveSSL) = config();
+                return new UpdateService.UpdateServiceClient(GrpcChannel.ForAddress($"{(desactiveSSL ? "http" : "https")}://{host}:{port}", optionGrpc));
+            });
         }
 
         public UpdaterServiceClient(string host, int port)
@@ -51,13 +54,13 @@ namespace MyUpdaterService.RPC.Client
                 MaxReceiveMessageSize = 1024 * 1024 * 1024 // Définit la taille maximale à 1 Go
             };
             var channel = GrpcChannel.ForAddress($"https://{host}:{port}", optionGrpc);
-            _clientUpdateService = new UpdateService.UpdateServiceClient(channel);
+            _clientUpdateService = new(() => new UpdateService.UpdateServiceClient(channel));
         }
 
         /// <summary>
-        /// Every call goes through the same client and channel built in the constructor.
+        /// Every call goes through the same client and channel, built at the first call.
         /// </summary>
-        private UpdateService.UpdateServiceClient CreerClient() => _clientUpdateService;
+        private UpdateService.UpdateServiceClient CreerClient() => _clientUpdateService.Value;
 
         /// <summary>
         /// Every failure, including transport errors and an unset reply case, is returned as a

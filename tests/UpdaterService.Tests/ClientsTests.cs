@@ -23,6 +23,8 @@ public class ClientsTests
 	private static async Task<(WebApplication serveur, int port)> Demarrer<T>(T service) where T : class
 	{
 		var builder = WebApplication.CreateSlimBuilder();
+		// Not the program's appsettings.json copied beside the tests: its endpoints (9095, 9096) are other tests' ports.
+		builder.Configuration.Sources.Clear();
 		builder.WebHost.ConfigureKestrel(o => o.Listen(IPAddress.Loopback, 0, l => l.Protocols = HttpProtocols.Http2));
 		builder.Services.AddGrpc();
 		builder.Services.AddSingleton(service);

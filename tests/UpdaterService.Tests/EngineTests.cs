@@ -66,7 +66,7 @@ public sealed class ApiRemplacement : IDisposable
         while (!IsLibre(port + 1));
 
         Url = $"http://127.0.0.1:{port}";
-        _serveur = Process.Start(new ProcessStartInfo("dotnet", [GetDll(), port.ToString(), Catalogue]) { UseShellExecute = false, Environment = { ["Logging__LogLevel__Default"] = "Warning" } });
+        _serveur = Process.Start(new ProcessStartInfo("dotnet", [GetDll(), port.ToString(), Catalogue]) { UseShellExecute = false, WorkingDirectory = Racine, Environment = { ["Logging__LogLevel__Default"] = "Warning" } });
         for (var essai = 0; ; essai++)
         {
             using var client = new UpdaterAPIClient(Url);

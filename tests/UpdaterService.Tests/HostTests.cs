@@ -23,8 +23,9 @@ public sealed class Machine : IDisposable
 
 	private readonly List<Process> m_Processus = [];
 
-	public Machine(bool isApiJoignable = true)
+	public Machine(bool isApiJoignable = true, int portGrpc = 0)
 	{
+		if (portGrpc != 0) PortGrpc = portGrpc;
 		do PortApi = PortLibre(); while (!EstLibre(PortApi + 1));
 		if (isApiJoignable)
 		{
@@ -249,10 +250,16 @@ public sealed class HostTests : IClassFixture<HostTests.Hote>
 		// U3 serves, in Referent mode, the packages this referent downloaded.
 		await m_Manager.UpdateConfigReferentAsync(new UpdateConfigReferentRequest { ConfigReferent = new ConfigReferentProto { Host = "", Port = 9095, Mode = EnumModeReferentProto.Referent } });
 		Assert.True((await m_Manager.TelechargerProduitsAsync(new TelechargerProduitsRequest())).IsOperationReussie);
-		using AsyncServerStreamingCall<Referent.GetFilesReply> fichier = m_Referent.GetFile(new Referent.GetFilesRequest { Product = 130, CompleteName = information.CompleteName, Size = information.Size, HashContent = information.HashContent });
-		List<Referent.GetFilesReply> morceaux = await fichier.ResponseStream.ReadAllAsync().ToListAsync();
-		Assert.True(morceaux.All(m => m.FileWithMetadata != null), morceaux.FirstOrDefault()?.Erreur?.MessageErreur);
-		Assert.Equal(File.ReadAllBytes(Path.Combine(Machine.Depot, "stubs/UpdateApi/catalogue", information.CompleteName)), morceaux.SelectMany(m => m.FileWithMetadata.File).ToArray());
+		// As the referent client asks (product and file name only): each platform's own file, one after the other; an unknown file is an error.
+		foreach (string nom in new[] { "BE_Data_x86_5.0.0.0.zip", information.CompleteName })
+		{
+			using AsyncServerStreamingCall<Referent.GetFilesReply> fichier = m_Referent.GetFile(new Referent.GetFilesRequest { Product = 130, CompleteName = nom });
+			List<Referent.GetFilesReply> morceaux = await fichier.ResponseStream.ReadAllAsync().ToListAsync();
+			Assert.True(morceaux.All(m => m.FileWithMetadata != null), morceaux.FirstOrDefault()?.Erreur?.MessageErreur);
+			Assert.Equal(File.ReadAllBytes(Path.Combine(Machine.Depot, "stubs/UpdateApi/catalogue", nom)), morceaux.SelectMany(m => m.FileWithMetadata.File).ToArray());
+		}
+		using AsyncServerStreamingCall<Referent.GetFilesReply> inconnu = m_Referent.GetFile(new Referent.GetFilesRequest { Product = 130, CompleteName = "nope.zip" });
+		Assert.NotNull((await inconnu.ResponseStream.ReadAllAsync().SingleAsync()).Erreur);
 		await m_Manager.UpdateConfigReferentAsync(new UpdateConfigReferentRequest { ConfigReferent = config });
 	}
 
@@ -278,6 +285,40 @@ public sealed class CommandLineTests
 
 		Assert.Equal(0, machine.Commande("unistall"));
 		Assert.False(File.Exists(Path.Combine(machine.Services, "MyUpdaterService.path")));
+	}
+
+	[Fact]
+	public async Task C1_InstallManagedSuitLeReferentQueNommeUrl()
+	{
+		// The referent on the port install fixes, in mode Referent with the packages downloaded.
+		using Machine referent = new(portGrpc: 9095);
+		referent.Programme();
+		UpdaterManagerService.UpdaterManagerServiceClient gestionReferent = new(referent.Canal);
+		await gestionReferent.UpdateConfigReferentAsync(new UpdateConfigReferentRequest { ConfigReferent = new ConfigReferentProto { Host = "", Port = 9095, Mode = EnumModeReferentProto.Referent } });
+		Assert.True((await gestionReferent.TelechargerProduitsAsync(new TelechargerProduitsRequest { Version = "5.0.0.0" })).IsOperationReussie);
+
+		// The client has no update API: what it installs comes from the referent.
+		using Machine client = new(isApiJoignable: false);
+		Assert.Equal(0, client.Commande("install", "--mode", "Managed", "--url", "127.0.0.1"));
+		client.AttendrePort(client.PortGrpc, null);
+		UpdaterManagerService.UpdaterManagerServiceClient gestion = new(client.Canal);
+		ConfigReferentProto config = (await gestion.GetConfigReferentAsync(new Empty())).ConfigReferent;
+		Assert.Equal(("127.0.0.1", 9095, EnumModeReferentProto.Managed), (config.Host, config.Port, config.Mode));
+		RetourInstallationResponse ajout = await gestion.AddAsync(new AddRequest { Products = { "BE_Data" }, Edition = "BusinessEvolution", Platform = EnumPlatformProto.X86, NoInstallIIS = true, InstallLocation = Path.Combine(client.AppData, "Produits") });
+		Assert.True(ajout.RetourCase == RetourInstallationResponse.RetourOneofCase.ActionPostInstall, ajout.Erreur?.MessageErreur);
+		Assert.Equal("BE_Data x86 5.0.0.0", File.ReadAllText((await gestion.GetPathExecutableProductAsync(new PathExecutableProductRequest { Produit = "BE_Data" })).PathExecutable).Trim());
+	}
+
+	[Fact]
+	public async Task C1_ModeManagedSansHote()
+	{
+		// What needs the referent fails as an error; the program still starts and answers.
+		using Machine machine = new(isApiJoignable: false);
+		Assert.Equal(-1, machine.Commande("install", "--mode", "Managed"));
+		machine.Programme();
+		UpdaterManagerService.UpdaterManagerServiceClient gestion = new(machine.Canal);
+		Assert.NotNull((await gestion.GetLastVersionAsync(new GetLastVersionRequest { Produit = "BE_Data", Edition = "BusinessEvolution" })).Erreur);
+		Assert.Equal(0, machine.Commande("stop"));
 	}
 
 	[Fact]

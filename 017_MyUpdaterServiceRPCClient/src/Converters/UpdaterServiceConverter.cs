@@ -42,7 +42,9 @@ public static class UpdaterServiceConverter
 
 	public static EnumPlatform ToEnumPlatform(this int platform) => (EnumPlatform)platform;
 
-	public static Produit ToProduit(this int produit) => new((EnumProduit)produit, MyVersion.Empty, EnumPlatformHelper.GetSystemPlateform());
+	/// <summary>The product (with its version and platform) that the cache recorded for the file the request names; null when it recorded none.</summary>
+	public static Produit? ToProduit(this GetFilesRequest request, ProduitTelechargedListe telecharges)
+		=> telecharges.Produits.FirstOrDefault(t => (int)t.Produit.EnumProduit == request.Product && Path.GetFileName(t.Chemin) == request.CompleteName)?.Produit;
 
 	public static List<Produit> ToEnumProduits(this LastVersionProducts produits) => produits.Products.Select(p => (Produit)p).ToList();
 
