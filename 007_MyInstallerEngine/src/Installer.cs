@@ -272,8 +272,11 @@ public sealed partial class Installer : IInstaller
         return RetourAvecErreur.OperationReussie;
     }
 
+    /// <summary>
+    /// No executable (a prerequisite) is no process, as on Windows; .NET on Linux answers every process for an empty name.
+    /// </summary>
     private static RetourAvecErreur<bool> GetIsProduitToKill(string pathExeProduit)
-        => Process.GetProcessesByName(PathHelper.GetNomFichier(pathExeProduit, false)).Any();
+        => PathHelper.GetNomFichier(pathExeProduit, false) is { Length: > 0 } nomProcessus && Process.GetProcessesByName(nomProcessus).Any();
 
     private static RetourAvecErreur<bool> IsCenterEnCours(string pathExeProduit)
         => Process.GetProcessesByName(PathHelper.GetNomFichier(pathExeProduit, false))

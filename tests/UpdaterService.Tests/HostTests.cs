@@ -3,6 +3,8 @@ using System.Net;
 using System.Net.Sockets;
 using Grpc.Core;
 using Grpc.Net.Client;
+using MyGlobal.FW.Cryptage;
+using MyTranslation.FW;
 using TelbeZa.RPC;
 using Xunit;
 using Referent = UpdaterServiceInterface.V1;
@@ -173,6 +175,20 @@ public sealed class HostTests : IClassFixture<HostTests.Hote>
 		Assert.False(File.Exists(exe));
 		Assert.NotNull((await m_Manager.GetPathExecutableProductAsync(new PathExecutableProductRequest { Produit = "BE_Data" })).Erreur);
 		Assert.True((await m_Manager.RemoveInstallAsync(new Empty())).IsOperationReussie);
+	}
+
+	[Fact]
+	public async Task M3_AjoutDuServeurSansInstallerSonPrerequisPresent()
+	{
+		// BE_Server's prerequisite (the hosting bundle 10) is present on this machine: it is neither downloaded nor installed.
+		RetourInstallationResponse ajout = await m_Manager.AddAsync(new AddRequest
+		{
+			Products = { "BE_Server", "BE_Messenger" }, Edition = "BusinessEvolution", Platform = EnumPlatformProto.X64, ServerPlatform = EnumPlatformProto.X64, NoInstallIIS = true,
+			ServerSessionLogin = "admin", ServerSessionPassword = MyDES.Crypter("s", "admin"), ServerPassword = MyDES.Crypter("p", Traduction.rs_Administrateur), InstallLocation = Path.Combine(m_Machine.AppData, "Produits")
+		});
+		Assert.True(ajout.RetourCase == RetourInstallationResponse.RetourOneofCase.ActionPostInstall, ajout.Erreur?.MessageErreur);
+		Assert.True(File.Exists((await m_Manager.GetPathExecutableProductAsync(new PathExecutableProductRequest { Produit = "BE_Server" })).PathExecutable));
+		Assert.False(File.Exists(Path.Combine(m_Machine.AppData, "Updater/ProduitsTelecharged/DotNetBundle_x64_10.0.0.0.zip")));
 	}
 
 	[Fact]
