@@ -319,7 +319,7 @@ static partial class Program
         .ConfigureServices(services => services.AddHostedService<UpdateWorker>());
 
     /// <summary>
-    /// Saves the referent mode and the referent updater given by --url (server:port) before registering this program as the service.
+    /// Saves the referent mode and the referent updater whose host --url gives (at the given port) before registering this program as the service.
     /// </summary>
     private static RetourAvecErreur InstallService(EnumModeReferent? modeReferent, string? server, int port, string devLink, bool forcerInstaller, IPersistance persistance)
     {
