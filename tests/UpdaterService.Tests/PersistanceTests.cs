@@ -40,6 +40,27 @@ public class PersistanceTests
     }
 
     [Fact]
+    public void ProduitInstalledListe_CopieeEstEgale()
+    {
+        var liste = new ProduitInstalledListe();
+        liste.Produits.Add(new ProduitInstalledServeurBE(new MyVersion("5.0"), EnumPlatform.X64, "/opt/server", "admin", "s", "m"));
+        var copie = new ProduitInstalledListe();
+
+        copie.Copy(liste, CopyArgs.Defaut);
+
+        Assert.Equal(liste, copie);
+        Assert.Equal("admin", Assert.IsType<ProduitInstalledServeurBE>(copie.Produits.Single()).Login);
+    }
+
+    [Fact]
+    public void ProduitsInstalles_DifferentsParUnChampDeSousClasse_NeSontPasEgaux()
+    {
+        var version = new MyVersion("5.0");
+        Assert.NotEqual(new ProduitInstalledCenter(version, EnumPlatform.X64, "/opt/center", 8080, false), new ProduitInstalledCenter(version, EnumPlatform.X64, "/opt/center", 8081, false));
+        Assert.NotEqual(new ProduitInstalledServeurBE(version, EnumPlatform.X64, "/opt/server", "admin", "s", "m"), new ProduitInstalledServeurBE(version, EnumPlatform.X64, "/opt/server", "admin", "s", "autre"));
+    }
+
+    [Fact]
     public void ConfigReferent_RelueDuXML_EstEgale()
     {
         var config = new ConfigReferent("referent.local", 9096, EnumModeReferent.Referent) { ChannelCode = "beta" };

@@ -29,12 +29,13 @@ namespace MyUpdater.BI.Classes
         }
 
         /// <summary>
-        /// This constructor sets nothing. Charger calls Initialiser before it reads, so instances
-        /// created for loading get their defaults there.
+        /// The defaults come from Initialiser, so an instance made by CreerInstance has a Produit
+        /// for Copy to fill.
         /// </summary>
         internal ProduitInstalled()
             : base()
         {
+            Initialiser();
         }
 
         [ProprieteAutomatizedAttribute(Cle = "Produit", ValeurParDefaut = "$ new Produit()$", TypeDeCopie = EnumCasDeCopie.TypeDObjet)]
@@ -99,7 +100,7 @@ namespace MyUpdater.BI.Classes
             }
         }
 
-        public bool Equals(ProduitInstalled other)
+        public virtual bool Equals(ProduitInstalled other)
         {
             if (other == null)
             {
@@ -111,7 +112,8 @@ namespace MyUpdater.BI.Classes
                 return true;
             }
 
-            return Produit == other.Produit && IsIconeBureau == other.IsIconeBureau && CheminRepertoireInstallationProduit == other.CheminRepertoireInstallationProduit && NomExe == other.NomExe;
+            // The exact type must match, and each subclass adds its own fields in its override.
+            return other.GetType() == GetType() && Produit == other.Produit && IsIconeBureau == other.IsIconeBureau && CheminRepertoireInstallationProduit == other.CheminRepertoireInstallationProduit && NomExe == other.NomExe;
         }
 
         public override bool Equals(object obj)
@@ -238,6 +240,11 @@ namespace MyUpdater.BI.Classes
         [ProprieteAutomatizedAttribute(Cle = "WithoutInstallCenterInIIS", ValeurParDefaut = false)]
         public bool IsSansInstallerDansIIS { get; private set; }
 
+        public override bool Equals(ProduitInstalled other)
+        {
+            return base.Equals(other) && other is ProduitInstalledCenter center && PortDuSite == center.PortDuSite && IsSansInstallerDansIIS == center.IsSansInstallerDansIIS;
+        }
+
         public override ICopyable CreerInstance()
         {
             return new ProduitInstalledCenter();
@@ -344,9 +351,9 @@ namespace MyUpdater.BI.Classes
                 return false;
             }
 
-            // With equal counts, each item of the first list only has to have a value-equal item
-            // somewhere in the second list.
-            return list1.All(produit => otherProduits.Any(x => x.Equals(produit)));
+            // Each item of the first list must be found as many times in both lists, so duplicates
+            // count.
+            return list1.All(produit => list1.Count(x => x.Equals(produit)) == otherProduits.Count(x => x.Equals(produit)));
         }
 
         public override bool Equals(object obj)
@@ -371,7 +378,8 @@ namespace MyUpdater.BI.Classes
 
         public override int GetHashCode()
         {
-            return HashCode.Combine(Produits, RepertoireDInstallationParEdition);
+            // Counts only, as Equals ignores the order of both collections.
+            return HashCode.Combine(Produits.Count, RepertoireDInstallationParEdition.Count);
         }
 
         public static bool operator ==(ProduitInstalledListe left, ProduitInstalledListe right)
@@ -552,6 +560,11 @@ namespace MyUpdater.BI.Classes
 
         [ProprieteAutomatizedAttribute(Cle = "PasswordServer", ValeurParDefaut = "", IsToujoursEnregistrer = true)]
         public string ServerMotDePasse { get; private set; }
+
+        public override bool Equals(ProduitInstalled other)
+        {
+            return base.Equals(other) && other is ProduitInstalledServeurBE serveur && Login == serveur.Login && ServiceMotDePasse == serveur.ServiceMotDePasse && ServerMotDePasse == serveur.ServerMotDePasse;
+        }
 
         public override ICopyable CreerInstance()
         {
