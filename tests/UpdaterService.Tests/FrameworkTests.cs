@@ -3,6 +3,7 @@ using MyException.FW.Interface;
 using MyGlobal.FW.Cryptage;
 using MyGlobal.FW.Helper;
 using MyTranslation.FW;
+using MyUpdater.BI.MyEnum;
 using Xunit;
 
 namespace UpdaterService.Tests;
@@ -45,6 +46,12 @@ public class FrameworkTests
         Assert.Equal("Oui", Traduction.rs_Yes);
         Assert.Equal("Oui", Traduction.GetRessource("rs_Yes", new System.Globalization.CultureInfo("en-US")));
         Assert.Equal("#Ressource introuvable : rs_Inconnue", Traduction.GetRessource("rs_Inconnue", null));
+    }
+
+    [Fact]
+    public void ChaqueProduitBEASaDescription()
+    {
+        Assert.All(EnumProduitManagerHelper.GetProduitsBE(), produit => Assert.NotEmpty(produit.GetDescription()));
     }
 
     [Fact]

@@ -148,6 +148,7 @@ namespace MyUpdater.BI.MyEnum
                     return Traduction.rs_DescriptionBuilder;
 
                 case EnumProduitManager.Data:
+                case EnumProduitManager.DataRun:
                     return Traduction.rs_DescriptionData;
 
                 case EnumProduitManager.Page:
