@@ -87,7 +87,7 @@ namespace UpdaterClientInterface.V1 {
       // matched the same way. The empty dependency array means no other descriptor is linked in.
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { },
-          new pbr::GeneratedClrTypeInfo(new[] {typeof(global::UpdaterClientInterface.V1.Platform), typeof(global::UpdaterClientInterface.V1.FileType), typeof(global::UpdaterClientInterface.V1.ReturnCode), }, null, new pbr::GeneratedClrTypeInfo[] {
+          new pbr::GeneratedClrTypeInfo(new[] {typeof(global::UpdaterClientInterface.V1.FileType), typeof(global::UpdaterClientInterface.V1.Platform), typeof(global::UpdaterClientInterface.V1.ReturnCode), }, null, new pbr::GeneratedClrTypeInfo[] {
             new pbr::GeneratedClrTypeInfo(typeof(global::UpdaterClientInterface.V1.IsChannelExisteRequest), global::UpdaterClientInterface.V1.IsChannelExisteRequest.Parser, new[]{ "Channel" }, null, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::UpdaterClientInterface.V1.IsChannelExisteReply), global::UpdaterClientInterface.V1.IsChannelExisteReply.Parser, new[]{ "Code", "Data" }, new[]{ "Message" }, null, null, null),
             new pbr::GeneratedClrTypeInfo(typeof(global::UpdaterClientInterface.V1.Empty), global::UpdaterClientInterface.V1.Empty.Parser, null, null, null, null, null),
