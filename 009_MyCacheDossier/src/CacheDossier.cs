@@ -215,18 +215,19 @@ public sealed class Cache : ICache
         // Je supprime physiquement le dossier des téléchargements
         try
         {
-            // The list is emptied in memory only and is not saved here.
-            ProduitsTelecharged.Produits.Clear();
-
             if (DirectoryHelper.IsDossierExiste(GetCheminRepertoireProduitsTelecharged()))
             {
                 DirectoryHelper.SupprimerDossier(GetCheminRepertoireProduitsTelecharged(), true);
             }
+
+            // The saved list was in the deleted folder, so the list is emptied in memory only,
+            // once the folder is gone; if deleting it fails, the entries are removed one by one.
+            ProduitsTelecharged.Produits.Clear();
         }
         catch (Exception ex)
         {
             Journal.EcrireException(ex);
-            return this.SupprimerListeProduitsTelecharged(ProduitsTelecharged.Produits);
+            return this.SupprimerListeProduitsTelecharged(ProduitsTelecharged.Produits.ToList());
         }
 
         return RetourAvecErreur.OperationReussie;
