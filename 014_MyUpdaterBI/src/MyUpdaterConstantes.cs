@@ -23,7 +23,7 @@ namespace MyUpdater.BI
         /// Built from the drive root of the system directory rather than under ProgramData like the
         /// installation path.
         /// </summary>
-        public static readonly string CheminCenterParDefaut = DEFAULT_SYSTEM_DRIVE + @"\BE_Elements\Center";
+        public static readonly string CheminCenterParDefaut = DEFAULT_SYSTEM_DRIVE + @"BE_Elements\Center";
 
         public const string SERVICE_TELBEZA = "ServerTelbeZaBE";
     }
