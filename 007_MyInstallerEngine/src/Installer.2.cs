@@ -511,7 +511,7 @@ public sealed partial class Installer : IInstaller
     /// <summary>
     /// The order matters. The five JSON settings files are moved to ".bak" before unpacking, so the
     /// archive's copies cannot replace the site's own settings. They are moved back right after
-    /// unpacking, before IIS is touched.
+    /// unpacking, or when it fails, before IIS is touched.
     /// </summary>
     private static RetourAvecErreur InstallerSiteCenter(string cheminFichier, int port, string cheminRepertoireDInstallation, bool sansInstaller)
     {
@@ -535,6 +535,7 @@ public sealed partial class Installer : IInstaller
             resultat = PackageHelper.Deployer(cheminFichier, cheminRepertoireDInstallation, EnumProduit.BusinessEvolutionCenter);
             if (!resultat.IsOperationReussie)
             {
+                RestoreBackupFile(pathFiles);
                 return resultat;
             }
 

@@ -651,6 +651,7 @@ public sealed partial class Installer : IInstaller
             retour = PackageHelper.Deployer(cheminFichierAInstaller, cheminInstallCenter, EnumProduit.BusinessEvolutionCenter);
             if (!retour.IsOperationReussie)
             {
+                RestaurerFichiers(fichiersConserves);
                 return retour;
             }
 

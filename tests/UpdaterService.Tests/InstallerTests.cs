@@ -80,6 +80,19 @@ public sealed class InstallerTests : IDisposable
     }
 
     [Fact]
+    public void CenterNonDeployeGardeSesFichiersDeConfiguration()
+    {
+        string dossier = Directory.CreateDirectory(Path.Combine(m_Dossier, "Center")).FullName;
+        File.WriteAllText(Path.Combine(dossier, "appsettings.json"), "{\"site\":1}");
+
+        var retour = m_Installer.InstallerProduit(new ProduitAInstaller(new Produit(EnumProduit.BusinessEvolutionCenter, new MyVersion("1.0.0"), EnumPlatform.X64),
+                                                                         Path.Combine(m_Dossier, "absent.zip"), dossier, false, null, string.Empty, string.Empty, 8443, false));
+
+        Assert.False(retour.IsOperationReussie);
+        Assert.Equal("{\"site\":1}", File.ReadAllText(Path.Combine(dossier, "appsettings.json")));
+    }
+
+    [Fact]
     public void PortDuSiteCenterTrouveParIISHelper()
     {
         Assert.Equal(EnumRetourInstallation.NeedRestart, m_Installer.InstallIIS().Retour);
