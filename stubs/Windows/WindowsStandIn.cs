@@ -1,7 +1,7 @@
 // Stand-in helper (not Windows code): the one folder holding the state of the Windows stand-ins of
 // this folder (registry.txt, iis.json, wmi.json, services/). It is <AppData root>/Windows, the AppData
 // root being MYUPDATER_APPDATA when set (MyGlobal.FW.Helper.AppDataHelper), so tests isolate it by
-// that variable. The programs in stubs/Windows/programs (sc.exe, msiexec.exe, appcmd.exe) use the same
+// that variable. The programs in stubs/Windows/programs (sc.exe, msiexec.exe, dism.exe) use the same
 // folder; they are found when that folder is on PATH.
 using System.IO;
 using MyGlobal.FW.Helper;

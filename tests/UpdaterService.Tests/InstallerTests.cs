@@ -17,7 +17,7 @@ public sealed class InstalleurCollection;
 
 /// <summary>
 /// The installer as the engine calls it, on the Windows stand-ins of stubs/Windows: their state lives under
-/// MYUPDATER_APPDATA (a new folder per test, so the class runs alone) and their programs (sc.exe, msiexec.exe, appcmd.exe) are put on PATH.
+/// MYUPDATER_APPDATA (a new folder per test, so the class runs alone) and their programs (sc.exe, msiexec.exe, dism.exe) are put on PATH.
 /// </summary>
 [Collection("Installeur")]
 public sealed class InstallerTests : IDisposable

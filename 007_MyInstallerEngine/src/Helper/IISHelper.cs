@@ -26,12 +26,12 @@ public static class IISHelper
 	{
 		try
 		{
-			//si 64 bit, utiliser l'exe du syswow64
-			var strappCmdPath = Environment.Is64BitOperatingSystem ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Windows), "SysWOW64", "appcmd.exe") : Path.Combine(Environment.SystemDirectory, "appcmd.exe");
-			if (!File.Exists(strappCmdPath))
+			//processus 32 bits sur un système 64 bits : le dism natif est dans Sysnative
+			var strDismPath = Environment.Is64BitOperatingSystem && !Environment.Is64BitProcess ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Windows), "Sysnative", "dism.exe") : Path.Combine(Environment.SystemDirectory, "dism.exe");
+			if (!File.Exists(strDismPath))
 			{
 				// Falls back to the bare name, which is resolved by the usual executable search.
-				strappCmdPath = "appcmd.exe";
+				strDismPath = "dism.exe";
 			}
 
 			// The log goes to the temp folder and is read back only when the install fails.
@@ -39,8 +39,8 @@ public static class IISHelper
 
 			var psi = new ProcessStartInfo
 			{
-				FileName = strappCmdPath,
-				Arguments = $"/create /log:\"{strlogPath}\"",
+				FileName = strDismPath,
+				Arguments = $"/Online /Enable-Feature /FeatureName:IIS-WebServerRole /All /Quiet /NoRestart /LogPath:\"{strlogPath}\"",
 				CreateNoWindow = true,
 				WindowStyle = ProcessWindowStyle.Hidden,
 				UseShellExecute = false                   // redirection possible
@@ -49,7 +49,7 @@ public static class IISHelper
 			using var proc = Process.Start(psi);
 			if (proc == null)
 			{
-				return new RetourAvecErreur(false, string.Format(Traduction.rs_ErreurInstall0, "appcmd", string.Empty));
+				return new RetourAvecErreur(false, string.Format(Traduction.rs_ErreurInstall0, "dism", string.Empty));
 			}
 
 			proc.WaitForExit();
