@@ -104,7 +104,7 @@ public static class RegistryHelper
             // containing spaces stay one argument each.
             commandkey.SetValue(string.Empty, $"\"{pchemin}\\{CGlobalConstant.cNomExeApplicationPrimo}\" \"%1\"");
 
-            s = @"HKEY_LOCAL_MACHINE\Software\PELDAVEL\PRIMO";
+            s = @"Software\PELDAVEL\PRIMO";
             using RegistryKey keyPRIMO = Registry.LocalMachine.OpenSubKey(s, true) ?? Registry.LocalMachine.CreateSubKey(s);
             keyPRIMO.SetValue(CRegistreConstants.cNomDossiersForApplicationData, CGlobalConstant.cDossierDocumentations);
 
@@ -184,13 +184,13 @@ public static class RegistryHelper
         subkeyLibre.SetValue(CRegistreConstants.cEstVisible, 3, RegistryValueKind.DWord);
         subkeyLibre.SetValue(CRegistreConstants.cCheminDossierApplication, pCheminInstall + CGlobalConstant.cCheminApplicationPrimoLibre);
 
-        subkeyStandard.SetValue(CRegistreConstants.cDisplayName, CRegistreConstants.cNomApplicationPrimoLibre);
-        subkeyStandard.SetValue(CRegistreConstants.cDisplayName2, CRegistreConstants.cNomApplicationPrimoLibre);
+        subkeyStandard.SetValue(CRegistreConstants.cDisplayName, CRegistreConstants.cNomApplicationPrimoStandard);
+        subkeyStandard.SetValue(CRegistreConstants.cDisplayName2, CRegistreConstants.cNomApplicationPrimoStandard);
         subkeyStandard.SetValue(CRegistreConstants.cEstVisible, 3, RegistryValueKind.DWord);
         subkeyStandard.SetValue(CRegistreConstants.cCheminDossierApplication, pCheminInstall + CGlobalConstant.cCheminApplicationPrimoStandard);
 
-        subkeyComfort.SetValue(CRegistreConstants.cDisplayName, CRegistreConstants.cNomApplicationPrimoLibre);
-        subkeyComfort.SetValue(CRegistreConstants.cDisplayName2, CRegistreConstants.cNomApplicationPrimoLibre);
+        subkeyComfort.SetValue(CRegistreConstants.cDisplayName, CRegistreConstants.cNomApplicationPrimoComfort);
+        subkeyComfort.SetValue(CRegistreConstants.cDisplayName2, CRegistreConstants.cNomApplicationPrimoComfort);
         subkeyComfort.SetValue(CRegistreConstants.cEstVisible, 3, RegistryValueKind.DWord);
         subkeyComfort.SetValue(CRegistreConstants.cCheminDossierApplication, pCheminInstall + CGlobalConstant.cCheminApplicationPrimoComfort);
 
