@@ -64,7 +64,7 @@ public static class RegistryHelper
         // is returned and nothing is written.
         string PathUninstall = Environment.Is64BitOperatingSystem ? CRegistreConstants.cCheminRegistreUninstall64 : CRegistreConstants.cCheminRegistreUninstall;
 
-        RegistryKey? key = Registry.LocalMachine.OpenSubKey(PathUninstall, true);
+        using RegistryKey? key = Registry.LocalMachine.OpenSubKey(PathUninstall, true);
         if (key is not null)
         {
             key.SetValue(CRegistreConstants.cNomClefAppPath, pPath);
@@ -124,7 +124,8 @@ public static class RegistryHelper
     {
         try
         {
-            if (Registry.LocalMachine.OpenSubKey(CRegistreConstants.cKeyProtocolURL) is not null)
+            using RegistryKey? cle = Registry.LocalMachine.OpenSubKey(CRegistreConstants.cKeyProtocolURL);
+            if (cle is not null)
             {
                 // DeleteSubKeyTree also removes the DefaultIcon and command subkeys.
                 Registry.LocalMachine.DeleteSubKeyTree(CRegistreConstants.cKeyProtocolURL);
@@ -144,7 +145,8 @@ public static class RegistryHelper
         {
             // The key is opened writable. A key that is present but not writable by this process
             // throws, and is reported as a detection failure rather than as absent.
-            return Registry.LocalMachine.OpenSubKey(CRegistreConstants.cKeyProtocolURL, true) is not null ? new RetourAvecErreur<bool>(true, true) : new RetourAvecErreur<bool>(false, true);
+            using RegistryKey? cle = Registry.LocalMachine.OpenSubKey(CRegistreConstants.cKeyProtocolURL, true);
+            return cle is not null ? new RetourAvecErreur<bool>(true, true) : new RetourAvecErreur<bool>(false, true);
         }
         catch (Exception ex)
         {
@@ -175,9 +177,9 @@ public static class RegistryHelper
         // Keys are written in one view only, as chosen by pEnumPlatform. Registry errors,
         // including from the deletions above, are not caught here and reach the caller.
         using var hive = GetRegistryHive(pEnumPlatform);
-        var subkeyLibre = hive.CreateSubKey(CRegistreConstants.cCheminRegistreLibre);
-        var subkeyStandard = hive.CreateSubKey(CRegistreConstants.cCheminRegistreStandard);
-        var subkeyComfort = hive.CreateSubKey(CRegistreConstants.cCheminRegistreComfort);
+        using var subkeyLibre = hive.CreateSubKey(CRegistreConstants.cCheminRegistreLibre);
+        using var subkeyStandard = hive.CreateSubKey(CRegistreConstants.cCheminRegistreStandard);
+        using var subkeyComfort = hive.CreateSubKey(CRegistreConstants.cCheminRegistreComfort);
 
         subkeyLibre.SetValue(CRegistreConstants.cDisplayName, CRegistreConstants.cNomApplicationPrimoLibre);
         subkeyLibre.SetValue(CRegistreConstants.cDisplayName2, CRegistreConstants.cNomApplicationPrimoLibre);
@@ -194,11 +196,11 @@ public static class RegistryHelper
         subkeyComfort.SetValue(CRegistreConstants.cEstVisible, 3, RegistryValueKind.DWord);
         subkeyComfort.SetValue(CRegistreConstants.cCheminDossierApplication, pCheminInstall + CGlobalConstant.cCheminApplicationPrimoComfort);
 
-        var subCompta = hive.CreateSubKey(CRegistreConstants.cCheminSemapComptaStandard);
-        var subGestion = hive.CreateSubKey(CRegistreConstants.cCheminSemapGestionCaisse);
-        var subTransmission = hive.CreateSubKey(CRegistreConstants.cCheminSemapTransmission);
-        var subSemapJava = hive.CreateSubKey(CRegistreConstants.cCheminSemapJava);
-        var subResa = hive.CreateSubKey(CRegistreConstants.cCheminSemapReservation);
+        using var subCompta = hive.CreateSubKey(CRegistreConstants.cCheminSemapComptaStandard);
+        using var subGestion = hive.CreateSubKey(CRegistreConstants.cCheminSemapGestionCaisse);
+        using var subTransmission = hive.CreateSubKey(CRegistreConstants.cCheminSemapTransmission);
+        using var subSemapJava = hive.CreateSubKey(CRegistreConstants.cCheminSemapJava);
+        using var subResa = hive.CreateSubKey(CRegistreConstants.cCheminSemapReservation);
 
         subCompta.SetValue(CRegistreConstants.cValueName, string.Empty);
         subGestion.SetValue(string.Empty, CRegistreConstants.cNomSemapCaisse);
@@ -212,17 +214,18 @@ public static class RegistryHelper
     internal static RetourAvecErreur CreerRegKeyPrimo(string pCheminInstall)
     {
         // AnyCpu selects the 64-bit view on a 64-bit OS.
-        RegistryKey hive = GetRegistryHive(EnumPlatform.AnyCpu);
+        using RegistryKey hive = GetRegistryHive(EnumPlatform.AnyCpu);
 
         // The Libre key alone is taken to mean all five keys exist. In that case nothing is
         // written or refreshed.
-        if (hive.OpenSubKey(CRegistreConstants.cCheminPrimoLibre, false) is not null) return RetourAvecErreur.OperationReussie;
+        using RegistryKey? existante = hive.OpenSubKey(CRegistreConstants.cCheminPrimoLibre, false);
+        if (existante is not null) return RetourAvecErreur.OperationReussie;
 
-        var subkeyLibre = hive.CreateSubKey(CRegistreConstants.cCheminPrimoLibre);
-        var subkeyStandard = hive.CreateSubKey(CRegistreConstants.cCheminPrimoStandard);
-        var subkeyComfort = hive.CreateSubKey(CRegistreConstants.cCheminPrimmoComfort);
-        var subPELDAVEL = hive.CreateSubKey(CRegistreConstants.cCheminPELDAVEL);
-        var subPELDAVELSoftware = hive.CreateSubKey(CRegistreConstants.cCheminPELDAVELSoftware);
+        using var subkeyLibre = hive.CreateSubKey(CRegistreConstants.cCheminPrimoLibre);
+        using var subkeyStandard = hive.CreateSubKey(CRegistreConstants.cCheminPrimoStandard);
+        using var subkeyComfort = hive.CreateSubKey(CRegistreConstants.cCheminPrimmoComfort);
+        using var subPELDAVEL = hive.CreateSubKey(CRegistreConstants.cCheminPELDAVEL);
+        using var subPELDAVELSoftware = hive.CreateSubKey(CRegistreConstants.cCheminPELDAVELSoftware);
 
         subkeyLibre.SetValue(CRegistreConstants.cValueNamePrimoLibre, string.Empty);
         subkeyStandard.SetValue(string.Empty, CRegistreConstants.cNomApplicationPrimoStandard);
