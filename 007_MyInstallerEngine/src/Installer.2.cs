@@ -319,7 +319,7 @@ public sealed partial class Installer : IInstaller
             ProcessStartInfo pinfo = new ProcessStartInfo(Path.Combine(Environment.SystemDirectory, "sc.exe"), "stop " + ConstanteInstaller.NOM_SERVICE_SERVEUR);
             pinfo.UseShellExecute = false;
             pinfo.CreateNoWindow = true;
-            Process p = new Process();
+            using Process p = new Process();
             p.StartInfo = pinfo;
             p.Start();
             p.WaitForExit();

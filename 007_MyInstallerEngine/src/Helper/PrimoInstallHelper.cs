@@ -394,7 +394,7 @@ public sealed partial class PrimoInstallHelper : IPrimoInstallHelper
                 CreateNoWindow = true,
             };
 
-            Process processStop = new() { StartInfo = startinfo };
+            using Process processStop = new() { StartInfo = startinfo };
             processStop.Start();
             processStop.WaitForExit();
 
@@ -405,7 +405,7 @@ public sealed partial class PrimoInstallHelper : IPrimoInstallHelper
                 UseShellExecute = false,
                 CreateNoWindow = true,
             };
-            Process processDelete = new() { StartInfo = startinfo };
+            using Process processDelete = new() { StartInfo = startinfo };
             processDelete.Start();
             processDelete.WaitForExit();
 
