@@ -804,8 +804,7 @@ public sealed partial class Installer : IInstaller
 
         foreach (string directory in DirectoryHelper.EnumererDossiers(runtimePath, true, null, false))
         {
-            Version version2 = new Version(DirectoryHelper.GetNomDossier(directory));
-            if (version2.Major == version.Major && version2 >= version)
+            if (Version.TryParse(DirectoryHelper.GetNomDossier(directory), out Version version2) && version2.Major == version.Major && version2 >= version)
             {
                 return RetourAvecErreurHelper.Create(true);
             }

@@ -1010,8 +1010,7 @@ public sealed partial class Installer : IInstaller
 
         foreach (string dossierVersion in DirectoryHelper.EnumererDossiers(cheminRuntime, true, null, false))
         {
-            Version version = new Version(DirectoryHelper.GetNomDossier(dossierVersion));
-            if (version.Major == versionMinimale.Major && version >= versionMinimale)
+            if (Version.TryParse(DirectoryHelper.GetNomDossier(dossierVersion), out Version version) && version.Major == versionMinimale.Major && version >= versionMinimale)
             {
                 return RetourAvecErreurHelper.Create(true);
             }
