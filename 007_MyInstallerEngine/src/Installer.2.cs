@@ -40,7 +40,7 @@ public sealed partial class Installer : IInstaller
 
     /// <summary>
     /// This changes the machine-wide PATH. A missing or empty PATH is left untouched. The
-    /// containment test is a case-insensitive substring check. The new folder is prepended so it is
+    /// containment test compares each PATH entry, ignoring case. The new folder is prepended so it is
     /// searched first, for example "C:\Mgr" and "C:\Windows" give "C:\Mgr;C:\Windows".
     /// </summary>
     private static void AjoutPath(string chemin)
@@ -51,7 +51,7 @@ public sealed partial class Installer : IInstaller
             return;
         }
 
-        if (path.Contains(chemin, StringComparison.OrdinalIgnoreCase))
+        if (path.Split(';').Contains(chemin, StringComparer.OrdinalIgnoreCase))
         {
             return;
         }
