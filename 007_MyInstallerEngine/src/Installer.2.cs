@@ -40,7 +40,7 @@ public sealed partial class Installer : IInstaller
 
     /// <summary>
     /// This changes the machine-wide PATH. A missing or empty PATH is left untouched. The
-    /// containment test is a case-insensitive substring check. The new folder is prepended so it is
+    /// containment test compares each PATH entry, ignoring case. The new folder is prepended so it is
     /// searched first, for example "C:\Mgr" and "C:\Windows" give "C:\Mgr;C:\Windows".
     /// </summary>
     private static void AjoutPath(string chemin)
@@ -51,7 +51,7 @@ public sealed partial class Installer : IInstaller
             return;
         }
 
-        if (path.Contains(chemin, StringComparison.OrdinalIgnoreCase))
+        if (path.Split(';').Contains(chemin, StringComparer.OrdinalIgnoreCase))
         {
             return;
         }
@@ -319,7 +319,7 @@ public sealed partial class Installer : IInstaller
             ProcessStartInfo pinfo = new ProcessStartInfo(Path.Combine(Environment.SystemDirectory, "sc.exe"), "stop " + ConstanteInstaller.NOM_SERVICE_SERVEUR);
             pinfo.UseShellExecute = false;
             pinfo.CreateNoWindow = true;
-            Process p = new Process();
+            using Process p = new Process();
             p.StartInfo = pinfo;
             p.Start();
             p.WaitForExit();
@@ -511,7 +511,7 @@ public sealed partial class Installer : IInstaller
     /// <summary>
     /// The order matters. The five JSON settings files are moved to ".bak" before unpacking, so the
     /// archive's copies cannot replace the site's own settings. They are moved back right after
-    /// unpacking, before IIS is touched.
+    /// unpacking, or when it fails, before IIS is touched.
     /// </summary>
     private static RetourAvecErreur InstallerSiteCenter(string cheminFichier, int port, string cheminRepertoireDInstallation, bool sansInstaller)
     {
@@ -535,6 +535,7 @@ public sealed partial class Installer : IInstaller
             resultat = PackageHelper.Deployer(cheminFichier, cheminRepertoireDInstallation, EnumProduit.BusinessEvolutionCenter);
             if (!resultat.IsOperationReussie)
             {
+                RestoreBackupFile(pathFiles);
                 return resultat;
             }
 
@@ -803,8 +804,7 @@ public sealed partial class Installer : IInstaller
 
         foreach (string directory in DirectoryHelper.EnumererDossiers(runtimePath, true, null, false))
         {
-            Version version2 = new Version(DirectoryHelper.GetNomDossier(directory));
-            if (version2.Major == version.Major && version2 >= version)
+            if (Version.TryParse(DirectoryHelper.GetNomDossier(directory), out Version version2) && version2.Major == version.Major && version2 >= version)
             {
                 return RetourAvecErreurHelper.Create(true);
             }

@@ -17,7 +17,7 @@ public sealed class InstalleurCollection;
 
 /// <summary>
 /// The installer as the engine calls it, on the Windows stand-ins of stubs/Windows: their state lives under
-/// MYUPDATER_APPDATA (a new folder per test, so the class runs alone) and their programs (sc.exe, msiexec.exe, appcmd.exe) are put on PATH.
+/// MYUPDATER_APPDATA (a new folder per test, so the class runs alone) and their programs (sc.exe, msiexec.exe, dism.exe) are put on PATH.
 /// </summary>
 [Collection("Installeur")]
 public sealed class InstallerTests : IDisposable
@@ -77,6 +77,19 @@ public sealed class InstallerTests : IDisposable
 
         Assert.False(retour.IsOperationReussie);
         Assert.False(Directory.Exists(dossier));
+    }
+
+    [Fact]
+    public void CenterNonDeployeGardeSesFichiersDeConfiguration()
+    {
+        string dossier = Directory.CreateDirectory(Path.Combine(m_Dossier, "Center")).FullName;
+        File.WriteAllText(Path.Combine(dossier, "appsettings.json"), "{\"site\":1}");
+
+        var retour = m_Installer.InstallerProduit(new ProduitAInstaller(new Produit(EnumProduit.BusinessEvolutionCenter, new MyVersion("1.0.0"), EnumPlatform.X64),
+                                                                         Path.Combine(m_Dossier, "absent.zip"), dossier, false, null, string.Empty, string.Empty, 8443, false));
+
+        Assert.False(retour.IsOperationReussie);
+        Assert.Equal("{\"site\":1}", File.ReadAllText(Path.Combine(dossier, "appsettings.json")));
     }
 
     [Fact]
