@@ -222,12 +222,15 @@ public sealed class Orchestrator<TTag, TRetour>
                 yield break;
 
             // Running tasks come first, but WhenAny picks whichever task completes first, not list
-            // order. Tasks that have already finished complete immediately.
-            var tachesAExecuter =
-                _TasksEnCours.Values.Concat(_TaskATraiter.Values)
-                    .Concat(_TasksTermined.Values)
-                    .Where(t => !tachesExecuted.Contains(t.Id))
-                    .ToList();
+            // order. Tasks that have already finished complete immediately. The jobs are read under
+            // the lock, so a job that is moving from one collection to another is not missed.
+            List<OrchestratorTask> tachesAExecuter;
+            lock (_Lock)
+                tachesAExecuter =
+                    _TasksEnCours.Values.Concat(_TaskATraiter.Values)
+                        .Concat(_TasksTermined.Values)
+                        .Where(t => !tachesExecuted.Contains(t.Id))
+                        .ToList();
 
             // Ends the stream once every known job has been yielded. An empty orchestrator
             // therefore yields nothing.
@@ -277,12 +280,15 @@ public sealed class Orchestrator<TTag, TRetour>
     public async Task<TRetour[]> Fini()
     {
         // Includes pending jobs, so this completes only after every queued job has been launched
-        // and has finished. Results are not ordered.
-        return await Task.WhenAll(
-            _TasksEnCours.Values.Concat(_TaskATraiter.Values)
+        // and has finished. Results are not ordered. The jobs are read under the lock, so a job
+        // that is moving from one collection to another is not missed.
+        Task<TRetour>[] taches;
+        lock (_Lock)
+            taches = _TasksEnCours.Values.Concat(_TaskATraiter.Values)
                 .Concat(_TasksTermined.Values)
                 .Select(t => t.Action)
-        );
+                .ToArray();
+        return await Task.WhenAll(taches);
     }
 
     /// <summary>
@@ -302,8 +308,10 @@ public sealed class Orchestrator<TTag, TRetour>
                     _TaskATraiter.AddFirst(tacheAInserer);
 
             // Waits for the job to finish. This requires the job to be launched later through
-            // Lancer or a completion.
-            return await tacheAInserer.Value.Action;
+            // Lancer or a completion. If a completion launched it before the lock was taken, it is
+            // looked up among the running and finished jobs below.
+            if (tacheAInserer.Value != null)
+                return await tacheAInserer.Value.Action;
         }
 
         if (FindKey(_TasksEnCours, tag, out var key2))
