@@ -61,6 +61,15 @@ public class FrameworkTests
         Assert.Equal(2, appels);
     }
 
+    [Fact]
+    public async Task LaRelanceRendUnSuccesSansAttendre()
+    {
+        var chrono = System.Diagnostics.Stopwatch.StartNew();
+        Assert.Equal(1, VallaRix.FW.Helper.RetryHelper.RetryCatch(() => 1, 2000, 2));
+        Assert.Equal(2, await VallaRix.FW.Helper.RetryHelper.RetryCatchAsync(() => Task.FromResult(2), 2000, 2));
+        Assert.True(chrono.ElapsedMilliseconds < 2000);
+    }
+
     [Theory]
     [InlineData("MotDePasse!", "Administrateur")]
     [InlineData("abc", null)]

@@ -42,9 +42,6 @@ namespace VallaRix.FW.Helper
 				{
 					if (nbEssai == nbEssaiMax)
 						throw;
-				}
-				finally
-				{
 					nbEssai++;
 					System.Threading.Thread.Sleep(nbEssai * delai);
 				}
@@ -68,9 +65,6 @@ namespace VallaRix.FW.Helper
 				{
 					if (nbEssai == nbEssaiMax)
 						throw;
-				}
-				finally
-				{
 					nbEssai++;
 					await Task.Delay(nbEssai * delai);
 				}
