@@ -6,6 +6,7 @@ namespace MyException.FW.Classe
     /// <summary>
     /// Three-state result carrying a value, serialized under "Return".
     /// </summary>
+    [DataContract]
     public sealed class RetourAvecErreurEtWarning<T> : RetourAvecErreurEtWarning
     {
         [DataMember(Name = "Return")]

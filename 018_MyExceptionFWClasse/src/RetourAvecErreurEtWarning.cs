@@ -8,6 +8,7 @@ namespace MyException.FW.Classe
     /// Result with three states from EnumRetour. The DataMember names set the serialized field
     /// names.
     /// </summary>
+    [DataContract]
     public class RetourAvecErreurEtWarning
     {
         [DataMember(Name = "Result")]

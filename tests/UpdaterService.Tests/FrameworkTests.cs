@@ -1,3 +1,4 @@
+using System.Runtime.Serialization;
 using MyException.FW.Classe;
 using MyException.FW.Interface;
 using MyGlobal.FW.Cryptage;
@@ -24,6 +25,19 @@ public class FrameworkTests
 
         Assert.True(new RetourAvecErreur(new OperationCanceledException()).IsAnnuled);
         Assert.Throws<VallaRix.FW.Classe.InterneException>(() => new RetourAvecErreur(true, true, "annulé et réussi"));
+    }
+
+    [Fact]
+    public void UnRetourAvecWarningSeSerialiseSousLesNomsDeSonContrat()
+    {
+        var serialiseur = new DataContractSerializer(typeof(RetourAvecErreurEtWarning<int>));
+        using var flux = new MemoryStream();
+        serialiseur.WriteObject(flux, new RetourAvecErreurEtWarning<int>(7, EnumRetour.Warning, "espace faible", ""));
+        Assert.Contains("<Result>Warning</Result>", System.Text.Encoding.UTF8.GetString(flux.ToArray()));
+
+        flux.Position = 0;
+        var relu = (RetourAvecErreurEtWarning<int>)serialiseur.ReadObject(flux);
+        Assert.Equal((7, EnumRetour.Warning, "espace faible"), (relu.Retour, relu.Resultat, relu.Message));
     }
 
     [Fact]
