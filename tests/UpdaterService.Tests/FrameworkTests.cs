@@ -84,6 +84,21 @@ public class FrameworkTests
         Assert.True(chrono.ElapsedMilliseconds < 2000);
     }
 
+    [Fact]
+    public void UnChronometreArreteApresUneReinitialisationSExporte()
+    {
+        MyGlobal.FW.Diagnostics.Diagnostics.IsActif = true;
+        try
+        {
+            var instance = new object();
+            MyGlobal.FW.Diagnostics.ChronometreManager.Lancer(instance, "Copier");
+            MyGlobal.FW.Diagnostics.ChronometreManager.ReInitialiser();
+            MyGlobal.FW.Diagnostics.ChronometreManager.Arreter(instance, "Copier");
+            Assert.Contains("System.Object - Copier : (0 appels)", MyGlobal.FW.Diagnostics.ChronometreManager.Export());
+        }
+        finally { MyGlobal.FW.Diagnostics.Diagnostics.IsActif = false; }
+    }
+
     [Theory]
     [InlineData("MotDePasse!", "Administrateur")]
     [InlineData("abc", null)]

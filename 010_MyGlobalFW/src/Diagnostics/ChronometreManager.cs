@@ -144,8 +144,9 @@ public static class ChronometreManager
             lock (_LockAppelMethode)
             {
                 ClasseMethode key = new ClasseMethode(instance.GetType(), nomMethode);
-                // The indexer throws KeyNotFoundException if that method was never timed.
-                return key + " : (" + _AppelMethodeCompteur[key] + " appels)" + _Durees[key] + " ms";
+                // The indexer throws KeyNotFoundException if that method was never timed. A call
+                // begun before ReInitialiser has its duration but no count: 0 calls.
+                return key + " : (" + _AppelMethodeCompteur.GetValueOrDefault(key) + " appels)" + _Durees[key] + " ms";
             }
         }
     }
@@ -161,11 +162,11 @@ public static class ChronometreManager
             lock (_LockAppelMethode)
             {
                 StringBuilder builder = new();
-                // Every timed method also has a call count, because Lancer always records a call
-                // first, so this lookup finds its key.
+                // Lancer records a call before timing, but a call begun before ReInitialiser has its
+                // duration and no count: it shows 0 calls.
                 foreach (var keyValuePair in _Durees.OrderByDescending(p => p.Value))
                 {
-                    builder.AppendLine(keyValuePair.Key + " : (" + _AppelMethodeCompteur[keyValuePair.Key] + " appels)" + keyValuePair.Value + " ms");
+                    builder.AppendLine(keyValuePair.Key + " : (" + _AppelMethodeCompteur.GetValueOrDefault(keyValuePair.Key) + " appels)" + keyValuePair.Value + " ms");
                 }
 
                 return builder.ToString();
