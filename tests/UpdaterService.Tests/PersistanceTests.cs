@@ -40,6 +40,26 @@ public class PersistanceTests
     }
 
     [Fact]
+    public void Binaire_LuJusquAUneCleDUnGroupeImbrique_SArreteAToutNiveau()
+    {
+        var produit = new GroupePersistantDico("Produit");
+        produit.AjouterValeur("MyService", "Nom");
+        produit.AjouterValeur("2.0", "Version");
+        produit.AjouterValeur("x86", "Plateforme");
+        var racine = new GroupePersistantDico("Racine");
+        racine.Add(produit);
+        racine.AjouterValeur("/opt", "Dossier");
+        using var flux = new MemoryStream();
+        racine.ToBinaire(new BinaryWriter(flux));
+
+        flux.Position = 0;
+        var relu = (GroupePersistantDico)ConvertisseurFromBinaire.CreerFromBinaire(new BinaryReader(flux), "Version");
+
+        Assert.False(relu.Contains("Dossier"));
+        Assert.Equal(["Nom", "Version"], ((GroupePersistantDico)relu.Single()).Select(d => d.Cle));
+    }
+
+    [Fact]
     public void ConfigReferent_RelueDuXML_EstEgale()
     {
         var config = new ConfigReferent("referent.local", 9096, EnumModeReferent.Referent) { ChannelCode = "beta" };

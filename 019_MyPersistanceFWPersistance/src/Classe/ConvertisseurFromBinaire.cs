@@ -2,6 +2,8 @@ using System.IO;
 
 using VallaRix.FW.Classe;
 
+using MyPersistance.FW.Persistance.Interface;
+
 namespace MyPersistance.FW.Persistance.Classe
 {
     public static class ConvertisseurFromBinaire
@@ -61,10 +63,10 @@ namespace MyPersistance.FW.Persistance.Classe
             {
                 var donnee = CreerFromBinaire(reader, derniereCleACharger);
                 groupe.Add(donnee);
-                // Reading stops right after the requested key, and the remaining children are not
-                // consumed. The reader is then left mid-stream, so this is only safe when nothing
-                // else is read after it.
-                if (!string.IsNullOrEmpty(derniereCleACharger) && donnee.Cle == derniereCleACharger)
+                // Reading stops right after the requested key, here or in a nested group, and the
+                // remaining children are not consumed. Every group above then stops as well, so
+                // nothing is read from the reader left mid-stream.
+                if (!string.IsNullOrEmpty(derniereCleACharger) && IsCleChargee(donnee, derniereCleACharger))
                 {
                     break;
                 }
@@ -76,14 +78,26 @@ namespace MyPersistance.FW.Persistance.Classe
         {
             var cle = reader.ReadString();
             var count = reader.ReadInt32();
-            // Unlike the keyed group, a list always reads all of its count, although nested keyed
-            // groups can still stop early inside it.
+            // Like the keyed group, a list stops once the requested key has been read in an item.
             var groupe = new GroupePersistantList(cle, count);
             for (var i = 0; i < count; i++)
             {
-                groupe.Add(CreerFromBinaire(reader, derniereCleACharger));
+                var donnee = CreerFromBinaire(reader, derniereCleACharger);
+                groupe.Add(donnee);
+                if (!string.IsNullOrEmpty(derniereCleACharger) && IsCleChargee(donnee, derniereCleACharger))
+                {
+                    break;
+                }
             }
             return groupe;
+        }
+
+        /// <summary>
+        /// True when the item, or an item in it, has the requested key.
+        /// </summary>
+        private static bool IsCleChargee(DonneePersistanteBase donnee, string derniereCleACharger)
+        {
+            return donnee.Cle == derniereCleACharger || donnee is IGroupePersistance groupe && groupe.Any(d => IsCleChargee(d, derniereCleACharger));
         }
 
         private static ProprieteString CreerProprieteStringFromBinaire(BinaryReader reader)
