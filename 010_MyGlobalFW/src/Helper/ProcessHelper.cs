@@ -1,4 +1,5 @@
 using System.Collections;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -73,7 +74,9 @@ public static class ProcessHelper
         // The size is passed in and out: on return it holds the number of characters written.
         uint capacity = (uint)fileNameBuilder.Capacity + 1;
 
-        if (!QueryFullProcessImageName(process.Handle, 0, fileNameBuilder, ref capacity)) return null;
+        nint handle;
+        try { handle = process.Handle; } catch (Win32Exception) { return null; }
+        if (!QueryFullProcessImageName(handle, 0, fileNameBuilder, ref capacity)) return null;
         var resultat = fileNameBuilder.ToString();
         
         return resultat;
