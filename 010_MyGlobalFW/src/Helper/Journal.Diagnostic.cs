@@ -14,9 +14,13 @@ public static partial class Journal
     /// <param name="journal">Type de diagnostic souhaité</param>
     public static void ActiverTypeDiagnostic(EnumJournalDiagnostic journal)
     {
-        // Guards against duplicates, so the list holds each category at most once.
-        if (_TypeDiagnosticsActived.Contains(journal)) { return; }
-        _TypeDiagnosticsActived.Add(journal);
+        // Guards against duplicates, so the list holds each category at most once. The list is
+        // shared by the threads that write diagnostics, so it is read and changed under its lock.
+        lock (_TypeDiagnosticsActived)
+        {
+            if (_TypeDiagnosticsActived.Contains(journal)) { return; }
+            _TypeDiagnosticsActived.Add(journal);
+        }
     }
 
     /// <summary>
@@ -26,7 +30,10 @@ public static partial class Journal
     public static void DesactiverTypeDiagnostic(EnumJournalDiagnostic journal)
     {
         // Removing an absent category is a no-op.
-        if (!_TypeDiagnosticsActived.Contains(journal)) { return; }
-        _TypeDiagnosticsActived.Remove(journal);
+        lock (_TypeDiagnosticsActived)
+        {
+            if (!_TypeDiagnosticsActived.Contains(journal)) { return; }
+            _TypeDiagnosticsActived.Remove(journal);
+        }
     }
 }

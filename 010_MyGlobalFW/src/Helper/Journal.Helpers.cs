@@ -22,7 +22,7 @@ public static partial class Journal
     {
         // The message delegate is invoked only when the category is active, so a costly message is
         // never built for a disabled category.
-        if (!_TypeDiagnosticsActived.Contains(journalDiagnostic)) { return; }
+        lock (_TypeDiagnosticsActived) { if (!_TypeDiagnosticsActived.Contains(journalDiagnostic)) { return; } }
         EcrireJournal(getMessage.Invoke(), EnumLog.LogDiagnostics, journalDiagnostic);
     }
 
@@ -122,10 +122,10 @@ public static partial class Journal
         {
             var nomDossier = InsureAntiSlashFinalHelper.InsureAntiSlashFinal(PathHelper.GetNomDossier(chemin));
             var nomFichier = PathHelper.GetNomFichier(chemin, false);
-            nomFichier += "_" + DateTime.Now.ToString(_HORODATE_FORMAT);
-            // The date and the hour are read by two separate clock calls, so a write at midnight
-            // can pair one day's date with the next day's hour.
-            if (isAvecHorodateHeure) { nomFichier += "_" + DateTime.Now.ToString("HH-mm"); }
+            // The date and the hour come from one clock read.
+            var maintenant = DateTime.Now;
+            nomFichier += "_" + maintenant.ToString(_HORODATE_FORMAT);
+            if (isAvecHorodateHeure) { nomFichier += "_" + maintenant.ToString("HH-mm"); }
             var extension = PathHelper.GetExtension(chemin);
             //Ajoute le nom du fichier au nom du dossier
             nomDossier += nomFichier;
