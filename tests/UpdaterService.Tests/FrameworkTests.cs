@@ -1,3 +1,4 @@
+using System.Runtime.Serialization;
 using MyException.FW.Classe;
 using MyException.FW.Interface;
 using MyGlobal.FW.Cryptage;
@@ -25,6 +26,19 @@ public class FrameworkTests
 
         Assert.True(new RetourAvecErreur(new OperationCanceledException()).IsAnnuled);
         Assert.Throws<VallaRix.FW.Classe.InterneException>(() => new RetourAvecErreur(true, true, "annulé et réussi"));
+    }
+
+    [Fact]
+    public void UnRetourAvecWarningSeSerialiseSousLesNomsDeSonContrat()
+    {
+        var serialiseur = new DataContractSerializer(typeof(RetourAvecErreurEtWarning<int>));
+        using var flux = new MemoryStream();
+        serialiseur.WriteObject(flux, new RetourAvecErreurEtWarning<int>(7, EnumRetour.Warning, "espace faible", ""));
+        Assert.Contains("<Result>Warning</Result>", System.Text.Encoding.UTF8.GetString(flux.ToArray()));
+
+        flux.Position = 0;
+        var relu = (RetourAvecErreurEtWarning<int>)serialiseur.ReadObject(flux);
+        Assert.Equal((7, EnumRetour.Warning, "espace faible"), (relu.Retour, relu.Resultat, relu.Message));
     }
 
     [Fact]
@@ -66,6 +80,30 @@ public class FrameworkTests
         var reussite = await RetryRetourAvecErreurHelper.RetryRetourAvecErreurAsync(() => Task.FromResult(new RetourAvecErreur(++appels == 2, "")), 1, 5);
         Assert.True(reussite.IsOperationReussie);
         Assert.Equal(2, appels);
+    }
+
+    [Fact]
+    public async Task LaRelanceRendUnSuccesSansAttendre()
+    {
+        var chrono = System.Diagnostics.Stopwatch.StartNew();
+        Assert.Equal(1, VallaRix.FW.Helper.RetryHelper.RetryCatch(() => 1, 2000, 2));
+        Assert.Equal(2, await VallaRix.FW.Helper.RetryHelper.RetryCatchAsync(() => Task.FromResult(2), 2000, 2));
+        Assert.True(chrono.ElapsedMilliseconds < 2000);
+    }
+
+    [Fact]
+    public void UnChronometreArreteApresUneReinitialisationSExporte()
+    {
+        MyGlobal.FW.Diagnostics.Diagnostics.IsActif = true;
+        try
+        {
+            var instance = new object();
+            MyGlobal.FW.Diagnostics.ChronometreManager.Lancer(instance, "Copier");
+            MyGlobal.FW.Diagnostics.ChronometreManager.ReInitialiser();
+            MyGlobal.FW.Diagnostics.ChronometreManager.Arreter(instance, "Copier");
+            Assert.Contains("System.Object - Copier : (0 appels)", MyGlobal.FW.Diagnostics.ChronometreManager.Export());
+        }
+        finally { MyGlobal.FW.Diagnostics.Diagnostics.IsActif = false; }
     }
 
     [Theory]
