@@ -1,7 +1,0 @@
-namespace MyGlobal.FW.Helper;
-
-public enum EnumLog
-{
-    LogError,
-    LogDiagnostics
-}
