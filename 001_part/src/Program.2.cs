@@ -261,7 +261,7 @@ static partial class Program
             Environment.Exit(-1);
         }
 
-        IRetourAvecErreur retourStopService = await StopUpdaterServices(isForced);
+        IRetourAvecErreur retourStopService = await StopUpdaterServices(!isForced);
 
         if (!retourStopService.IsOperationReussie)
         {
@@ -269,8 +269,8 @@ static partial class Program
             Environment.Exit(-1);
         }
 
-        // The flag is inverted here: without --deleteFiles all products were removed, and
-        // DeleteFiles receives true; with it, only updater products were removed and it receives false.
+        // The flag is inverted here: without --deleteFiles only updater products were removed, and
+        // DeleteFiles receives true; with it, all products were removed and it receives false.
         IRetourAvecErreur retourFichiers = DeleteFiles(!isForced);
 
         if (!retourFichiers.IsOperationReussie)

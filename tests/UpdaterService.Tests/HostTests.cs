@@ -304,6 +304,25 @@ public sealed class CommandLineTests
 	}
 
 	[Fact]
+	public async Task C3_SansDeleteFilesGardeLesProduits()
+	{
+		// Without --deleteFiles only the updater's own products are removed.
+		using Machine machine = new();
+		Assert.Equal(0, machine.Commande("install", "--mode", "UnManaged"));
+		machine.AttendrePort(machine.PortGrpc, null);
+		UpdaterManagerService.UpdaterManagerServiceClient gestion = new(machine.Canal);
+		AddRequest demande = new() { Products = { "BE_Data" }, Edition = "BusinessEvolution", Platform = EnumPlatformProto.X64, NoInstallIIS = true, InstallLocation = Path.Combine(machine.AppData, "Produits") };
+		RetourInstallationResponse ajout;
+		// The worker's first run (the updater's update) ends first.
+		for (int essai = 0; (ajout = await gestion.AddAsync(demande)).Erreur?.MessageErreur.StartsWith(Traduction.rs_UneInstallationEstDejaEnCours) == true && essai < 100; essai++) await Task.Delay(200);
+		Assert.True(ajout.RetourCase == RetourInstallationResponse.RetourOneofCase.ActionPostInstall, ajout.Erreur?.MessageErreur);
+		string exe = (await gestion.GetPathExecutableProductAsync(new PathExecutableProductRequest { Produit = "BE_Data" })).PathExecutable;
+
+		Assert.Equal(0, machine.Commande("unistall"));
+		Assert.True(File.Exists(exe), exe);
+	}
+
+	[Fact]
 	public async Task C1_InstallManagedSuitLeReferentQueNommeUrl()
 	{
 		// The referent on the port install fixes, in mode Referent with the packages downloaded.
