@@ -192,6 +192,20 @@ public sealed class HostTests : IClassFixture<HostTests.Hote>
 	}
 
 	[Fact]
+	public async Task M3_AjoutDuCenterSansIis_LeMessageDeRedemarrageTaitLesMotsDePasse()
+	{
+		// IIS missing: the run stops for a restart and leaves a start-up command that describes the request.
+		RetourInstallationResponse ajout = await m_Manager.AddAsync(new AddRequest { Products = { "BE_Center" }, Edition = "BusinessEvolution", Platform = EnumPlatformProto.X64, ServerSessionPassword = "secretService", ServerPassword = "secretGestion", InstallLocation = Path.Combine(m_Machine.AppData, "Produits") });
+		Assert.True(ajout.ActionPostInstall == EnumRetourInstallationProto.NeedRestart, ajout.Erreur?.MessageErreur);
+		string commande = File.ReadLines(Path.Combine(m_Machine.AppData, "Windows/registry.txt")).Select(l => l.Split('\t')).Last(l => l.Length > 3 && l[1] == "MyUpdaterActionStartUp")[3].Trim('"');
+		string message = File.ReadAllText(commande);
+		File.Delete(commande);
+		Assert.Contains("- Mot de passe service : ", message);
+		Assert.Contains("- Mot de passe gestionnaire : ", message);
+		Assert.DoesNotContain("secret", message);
+	}
+
+	[Fact]
 	public async Task M2_ListeInstallee()
 	{
 		ProduitsInstalledResponse liste = await m_Manager.GetProduitsInstalledAsync(new Empty());

@@ -1407,12 +1407,12 @@ public static class UpdaterServiceEngine
 
         if (!string.IsNullOrEmpty(produitADemanderList.GetServerSessionPassword()))
         {
-            messages.Add($"- Mot de passe service : {produitADemanderList.GetServerSessionPassword()}");
+            messages.Add("- Mot de passe service : ********");
         }
 
-        if (!string.IsNullOrEmpty(produitADemanderList.GetServerSessionPassword()))
+        if (!string.IsNullOrEmpty(produitADemanderList.GetServerPassword()))
         {
-            messages.Add($"- Mot de passe gestionnaire : {produitADemanderList.GetServerPassword()}");
+            messages.Add("- Mot de passe gestionnaire : ********");
         }
 
         if (!string.IsNullOrEmpty(produitADemanderList.GetServerSessionLogin()))
