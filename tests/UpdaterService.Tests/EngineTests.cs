@@ -191,6 +191,22 @@ public sealed class EngineTests(ApiRemplacement api)
     }
 
     [Fact]
+    public async Task Update_EnReferent_UnTelechargementEchoueNeBloquePasLaDemandeSuivante()
+    {
+        Demarrer();
+        // The edition is published on another channel only: the server's version list for the referent download is empty.
+        File.AppendAllLines(Path.Combine(api.Catalogue, "catalogue.txt"), ["channel;BETA;Beta;1;true", $"fichier;{EnumEdition.BusinessEvolution.GetLibelle()};BE_Data;x64;5.0.0.0;BETA;BE_Data.zip;BE_Data;BE_Data.exe;;"]);
+        Assert.True(UpdaterServiceEngine.UpdateConfigReferent(string.Empty, 9095, EnumModeReferent.Referent, "PROD", true).IsOperationReussie);
+        ProduitDemandedList Demande() => new([new ProduitDemanded(EnumProduit.UpdaterService, EnumPlatform.X86, false)], string.Empty, EnumEdition.Updater, MyVersion.Empty, InstallPathHelper.GetPathEdition(), false, true, string.Empty, 0, false, EnumPlatform.X86, string.Empty, string.Empty, string.Empty);
+
+        var premiere = await UpdaterServiceEngine.Update(Demande());
+        var seconde = await UpdaterServiceEngine.Update(Demande());
+
+        Assert.False(premiere.IsOperationReussie);
+        Assert.Equal(premiere.MessageErreur, seconde.MessageErreur);
+    }
+
+    [Fact]
     public void ListeInstallee_EnregistreeEtRelueApresRedemarrage()
     {
         Demarrer();

@@ -817,105 +817,111 @@ public static class UpdaterServiceEngine
     public static async Task<RetourAvecErreur> TelechargerPourReferent(MyVersion version, string code)
     {
         // While this flag is set, Update refuses to start. Each return path below resets it before
-        // returning.
+        // returning, and the finally resets it when a call throws.
         IsTelechargementEnCours = true;
-
-        var produitsATelecharger = new List<(Produit, string, long, string)>();
-        var produitsReferent = new List<Produit>();
-        // Expert products are fetched in both x32 and x64, so the referent can relay packages to
-        // machines of either platform.
-        produitsReferent.AddRange(EnumProduitHelper.ToProduits(EnumEdition.BusinessEvolution).Select(x => new Produit(x, version, EnumPlatform.X86)));
-        produitsReferent.AddRange(EnumProduitHelper.ToProduits(EnumEdition.BusinessEvolution).Select(x => new Produit(x, version, EnumPlatform.X64)));
-
-        RetourAvecErreur<List<ProduitInformation>> productInformation;
-        // A code takes precedence over the version. Version lookup happens only without a code.
-        if (!string.IsNullOrEmpty(code))
+        try
         {
-            productInformation = AccessProduit.GetProductsInformationsParCode(code, produitsReferent.Select(x => (x.EnumProduit, x.Platform)).ToList());
-        }
-        else
-        {
-            if (version == MyVersion.Empty)
+            var produitsATelecharger = new List<(Produit, string, long, string)>();
+            var produitsReferent = new List<Produit>();
+            // Expert products are fetched in both x32 and x64, so the referent can relay packages to
+            // machines of either platform.
+            produitsReferent.AddRange(EnumProduitHelper.ToProduits(EnumEdition.BusinessEvolution).Select(x => new Produit(x, version, EnumPlatform.X86)));
+            produitsReferent.AddRange(EnumProduitHelper.ToProduits(EnumEdition.BusinessEvolution).Select(x => new Produit(x, version, EnumPlatform.X64)));
+
+            RetourAvecErreur<List<ProduitInformation>> productInformation;
+            // A code takes precedence over the version. Version lookup happens only without a code.
+            if (!string.IsNullOrEmpty(code))
             {
-                var mvVersion = AccessProduit.GetLastVersion(EnumEdition.BusinessEvolution, produitsReferent.Select(x => (x.EnumProduit, x.Platform)).ToList(), false, false);
-                if (!mvVersion.TryGetRetour(out var versions))
+                productInformation = AccessProduit.GetProductsInformationsParCode(code, produitsReferent.Select(x => (x.EnumProduit, x.Platform)).ToList());
+            }
+            else
+            {
+                if (version == MyVersion.Empty)
                 {
-                    IsTelechargementEnCours = false;
+                    var mvVersion = AccessProduit.GetLastVersion(EnumEdition.BusinessEvolution, produitsReferent.Select(x => (x.EnumProduit, x.Platform)).ToList(), false, false);
+                    if (!mvVersion.TryGetRetour(out var versions))
+                    {
+                        IsTelechargementEnCours = false;
 
-                    return mvVersion.ToRetourAvecErreur();
+                        return mvVersion.ToRetourAvecErreur();
+                    }
+
+                    // With no requested version, the first version from the server's answer is applied
+                    // to every Expert product.
+                    version = versions.First().Version;
+                    foreach (var produit in produitsReferent)
+                    {
+                        produit.SetVersion(version);
+                    }
                 }
 
-                // With no requested version, the first version from the server's answer is applied
-                // to every Expert product.
-                version = versions.First().Version;
-                foreach (var produit in produitsReferent)
-                {
-                    produit.SetVersion(version);
-                }
+                productInformation = AccessProduit.GetProductsInformations(EnumEdition.BusinessEvolution, produitsReferent);
             }
 
-            productInformation = AccessProduit.GetProductsInformations(EnumEdition.BusinessEvolution, produitsReferent);
-        }
+            if (!productInformation.TryGetRetour(out var productInformationsSuccess))
+            {
+                IsTelechargementEnCours = false;
 
-        if (!productInformation.TryGetRetour(out var productInformationsSuccess))
-        {
+                return productInformation.ToRetourAvecErreur();
+            }
+
+            produitsATelecharger.AddRange(productInformationsSuccess.Select(x => x.ToProduitATelecharger()));
+
+            // Produits installés de l'édition normale
+            var produitsInstalles = ProduitInstalledListe.Produits.Where(x => x is ProduitInstalledServeurBE).Select(x => new Produit(x.EnumProduit, x.Produit.Version, x.Produit.Platform)).ToList();
+
+            // Copies of the installed ServeurBE products are moved to the latest published version before
+            // their packages are added to the same download; the installed list keeps its versions.
+            var lastVersionRetour = AccessProduit.GetLastVersion(EnumEdition.BusinessEvolution, produitsInstalles.Select(x => (x.EnumProduit, x.Platform)).ToList(), false, false);
+            if (!lastVersionRetour.TryGetRetour(out var lastVersions))
+            {
+                IsTelechargementEnCours = false;
+
+                return lastVersionRetour.ToRetourAvecErreur();
+            }
+
+            foreach (var lastVersion in lastVersions)
+            {
+                var produitToUpdateInformation = produitsInstalles.FirstOrDefault(x => x.EnumProduit == lastVersion.EnumProduit);
+                produitToUpdateInformation?.SetVersion(lastVersion.Version);
+            }
+
+            productInformation = AccessProduit.GetProductsInformations(EnumEdition.BusinessEvolution, produitsInstalles);
+            if (!productInformation.TryGetRetour(out productInformationsSuccess))
+            {
+                IsTelechargementEnCours = false;
+
+                return productInformation.ToRetourAvecErreur();
+            }
+
+            produitsATelecharger.AddRange(productInformationsSuccess.Select(x => x.ToProduitATelecharger()));
+
+            var retourDownload = await AccessProduit.Telecharger(produitsATelecharger, x => UpdaterCallbackHelper.ProgressionCallbackAsync(EnumEtapeInstallation.Telechargement, x), false);
+            if (!retourDownload.TryGetRetour(out _))
+            {
+                IsTelechargementEnCours = false;
+
+                return retourDownload.ToRetourAvecErreur();
+            }
+
+            // The Expert edition is recorded as completely downloaded only after every package has
+            // been downloaded.
+            var retourPersister = AccessProduit.PersisterEditionVersionCompleteTelecharged(EnumEdition.BusinessEvolution, version);
+            if (!retourPersister.IsOperationReussie)
+            {
+                IsTelechargementEnCours = false;
+
+                return retourPersister;
+            }
+
             IsTelechargementEnCours = false;
 
-            return productInformation.ToRetourAvecErreur();
+            return RetourAvecErreur.OperationReussie;
         }
-
-        produitsATelecharger.AddRange(productInformationsSuccess.Select(x => x.ToProduitATelecharger()));
-
-        // Produits installés de l'édition normale
-        var produitsInstalles = ProduitInstalledListe.Produits.Where(x => x is ProduitInstalledServeurBE).Select(x => new Produit(x.EnumProduit, x.Produit.Version, x.Produit.Platform)).ToList();
-
-        // Copies of the installed ServeurBE products are moved to the latest published version before
-        // their packages are added to the same download; the installed list keeps its versions.
-        var lastVersionRetour = AccessProduit.GetLastVersion(EnumEdition.BusinessEvolution, produitsInstalles.Select(x => (x.EnumProduit, x.Platform)).ToList(), false, false);
-        if (!lastVersionRetour.TryGetRetour(out var lastVersions))
+        finally
         {
             IsTelechargementEnCours = false;
-
-            return lastVersionRetour.ToRetourAvecErreur();
         }
-
-        foreach (var lastVersion in lastVersions)
-        {
-            var produitToUpdateInformation = produitsInstalles.FirstOrDefault(x => x.EnumProduit == lastVersion.EnumProduit);
-            produitToUpdateInformation?.SetVersion(lastVersion.Version);
-        }
-
-        productInformation = AccessProduit.GetProductsInformations(EnumEdition.BusinessEvolution, produitsInstalles);
-        if (!productInformation.TryGetRetour(out productInformationsSuccess))
-        {
-            IsTelechargementEnCours = false;
-
-            return productInformation.ToRetourAvecErreur();
-        }
-
-        produitsATelecharger.AddRange(productInformationsSuccess.Select(x => x.ToProduitATelecharger()));
-
-        var retourDownload = await AccessProduit.Telecharger(produitsATelecharger, x => UpdaterCallbackHelper.ProgressionCallbackAsync(EnumEtapeInstallation.Telechargement, x), false);
-        if (!retourDownload.TryGetRetour(out _))
-        {
-            IsTelechargementEnCours = false;
-
-            return retourDownload.ToRetourAvecErreur();
-        }
-
-        // The Expert edition is recorded as completely downloaded only after every package has
-        // been downloaded.
-        var retourPersister = AccessProduit.PersisterEditionVersionCompleteTelecharged(EnumEdition.BusinessEvolution, version);
-        if (!retourPersister.IsOperationReussie)
-        {
-            IsTelechargementEnCours = false;
-
-            return retourPersister;
-        }
-
-        IsTelechargementEnCours = false;
-
-        return RetourAvecErreur.OperationReussie;
     }
 
     /// <summary>
