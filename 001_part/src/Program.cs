@@ -186,8 +186,8 @@ internal static partial class Bootstrap
 			Environment.Exit(-1);
 		}
 
-		// Only SimpleUser mode prefetches packages.
-		if (ModeReferent is EnumModeReferent.SimpleUser)
+		// Only Referent mode prefetches packages.
+		if (ModeReferent is EnumModeReferent.Referent)
 		{
 			RetourAvecErreur<ProduitInstalledListe> prod = UpdaterServiceEngine.InterneGetProduitInstalled(EnumEdition.LTSBS);
 
