@@ -168,10 +168,8 @@ public sealed class ProduitDemandedList
         // This count is taken after duplicates were removed.
         lv_Retour += Environment.NewLine + StringTable.br(-674646227) + GetProduits().Count();
 
-        // This needs at least one product, because Aggregate without a seed throws
-        // InvalidOperationException on an empty sequence. The entries are joined with no
-        // separator.
-        lv_Retour += Environment.NewLine + GetProduits().Select(pd => pd.ToDebug()).ToList().Aggregate((a, b) => a.ToString() + b.ToString());
+        // The entries are joined with no separator; an empty list adds nothing.
+        lv_Retour += Environment.NewLine + GetProduits().Select(pd => pd.ToDebug()).ToList().Aggregate(string.Empty, (a, b) => a.ToString() + b.ToString());
 
         return lv_Retour;
     }

@@ -180,12 +180,13 @@ namespace MyProductAccess.Facade
 					{
 						// The partial copy is removed before the fallback writes to the same path.
 						// The fallback runs only in Managed mode, and it brings its own retry loop
-						// nested inside this one.
+						// nested inside this one; in Customized mode the share's error is returned.
 						AsyncChunks.CleanFile(path);
 						if (modeReferent != EnumModeReferent.Customized)
 						{
 							return await TelechargeProduitUpdater(produit, nomFichier, path, size, checksum, progressDelegate);
 						}
+						return RetourAvecErreurHelper.ToRetourAvecErreur(retourAvecErreur);
 					}
 					return AsyncChunks.CleanFile(path, size, checksum);
 				}

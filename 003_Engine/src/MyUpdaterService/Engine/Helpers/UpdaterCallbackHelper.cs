@@ -31,9 +31,11 @@ public static class UpdaterCallbackHelper
     /// </summary>
     internal static async Task ProgressionCallbackAsync(EnumEtapeInstallation etape, MyUpdater.BI.Struct.UpdaterProgressionCallbackStruct progression)
     {
-        if (_callBackWriter is not null)
+        // Read once, so a desinitialisation on another thread cannot null it between the check and the write.
+        var callBackWriter = _callBackWriter;
+        if (callBackWriter is not null)
         {
-            await _callBackWriter.WriteCallback(new CallbackResponse
+            await callBackWriter.WriteCallback(new CallbackResponse
             {
                 ProgressionInstallation = new CallbackProgressionInstallationResponse()
                 {
