@@ -194,10 +194,12 @@ public sealed class HostTests : IClassFixture<HostTests.Hote>
 	[Fact]
 	public async Task M3_AjoutDuCenterSansIis_LeMessageDeRedemarrageTaitLesMotsDePasse()
 	{
-		// IIS missing: the run stops for a restart and leaves a start-up command that describes the request.
-		RetourInstallationResponse ajout = await m_Manager.AddAsync(new AddRequest { Products = { "BE_Center" }, Edition = "BusinessEvolution", Platform = EnumPlatformProto.X64, ServerSessionPassword = "secretService", ServerPassword = "secretGestion", InstallLocation = Path.Combine(m_Machine.AppData, "Produits") });
+		// IIS missing: the run stops for a restart and leaves a start-up command that describes the request. Its own
+		// machine, as the run installs IIS.
+		using Hote hote = new();
+		RetourInstallationResponse ajout = await new UpdaterManagerService.UpdaterManagerServiceClient(hote.Machine.Canal).AddAsync(new AddRequest { Products = { "BE_Center" }, Edition = "BusinessEvolution", Platform = EnumPlatformProto.X64, ServerSessionPassword = "secretService", ServerPassword = "secretGestion", InstallLocation = Path.Combine(hote.Machine.AppData, "Produits") });
 		Assert.True(ajout.ActionPostInstall == EnumRetourInstallationProto.NeedRestart, ajout.Erreur?.MessageErreur);
-		string commande = File.ReadLines(Path.Combine(m_Machine.AppData, "Windows/registry.txt")).Select(l => l.Split('\t')).Last(l => l.Length > 3 && l[1] == "MyUpdaterActionStartUp")[3].Trim('"');
+		string commande = File.ReadLines(Path.Combine(hote.Machine.AppData, "Windows/registry.txt")).Select(l => l.Split('\t')).Last(l => l.Length > 3 && l[1] == "MyUpdaterActionStartUp")[3].Trim('"');
 		string message = File.ReadAllText(commande);
 		File.Delete(commande);
 		Assert.Contains("- Mot de passe service : ", message);
