@@ -192,6 +192,22 @@ public sealed class HostTests : IClassFixture<HostTests.Hote>
 	}
 
 	[Fact]
+	public async Task M3_AjoutDuCenterSansIis_LeMessageDeRedemarrageTaitLesMotsDePasse()
+	{
+		// IIS missing: the run stops for a restart and leaves a start-up command that describes the request. Its own
+		// machine, as the run installs IIS.
+		using Hote hote = new();
+		RetourInstallationResponse ajout = await new UpdaterManagerService.UpdaterManagerServiceClient(hote.Machine.Canal).AddAsync(new AddRequest { Products = { "BE_Center" }, Edition = "BusinessEvolution", Platform = EnumPlatformProto.X64, ServerSessionPassword = "secretService", ServerPassword = "secretGestion", InstallLocation = Path.Combine(hote.Machine.AppData, "Produits") });
+		Assert.True(ajout.ActionPostInstall == EnumRetourInstallationProto.NeedRestart, ajout.Erreur?.MessageErreur);
+		string commande = File.ReadLines(Path.Combine(hote.Machine.AppData, "Windows/registry.txt")).Select(l => l.Split('\t')).Last(l => l.Length > 3 && l[1] == "MyUpdaterActionStartUp")[3].Trim('"');
+		string message = File.ReadAllText(commande);
+		File.Delete(commande);
+		Assert.Contains("- Mot de passe service : ", message);
+		Assert.Contains("- Mot de passe gestionnaire : ", message);
+		Assert.DoesNotContain("secret", message);
+	}
+
+	[Fact]
 	public async Task M2_ListeInstallee()
 	{
 		ProduitsInstalledResponse liste = await m_Manager.GetProduitsInstalledAsync(new Empty());
@@ -301,6 +317,25 @@ public sealed class CommandLineTests
 
 		Assert.Equal(0, machine.Commande("unistall"));
 		Assert.False(File.Exists(Path.Combine(machine.Services, "MyUpdaterService.path")));
+	}
+
+	[Fact]
+	public async Task C3_SansDeleteFilesGardeLesProduits()
+	{
+		// Without --deleteFiles only the updater's own products are removed.
+		using Machine machine = new();
+		Assert.Equal(0, machine.Commande("install", "--mode", "UnManaged"));
+		machine.AttendrePort(machine.PortGrpc, null);
+		UpdaterManagerService.UpdaterManagerServiceClient gestion = new(machine.Canal);
+		AddRequest demande = new() { Products = { "BE_Data" }, Edition = "BusinessEvolution", Platform = EnumPlatformProto.X64, NoInstallIIS = true, InstallLocation = Path.Combine(machine.AppData, "Produits") };
+		RetourInstallationResponse ajout;
+		// The worker's first run (the updater's update) ends first.
+		for (int essai = 0; (ajout = await gestion.AddAsync(demande)).Erreur?.MessageErreur.StartsWith(Traduction.rs_UneInstallationEstDejaEnCours) == true && essai < 100; essai++) await Task.Delay(200);
+		Assert.True(ajout.RetourCase == RetourInstallationResponse.RetourOneofCase.ActionPostInstall, ajout.Erreur?.MessageErreur);
+		string exe = (await gestion.GetPathExecutableProductAsync(new PathExecutableProductRequest { Produit = "BE_Data" })).PathExecutable;
+
+		Assert.Equal(0, machine.Commande("unistall"));
+		Assert.True(File.Exists(exe), exe);
 	}
 
 	[Fact]
