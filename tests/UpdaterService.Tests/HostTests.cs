@@ -345,8 +345,11 @@ public sealed class CommandLineTests
 		using Machine referent = new(portGrpc: 9095);
 		referent.Programme();
 		UpdaterManagerService.UpdaterManagerServiceClient gestionReferent = new(referent.Canal);
+		// The worker's first run (the updater's update) ends first: in mode Referent it would download the same packages.
+		for (int essai = 0; (await gestionReferent.GetPathExecutableProductAsync(new PathExecutableProductRequest { Produit = "MyManager" })).PathExecutable == string.Empty && essai < 100; essai++) await Task.Delay(200);
 		await gestionReferent.UpdateConfigReferentAsync(new UpdateConfigReferentRequest { ConfigReferent = new ConfigReferentProto { Host = "", Port = 9095, Mode = EnumModeReferentProto.Referent } });
-		Assert.True((await gestionReferent.TelechargerProduitsAsync(new TelechargerProduitsRequest { Version = "5.0.0.0" })).IsOperationReussie);
+		RetourAvecErreurProto telechargement = await gestionReferent.TelechargerProduitsAsync(new TelechargerProduitsRequest { Version = "5.0.0.0" });
+		Assert.True(telechargement.IsOperationReussie, telechargement.MessageErreur);
 
 		// The client has no update API: what it installs comes from the referent.
 		using Machine client = new(isApiJoignable: false);
